@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class Cursor : MonoBehaviour
+{
+    public static Cursor Instance { get; private set; }
+    private bool show = false;
+    public bool Show
+    {
+        get { return show; }
+        set
+        {
+        }
+    }
+
+    private static Camera usedCamera;
+    SpriteRenderer cursorRenderer;
+
+    private void Awake()
+    {
+        Instance = this;
+        DontDestroyOnLoad(this.gameObject);
+        usedCamera = FindTopCamera();
+    }
+
+    private void OnLevelWasLoaded()
+    {
+        usedCamera = FindTopCamera();
+    }
+    void OnShow()
+    {
+    }
+
+    void OnHide()
+    {
+    }
+    Camera FindTopCamera()
+    {
+        Camera tmp = null;
+        GameObject camMenu = GameObject.Find("CameraMenu");
+        if (camMenu == null)
+        {
+            camMenu = GameObject.Find("GUI Camera");
+        }
+        if (camMenu == null)
+        {
+            camMenu = GameObject.Find("Camera");
+        }
+        if (camMenu != null)
+        {
+            tmp = camMenu.GetComponent<Camera>();
+        }
+        return tmp;
+    }
+
+    private void Destroy()
+    {
+        Instance = null;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonCloseOptionMenu : ButtonClosePopup2
+{
+	protected override void OnButtonUp()
+	{
+		base.OnButtonUp();
+	}
+}

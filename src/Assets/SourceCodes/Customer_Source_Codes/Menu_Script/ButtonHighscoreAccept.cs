@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonHighscoreAccept : ButtonClosePopup2
+{
+	protected override void OnButtonUp()
+	{
+		base.OnButtonUp();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonChapterSelectionPlay : ButtonBase
+{
+	protected override void OnButtonUp()
+	{
+		MenuController.MenuForwardButtonPressed = true;
+	}
+}

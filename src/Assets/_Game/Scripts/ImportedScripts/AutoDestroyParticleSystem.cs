@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AutoDestroyParticleSystem : MonoBehaviour
+{
+	private void Awake ()
+    {
+        Destroy(gameObject, GetComponent<ParticleSystem>().startLifetime);
+	}
+}

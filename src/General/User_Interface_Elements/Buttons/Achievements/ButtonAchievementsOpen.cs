@@ -1,0 +1,7 @@
+public class ButtonAchievementsOpen : ButtonBase
+{
+	protected override void OnButtonUp()
+	{ 
+
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonAnalyticsPrivacyPolicy : ButtonBase
+{
+	protected override void OnButtonUp()
+	{
+		Application.OpenURL("http://play.studio.example/privacy/");
+	}
+}

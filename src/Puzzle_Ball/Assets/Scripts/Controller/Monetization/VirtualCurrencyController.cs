@@ -1,0 +1,113 @@
+using UnityEngine;
+using System.Collections.Generic;
+using galrerel;
+using miberen;
+public class VirtualCurrencyController : MonoBehaviour,VirtualCurrencyManager.Delegate
+{
+
+    #region Static Variables
+
+    private const string moduleIdDefaultInterstitials = "DefaultVirtualCurrency";
+    public static VirtualCurrencyController instance;
+    public static bool useVirtualCurrencyOnThisPlatform;
+    public delegate void VirtualCurrencyEvent();
+    public static event VirtualCurrencyEvent OnInterstitialsOver;
+    public static event VirtualCurrencyEvent OnInterstitialArrived;
+    public static event VirtualCurrencyEvent OnInterstitialFailedToLoad;
+   
+
+    void Awake()
+     {
+         useVirtualCurrencyOnThisPlatform = true;
+
+     }
+
+
+    #endregion
+
+
+       
+
+    public void Init()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+        else
+        {
+            return;
+        }
+        InitVirtualCurrencyManager();
+        AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.RequestCurrencyUpdate(moduleIdDefaultInterstitials);
+    }
+
+
+    void InitVirtualCurrencyManager()
+    {
+        AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.SetBackendData(moduleIdDefaultInterstitials, "Sponsorpay.weight", weightSponsorpay.ToString());
+        AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.SetBackendData(moduleIdDefaultInterstitials, "SuperSonic.weight", weightSupersonic.ToString());
+
+        AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.AddDelegate(this, null);
+        AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.Init();
+
+    }
+
+
+    #region Offerwalls
+
+    public static void OpenOfferwall()
+    {
+        Audio.MuteAll(true);
+        if (instance == null)
+        {
+            GameController.InitVirtualCurrencyController();
+        }
+        AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.RequestOffers(moduleIdDefaultInterstitials);
+    }
+
+    #endregion
+
+
+    #region Variables sent by Backend
+
+
+    public static int weightSponsorpay = 1;
+    public static int weightSupersonic = 1;
+
+
+    public static void SetDownloadedOfferwallValues(Dictionary<string, int> inf_obj)
+    {
+
+        foreach (KeyValuePair<string, int> setting in inf_obj)
+        {
+            AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.SetBackendData(moduleIdDefaultInterstitials, setting.Key + ".weight", setting.Value.ToString());
+            DebugTORDALOR.Log("Setting Offerwall Info: " + setting.Key + ", " + setting.Value);
+        }
+
+        GameController.InitVirtualCurrencyController();
+        
+    }
+    #endregion
+
+
+    #region Implemented Delegate
+
+    public void OnCurrencyUpdate(string moduleIdentifier, int deltaCoins)
+    {
+
+        DebugTORDALOR.Log("Currency Update: Gained " + deltaCoins + " Coins");
+		GameController.AddCoinReward(deltaCoins);
+    }
+
+    public void OnOfferwallClosed(string moduleIdentifier)
+    {
+		SpinnerDisplayLoading.SetSpinnerEnabled(false);
+
+        DebugTORDALOR.Log("Offerwall Closed");
+
+        Audio.CheckAndUnmuteAudio();
+
+    }
+    #endregion
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ParentToMainCamera : MonoBehaviour
+{
+	void Start()
+	{
+
+	}
+}

@@ -1,0 +1,91 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class OnScreenDebugger : MonoBehaviour
+{		
+	private const int MAX_LINES = 20;
+	
+	private GUIText[] lines;
+	
+	private Queue<MessageInfo> messages;
+	
+	private void Start()
+	{
+		if(!Debug.isDebugBuild) return;
+		
+		lines = new GUIText[MAX_LINES];
+		messages = new Queue<MessageInfo>();
+		
+		for(int i = 0; i < lines.Length; i++)
+		{
+			GameObject go = new GameObject("Debug Line");
+			lines[i] = go.AddComponent<GUIText>();
+			lines[i].transform.parent = transform;
+			lines[i].transform.position = new Vector3(0, 1, 0);
+			lines[i].alignment = TextAlignment.Left;
+			lines[i].anchor = TextAnchor.UpperLeft;
+			lines[i].pixelOffset = new Vector2(10, -10 + i * -20);
+			lines[i].text = string.Empty;
+		}
+		
+		Application.RegisterLogCallback(OnLog);
+	}
+	
+	public void OnLog(string logMessage, string stackTrace, LogType type)
+	{
+		if(!Debug.isDebugBuild) return;
+		
+		if(messages.Count >= MAX_LINES) messages.Dequeue();
+		messages.Enqueue(new MessageInfo(logMessage, stackTrace, type));
+		
+		int iTemp = 0;
+		foreach(MessageInfo mi in messages)
+		{
+			lines[iTemp].text = mi.stackTrace;
+			switch (mi.type)
+			{
+				case LogType.Assert:
+					lines[iTemp].color = Color.cyan;
+					break;
+				case LogType.Error:
+					lines[iTemp].color = Color.red;
+					break;
+				case LogType.Exception:
+					lines[iTemp].color = Color.red;
+					break;
+				case LogType.Log:
+					lines[iTemp].color = Color.white;
+					break;
+				case LogType.Warning:
+					lines[iTemp].color = Color.yellow;
+					break;
+			}
+			iTemp++;
+		}
+	}
+	
+	private struct MessageInfo
+	{
+		public string logMessage;
+		public string stackTrace;
+		public LogType type;
+		
+		public MessageInfo(string logMessage, string stackTrace, LogType type)
+		{
+			this.logMessage = logMessage;
+			this.stackTrace = stackTrace;
+			this.type = type;
+		}
+	}
+	
+	
+	
+	// --------------
+	// GUI
+	
+	
+	private void OnGUI()
+	{
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DebugSoccer : MonoBehaviour {
+	void Update () {
+	}
+}
