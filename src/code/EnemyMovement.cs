@@ -244,6 +244,7 @@ public class EnemyMovement : MonoBehaviour {
     public enum MoveState {
         NONE,
         PATROL,
+        MOVING = PATROL,
         MOVETOTARGET,
         JUMP
     }

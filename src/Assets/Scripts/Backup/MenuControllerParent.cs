@@ -112,6 +112,7 @@ public abstract class MenuControllerParent : MonoBehaviour
         QUITQUESTION,
         GAMEPADFORCE,
         NONE
+        , None = NONE
     }
 
     public GameObject GetPopupInstance(MenuPopup popupToReturn)

@@ -10,7 +10,8 @@ public class LoadFromWebController : MonoBehaviour
 		DownloadableContent
 	}
 
-	public const string ContentXmlUrl = "https://play.example/soccer/android/tordalor_downloadableContent2.xml";
+	[SerializeField] private string ContentXmlUrl = "https://play.example/soccer/android/tordalor_downloadableContent2.xml";
+	[SerializeField] private string pingAddress = "173.194.116.194";
 
 	private static WWW ContentWWWObject;
 	private static DownloadableAppInformation ContentInformationObject;
@@ -108,7 +109,7 @@ public class LoadFromWebController : MonoBehaviour
 	{
 		while (true) {
 			if (queryCallUntilInternetAvailable.Count > 0) {
-				Ping testPing = new Ping ("173.194.116.194");
+				Ping testPing = new Ping (pingAddress);
 				connectionCheck_timeTaken = 0;
 				while (!testPing.isDone) {
 					if (connectionCheck_timeTaken > connectionCheck_maxTime) {

@@ -10,6 +10,10 @@ namespace galrerel
 			this.Version = pluginVersion;
 			this.DisclaimerMacro = disclaimerMacro;
 		}
+
+		public PluginDescriptor(string pluginName, string pluginVersion) : this(pluginName, pluginVersion, string.Empty)
+		{
+		}
 		
 		public string Name { get; private set; }
 		public string Version { get; private set; }

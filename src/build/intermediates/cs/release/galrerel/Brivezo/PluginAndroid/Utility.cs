@@ -5,6 +5,11 @@ namespace galrerel
 {
 	public class Utility 
 	{
+		public static string GetStringProperty(string propertyName, Dictionary<string, string> data)
+		{
+			return GetStringProperty(propertyName, data, null);
+		}
+		
 		public static string GetStringProperty(string propertyName, Dictionary<string, string> data, string defaultValue)
 		{
 			string value = null;

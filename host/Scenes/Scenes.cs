@@ -1,0 +1,10 @@
+using UnityEngine;
+
+// The scene set-ups the game loads by index or name.
+public static class Scenes
+{
+	public static void Register()
+	{
+		EngineLoop.RegisterScene(0, "Boot", BootScene.Build);
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// An item of the chapter selection, showing the chapter myChapter.
+/// </summary>
+public class SwipeSelectionItemChapterSelection : SwipeSelectionItem
+{
+    public int myChapter;
+}

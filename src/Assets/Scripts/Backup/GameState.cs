@@ -1,0 +1,5 @@
+public enum GameState
+{
+    MENU,
+    INGAME
+}

@@ -1,0 +1,8 @@
+namespace galrerel
+{
+	public enum Platform
+	{
+		ALL,
+		ANDROID
+	}
+}

@@ -1,0 +1,9 @@
+namespace miberen
+{
+	public interface IManager
+	{
+		void Init();
+	
+		void Dispose();
+	}
+}

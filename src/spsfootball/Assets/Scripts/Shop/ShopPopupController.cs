@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ShopPopupController : MonoBehaviour
+{
+	public enum ShopCategory
+	{
+		COINS = 1
+	}
+}

@@ -1,0 +1,71 @@
+// Stand-in for UnityEngine.Application (Unity engine): real scene loading through EngineLoop, host-set persistentDataPath, desktop platform; OpenURL only logged.
+using System.IO;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
+		WindowsEditor = 7, IPhonePlayer = 8, XBOX360 = 10, PS3 = 9, Android = 11, LinuxPlayer = 13, LinuxEditor = 16,
+		WebGLPlayer = 17, WSAPlayerX86 = 18, WSAPlayerX64 = 19, WSAPlayerARM = 20, PS4 = 25, XboxOne = 27, tvOS = 31
+	}
+
+	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+
+	public static class Application
+	{
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+		static string s_persistentDataPath;
+		internal static LogCallback s_logCallback;
+
+		public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
+		public static bool isEditor { get { return false; } }
+		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
+		public static bool isPlaying { get { return true; } }
+		public static int targetFrameRate { get; set; } = -1;
+		public static bool runInBackground { get; set; }
+		public static string dataPath { get { return System.AppContext.BaseDirectory; } }
+
+		public static string persistentDataPath
+		{
+			get
+			{
+				if (s_persistentDataPath == null) s_persistentDataPath = Path.Combine(Directory.GetCurrentDirectory(), "savedata");
+				Directory.CreateDirectory(s_persistentDataPath);
+				return s_persistentDataPath;
+			}
+			set { s_persistentDataPath = value; }
+		}
+
+		public static string temporaryCachePath { get { return persistentDataPath; } }
+
+		public static int loadedLevel { get; internal set; } = -1;
+		public static string loadedLevelName { get; internal set; } = "";
+		public static bool isLoadingLevel { get { return EngineLoop.HasPendingLoad; } }
+		public static int levelCount { get { return EngineLoop.RegisteredSceneCount; } }
+
+		public static void LoadLevel(int index) { EngineLoop.RequestLoad(index, null, null); }
+		public static void LoadLevel(string name) { EngineLoop.RequestLoad(-1, name, null); }
+
+		public static AsyncOperation LoadLevelAsync(int index)
+		{
+			AsyncOperation op = new AsyncOperation();
+			EngineLoop.RequestLoad(index, null, op);
+			return op;
+		}
+
+		public static AsyncOperation LoadLevelAsync(string name)
+		{
+			AsyncOperation op = new AsyncOperation();
+			EngineLoop.RequestLoad(-1, name, op);
+			return op;
+		}
+
+		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
+
+		public static void RegisterLogCallback(LogCallback handler) { s_logCallback = handler; }
+
+		public static void Quit() { Debug.Log("Application.Quit"); }
+	}
+}

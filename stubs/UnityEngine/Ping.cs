@@ -1,0 +1,41 @@
+// Stand-in for UnityEngine.Ping (Unity engine): really pings the address (System.Net.NetworkInformation.Ping) in the background; as in Unity, isDone only turns true when a reply comes.
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public sealed class Ping
+	{
+		volatile bool m_Done;
+		volatile int m_Time = -1;
+
+		public Ping(string address)
+		{
+			ip = address;
+			Task.Run(() =>
+			{
+				try
+				{
+					using (System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping())
+					{
+						System.Net.NetworkInformation.PingReply reply = ping.Send(address, 4000);
+						if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
+						{
+							m_Time = (int)reply.RoundtripTime;
+							m_Done = true;
+						}
+					}
+				}
+				catch (System.Exception)
+				{
+				}
+			});
+		}
+
+		public string ip { get; private set; }
+		public bool isDone { get { return m_Done; } }
+		// Round trip in milliseconds, -1 until a reply came.
+		public int time { get { return m_Time; } }
+
+		public void DestroyPing() { }
+	}
+}

@@ -1,0 +1,69 @@
+// Stand-in for UnityEngine.WWW (Unity engine): real download of http(s) and file URLs with HttpClient in the background; isDone, text, bytes and error as in Unity.
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW : IDisposable
+	{
+		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+
+		volatile bool m_Done;
+		byte[] m_Bytes = new byte[0];
+		string m_Error;
+
+		public WWW(string url)
+		{
+			this.url = url;
+			Task.Run(() => Fetch(url));
+		}
+
+		public string url { get; private set; }
+		public bool isDone { get { return m_Done; } }
+		public float progress { get { return m_Done ? 1f : 0f; } }
+		public string error { get { return m_Done ? m_Error : null; } }
+		public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
+
+		public string text
+		{
+			get
+			{
+				if (!m_Done) return "";
+				string s = Encoding.UTF8.GetString(m_Bytes);
+				return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
+			}
+		}
+
+		void Fetch(string address)
+		{
+			try
+			{
+				Uri uri = new Uri(address);
+				if (uri.IsFile)
+				{
+					m_Bytes = File.ReadAllBytes(uri.LocalPath);
+				}
+				else if (uri.Scheme == "http" || uri.Scheme == "https")
+				{
+					using (HttpResponseMessage response = s_Client.GetAsync(uri).GetAwaiter().GetResult())
+					{
+						byte[] body = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+						if (response.IsSuccessStatusCode) m_Bytes = body;
+						else m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
+					}
+				}
+				else m_Error = "Unsupported URL scheme: " + uri.Scheme;
+			}
+			catch (Exception e)
+			{
+				m_Error = e.InnerException != null ? e.InnerException.Message : e.Message;
+			}
+			m_Done = true;
+		}
+
+		public void Dispose() { }
+	}
+}
