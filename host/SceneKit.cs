@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -62,5 +63,65 @@ public static class SceneKit
 		go.SetActive(false);
 		UnityEngine.Object.DontDestroyOnLoad(go);
 		return go;
+	}
+
+	/// <summary>A text box (CCText) showing text.</summary>
+	public static CCText Text(string name, Transform parent = null, float x = 0f, float y = 0f, string text = "")
+	{
+		CCText box = Make(name, parent, x, y).AddComponent<CCText>();
+		box.Text = text;
+		return box;
+	}
+
+	/// <summary>A silent sound of that length.</summary>
+	public static AudioClip Clip(string name, float seconds = 0.2f)
+	{
+		return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+	}
+
+	/// <summary>A box collider of that size and offset; a trigger if asked.</summary>
+	public static BoxCollider2D Box(GameObject go, float w, float h, float ox = 0f, float oy = 0f, bool trigger = false)
+	{
+		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+		box.size = new Vector2(w, h);
+		box.offset = new Vector2(ox, oy);
+		box.isTrigger = trigger;
+		return box;
+	}
+
+	/// <summary>Blank art on the object: a SpriteRenderer with a blank sprite of that size.</summary>
+	public static SpriteRenderer Art(GameObject go, float w = 1f, float h = 1f)
+	{
+		SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
+		renderer.sprite = Blank(w, h);
+		return renderer;
+	}
+
+	/// <summary>n blank sprites, for a serialized Sprite[] (flags, variants, states).</summary>
+	public static Sprite[] Blanks(int n, float w = 1f, float h = 1f)
+	{
+		Sprite[] sprites = new Sprite[n];
+		for (int i = 0; i < n; i++) sprites[i] = Blank(w, h);
+		return sprites;
+	}
+
+	/// <summary>The object and all its children on that layer.</summary>
+	public static GameObject Layer(GameObject go, int layer)
+	{
+		go.layer = layer;
+		foreach (Transform child in go.transform) Layer(child.gameObject, layer);
+		return go;
+	}
+
+	static readonly Dictionary<string, GameObject> templates = new Dictionary<string, GameObject>();
+
+	/// <summary>A prefab template, built once and kept across scene loads (built again after EngineLoop.Reset). An inactive root gives inactive copies.</summary>
+	public static GameObject Template(string key, Func<GameObject> build)
+	{
+		GameObject template;
+		if (templates.TryGetValue(key, out template) && template != null) return template;
+		template = EngineLoop.MakePrefab(build());
+		templates[key] = template;
+		return template;
 	}
 }

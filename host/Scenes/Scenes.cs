@@ -6,5 +6,8 @@ public static class Scenes
 	public static void Register()
 	{
 		EngineLoop.RegisterScene(0, "Boot", BootScene.Build);
+		EngineLoop.RegisterScene(1, "MainMenu", MainMenuScene.Build);
+		EngineLoop.RegisterScene(2, "LoadingScreen", LoadingScreenScene.Build);
+		EngineLoop.SceneResolver = LevelScene.Resolve;
 	}
 }

@@ -21,11 +21,8 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
 		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate { get; set; } = -1;
 		public static bool runInBackground { get; set; }
-		public static string dataPath { get { return System.AppContext.BaseDirectory; } }
 
 		public static string persistentDataPath
 		{
@@ -38,12 +35,8 @@ namespace UnityEngine
 			set { s_persistentDataPath = value; }
 		}
 
-		public static string temporaryCachePath { get { return persistentDataPath; } }
-
 		public static int loadedLevel { get; internal set; } = -1;
 		public static string loadedLevelName { get; internal set; } = "";
-		public static bool isLoadingLevel { get { return EngineLoop.HasPendingLoad; } }
-		public static int levelCount { get { return EngineLoop.RegisteredSceneCount; } }
 
 		public static void LoadLevel(int index) { EngineLoop.RequestLoad(index, null, null); }
 		public static void LoadLevel(string name) { EngineLoop.RequestLoad(-1, name, null); }
@@ -65,7 +58,5 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
 
 		public static void RegisterLogCallback(LogCallback handler) { s_logCallback = handler; }
-
-		public static void Quit() { Debug.Log("Application.Quit"); }
 	}
 }

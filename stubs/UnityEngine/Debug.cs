@@ -33,7 +33,7 @@ namespace UnityEngine
 			if (stackTrace == null) return "";
 			var lines = new System.Collections.Generic.List<string>();
 			foreach (string line in stackTrace.Split('\n'))
-				if (!line.Contains(" System.Reflection.") && !line.Contains(" UnityEngine.Messages.")) lines.Add(line.TrimEnd('\r'));
+				if (!line.Contains(" System.Reflection.") && !line.Contains(" InvokeStub_") && !line.Contains(" UnityEngine.Messages.")) lines.Add(line.TrimEnd('\r'));
 			return string.Join("\n", lines);
 		}
 

@@ -103,9 +103,6 @@ namespace UnityEngine
 
 		// ---- Scenes ----
 
-		internal static bool HasPendingLoad { get { return s_pendingLoad != null; } }
-		internal static int RegisteredSceneCount { get { return s_scenes.Count; } }
-
 		internal static void RequestLoad(int index, string name, AsyncOperation op)
 		{
 			Scene scene = name == null ? s_scenes.Find(s => s.index == index) : s_scenes.Find(s => s.name == name);

@@ -47,8 +47,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; private set; }
 		public static Vector3 acceleration { get; set; }
 		public static Gyroscope gyro { get { return s_gyro; } }
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool simulateMouseWithTouches { get; set; } = true;
 		public static string[] joystickNames { get; set; } = new string[0];
 		public static bool anyKey { get { return s_held.Count > 0; } }
 		public static bool anyKeyDown { get { return s_down.Count > 0; } }
@@ -66,7 +64,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return s_up.Contains(MouseBase + button); }
 		public static float GetAxis(string axisName) { float v; return s_axes.TryGetValue(axisName, out v) ? v : 0f; }
 		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-		public static void ResetInputAxes() { s_axes.Clear(); s_held.Clear(); }
 
 		// Host side: what the player does.
 		public static void SetMousePosition(Vector3 position) { mousePosition = position; }

@@ -77,7 +77,7 @@ namespace UnityEngine
 			return go;
 		}
 
-		// Engine-side components keep all their fields; scripts keep the fields Unity serializes (the rest come from their constructor).
+		// Engine-side components keep all their fields (arrays and lists copied); scripts keep the fields Unity serializes (the rest come from their constructor).
 		static void CopyComponent(Component src, Component dst, Dictionary<object, object> map)
 		{
 			Behaviour sb = src as Behaviour;
@@ -89,7 +89,8 @@ namespace UnityEngine
 				if (Serialization.IsEngineType(f.DeclaringType))
 				{
 					Object o = v as Object;
-					f.SetValue(dst, (object)o != null && map.ContainsKey(o) ? map[o] : v);
+					if ((object)o != null) f.SetValue(dst, map.ContainsKey(o) ? map[o] : v);
+					else f.SetValue(dst, v is Array || (v != null && Serialization.IsList(v.GetType())) ? CopyValue(v, map, 0) : v);
 				}
 				else if (Serialization.IsSerialized(f))
 				{

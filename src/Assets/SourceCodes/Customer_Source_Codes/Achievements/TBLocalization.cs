@@ -48,8 +48,9 @@ public class TBLocalization : MonoBehaviour
 
 	/// <summary>
 	/// Returns the string for the key (the key itself if there is none) and shows it in the target text box.
-	/// With adjust the text box keeps the layout fitting of its TBLocaleAdjust; without, the caller lays the text out.
 	/// </summary>
+	/// <param name="adjust">False when the caller adds more text to the string, so the text box is not fitted
+	/// to the locale by its TBLocaleAdjust.</param>
 	public string Get(string key, CCText target, bool adjust = true)
 	{
 		string text = Language.Get(key);

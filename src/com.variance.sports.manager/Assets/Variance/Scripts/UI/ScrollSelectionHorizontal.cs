@@ -98,6 +98,8 @@ public class ScrollSelectionHorizontal : ScrollSelection
 
         // also closes the gaps of removed items
         SetFirstItemPosition(position);
+
+        SnapIfResting();
     }
 
     protected override void MoveObjectsIfOutOfScreen()
@@ -119,6 +121,8 @@ public class ScrollSelectionHorizontal : ScrollSelection
                 selectionItems[i].transform.localPosition = position;
             }
         }
+
+        SnapIfResting();
     }
 
     protected override float InitSnap()
@@ -247,6 +251,17 @@ public class ScrollSelectionHorizontal : ScrollSelection
     }
 
     #endregion
+
+    /// <summary>
+    /// When the scrolling ran out exactly at speed zero, no snapping was started: snap to the nearest anchor.
+    /// </summary>
+    private void SnapIfResting()
+    {
+        if (!isDragged && !shouldSnap && currentMoveSpeed == 0f && Mathf.Abs(InitSnap()) > SNAP_PRECISION)
+        {
+            SnapToAnchor();
+        }
+    }
 
     /// <summary>
     /// Moves all items by the distance in local space.
