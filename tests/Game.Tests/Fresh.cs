@@ -24,7 +24,7 @@ public static class Fresh
 		Assembly tests = new Context().LoadFromAssemblyName(type.Assembly.GetName());
 		try
 		{
-			return tests.GetType(type.FullName).GetMethod(method).Invoke(null, args);
+			return tests.GetType(type.FullName).GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args);
 		}
 		catch (TargetInvocationException e)
 		{
