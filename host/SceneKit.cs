@@ -56,15 +56,6 @@ public static class SceneKit
 		return UnityEngine.Sprite.Create(w, h);
 	}
 
-	/// <summary>An inactive template object, cloned by the game with Instantiate, as a prefab would be.</summary>
-	public static GameObject Prefab(string name)
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		UnityEngine.Object.DontDestroyOnLoad(go);
-		return go;
-	}
-
 	/// <summary>A text box (CCText) showing text.</summary>
 	public static CCText Text(string name, Transform parent = null, float x = 0f, float y = 0f, string text = "")
 	{

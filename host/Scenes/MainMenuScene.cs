@@ -59,6 +59,8 @@ public static class MainMenuScene
 		controller.Set("popupGamepadInfoPrefab", MenuPopups.Info("GamepadInfo"));
 		controller.Set("popupKeyboardInfoPrefab", MenuPopups.Info("KeyboardInfo"));
 		controller.Set("popupAnalyticsPrefab", MenuPopups.Analytics());
+		controller.Set("popupCoinShopPanelPrefab", ShopScenes.CoinShop());
+		controller.Set("popupNotEnoughMoneyPrefab", ShopScenes.NotEnoughMoney());
 		controller.Set("buttonSoundPositive", SceneKit.Clip("positive"));
 		controller.Set("buttonSoundNegative", SceneKit.Clip("negative"));
 

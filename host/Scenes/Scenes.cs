@@ -8,6 +8,7 @@ public static class Scenes
 		EngineLoop.RegisterScene(0, "Boot", BootScene.Build);
 		EngineLoop.RegisterScene(1, "MainMenu", MainMenuScene.Build);
 		EngineLoop.RegisterScene(2, "LoadingScreen", LoadingScreenScene.Build);
+		EngineLoop.RegisterScene(3, "ShopPopupScreen", ShopScenes.BuildShopPopupScreen);
 		EngineLoop.SceneResolver = LevelScene.Resolve;
 	}
 }

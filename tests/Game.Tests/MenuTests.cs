@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
 using galrerel;
 using UnityEngine;
@@ -50,7 +51,8 @@ public class MenuTests
 		GameHost.Wait(1f);
 		Assert.Equal(MenuController.MenuState.MAIN, State);
 		Assert.NotNull(GameObject.Find("MainMenuPanel/ButtonPlay"));
-		Assert.True(BillingManager.Instance.IsInitialized);
+		var initialized = typeof(BillingManager).BaseType.GetProperty("IsInitialized", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.True((bool)initialized.GetValue(BillingManager.Instance));
 		Assert.Contains(GameController.instance, BillingManager.Instance.GetDelegates(null));
 	}
 
@@ -194,7 +196,7 @@ public class MenuTests
 		Fresh.Run(typeof(MenuTests), nameof(DebugBody), dir);
 		XElement save = Save(dir);
 		Assert.Equal("200", save.Element("playerSaveData").Element("coins").Value);
-		Assert.Equal("true", Setting(dir, "adsAway"));
+		Assert.Equal("true", save.Element("settingsSaveData").Attribute("adsAway").Value);
 		var unlocked = save.Element("levelSaveData").Elements()
 			.Select(l => l.Element("chapter").Value + "-" + l.Element("id").Value).ToList();
 		for (int c = 1; c <= 10; c++)

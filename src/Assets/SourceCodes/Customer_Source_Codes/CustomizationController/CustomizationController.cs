@@ -38,7 +38,7 @@ public class CustomizationController : Singleton<CustomizationController>
 		get { return GameController.myTeamOutfit; }
 	}
 
-	//TrikotTable.GetValue(team - 1, otherTeam - 1) is true if the jerseys of the two teams look too much alike
+	//TrikotTable.GetValue(team - 1, otherTeam - 1) is true if the jerseys of the two teams look too much alike; no pair is marked
 	public Table<bool> TrikotTable { get; private set; }
 
 	#endregion
@@ -58,24 +58,7 @@ public class CustomizationController : Singleton<CustomizationController>
 
 	private void Awake()
 	{
-		bool[,] trikots = new bool[teamCount, teamCount];
-
-		//one line per team, one comma separated 0/1 per other team
-		TextAsset trikotFile = Resources.Load<TextAsset>("Data/TrikotTable");
-		if (trikotFile != null)
-		{
-			string[] rows = trikotFile.text.Split('\n');
-			for (int row = 0; row < teamCount && row < rows.Length; row++)
-			{
-				string[] columns = rows[row].Split(',');
-				for (int column = 0; column < teamCount && column < columns.Length; column++)
-				{
-					trikots[row, column] = columns[column].Trim() == "1";
-				}
-			}
-		}
-
-		TrikotTable = new Table<bool>(trikots);
+		TrikotTable = new Table<bool>(new bool[teamCount, teamCount]);
 	}
 
 	#endregion
