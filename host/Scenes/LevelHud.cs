@@ -38,6 +38,7 @@ public static class LevelHud
 
 		AddVSPopup(hud.transform);
 		AddIngameMenu(hud.transform);
+		LevelShop.AddPopups(hud.GetComponentInChildren<IngameMenuController>());
 		SceneKit.Layer(hud, LevelScene.UILayer);
 	}
 
@@ -88,7 +89,7 @@ public static class LevelHud
 			button.ballPrice = prices[i];
 			button.Set("priceText", price).Set("selectedBallShopButtonSprite", SceneKit.Blank(2f, 2f)).Set("normalBallShopButtonSprite", SceneKit.Blank(2f, 2f));
 		}
-		Button<ButtonBase>("StartButtonHolder/StartButton", popup.transform, 0f, -3f);
+		Button<ButtonVSStart>("StartButtonHolder/StartButton", popup.transform, 0f, -3f).Set("ballSelection", selection.GetComponent<BallSelection>());
 		Button<ButtonBase>("LevelSelectionButtonHolder/LevelSelectionButton", popup.transform, -6f, 3.5f, 1f, 1f);
 		Button<ButtonVSSuperSonic>("ButtonHolder_ButtonSuperSonic/ButtonSuperSonic/SuperSonicTweenAnimationHolder/SuperSonicBox", popup.transform, 6f, 3.5f, 1.5f, 1f);
 	}
@@ -100,19 +101,19 @@ public static class LevelHud
 
 		GameObject pause = Panel("PauseMenuPanel", menu.transform);
 		Button<ButtonBase>("ButtonLocalHighscore/ButtonLocalHighscore", pause.transform, -4f, 2f);
-		Button<ButtonBase>("ButtonMainMenu", pause.transform, -4f, -2f);
+		Button<ButtonIngameMainMenu>("ButtonMainMenu", pause.transform, -4f, -2f);
 		Button<ButtonBase>("ButtonOptions", pause.transform, 0f, -2f);
-		Button<ButtonBase>("ButtonRestart", pause.transform, 0f, 2f);
-		Button<ButtonBase>("ButtonPlay", pause.transform, 4f, 0f);
+		Button<ButtonRestart>("ButtonRestart", pause.transform, 0f, 2f);
+		Button<ButtonPausePlay>("ButtonPlay", pause.transform, 4f, 0f);
 
 		GameObject extraTime = Panel("ExtraTimePanel", menu.transform);
-		Button<ButtonBase>("Popup/ButtonGetIt", extraTime.transform, 0f, -1f);
 		ExtraTimeController extraTimeController = extraTime.AddComponent<ExtraTimeController>();
+		Button<ButtonExtraTimeGetIt>("Popup/ButtonGetIt", extraTime.transform, 0f, -1f).Set("extraTimeController", extraTimeController);
 
 		GameObject finish = Panel("LevelFinishPanel", menu.transform);
-		Button<ButtonBase>("ButtonMainMenu", finish.transform, -4f, -3f);
-		Button<ButtonBase>("ButtonRestart", finish.transform, 0f, -3f);
-		Button<ButtonBase>("ButtonPlay", finish.transform, 4f, -3f);
+		Button<ButtonIngameMainMenu>("ButtonMainMenu", finish.transform, -4f, -3f);
+		Button<ButtonRestart>("ButtonRestart", finish.transform, 0f, -3f);
+		Button<ButtonLevelFinishPlay>("ButtonPlay", finish.transform, 4f, -3f);
 		Button<ButtonBase>("ButtonLocalHighscore/ButtonLocalHighscore", finish.transform, 6f, 3f);
 		AddCupDisplay(finish.transform);
 		SceneKit.Text("ScoreText", finish.transform, 0f, -1.5f).gameObject.AddComponent<LevelFinishScoreDisplay>();
@@ -122,8 +123,8 @@ public static class LevelHud
 		newChapter.SetActive(false);
 
 		GameObject lost = Panel("LevelLostPanel", menu.transform);
-		Button<ButtonBase>("ButtonMainMenu", lost.transform, -4f, -3f);
-		Button<ButtonBase>("ButtonRestart", lost.transform, 0f, -3f);
+		Button<ButtonIngameMainMenu>("ButtonMainMenu", lost.transform, -4f, -3f);
+		Button<ButtonRestart>("ButtonRestart", lost.transform, 0f, -3f);
 		Button<ButtonBase>("ButtonLocalHighscore/ButtonLocalHighscore", lost.transform, 6f, 3f);
 		Button<ButtonBase>("ButtonPlay", lost.transform, 4f, -3f);
 
@@ -141,14 +142,7 @@ public static class LevelHud
 				SceneKit.Make("CupDisplay", holder.transform);
 				return holder;
 			}))
-			.Set("popupHighscorePanelPrefab", SceneKit.Template("IngameHighscorePopup", () =>
-			{
-				GameObject popup = SceneKit.Make("PopupHighscore");
-				GameObject panel = SceneKit.Make("HighscorePanel", popup.transform);
-				panel.AddComponent<HighscoreController>();
-				SceneKit.Make("HighscoreScrollHolder", panel.transform);
-				return SceneKit.Layer(popup, LevelScene.UILayer);
-			}));
+			.Set("popupHighscorePanelPrefab", AchievementScenes.HighscorePopup("IngameHighscorePopup", X, Y, LevelScene.UILayer));
 	}
 
 	static GameObject Panel(string name, Transform menu)

@@ -60,6 +60,7 @@ public static class LevelScene
 		SceneKit.Make("ConfettiFX", null, GoalX, 4f);
 
 		LevelHud.Build();
+		LevelExtras.Build(Application.loadedLevelName);
 	}
 
 	// The layer names and the collision matrix of the project settings: the ball passes the bodies of players

@@ -59,6 +59,7 @@ public static class MainMenuScene
 		controller.Set("popupGamepadInfoPrefab", MenuPopups.Info("GamepadInfo"));
 		controller.Set("popupKeyboardInfoPrefab", MenuPopups.Info("KeyboardInfo"));
 		controller.Set("popupAnalyticsPrefab", MenuPopups.Analytics());
+		controller.Set("popupHighscorePanelPrefab", AchievementScenes.HighscorePopup("HighscorePopup", 0f, 0f, 0));
 		controller.Set("popupCoinShopPanelPrefab", ShopScenes.CoinShop());
 		controller.Set("popupNotEnoughMoneyPrefab", ShopScenes.NotEnoughMoney());
 		controller.Set("buttonSoundPositive", SceneKit.Clip("positive"));

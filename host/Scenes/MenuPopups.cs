@@ -60,6 +60,7 @@ public static class MenuPopups
 				SceneKit.Make("AchievementsController", persistent.transform).AddComponent<AchievementsController>();
 				SceneKit.Make("ScreenInfo", persistent.transform).AddComponent<ScreenInfo>();
 				SceneKit.Make("CustomizationController", persistent.transform).AddComponent<CustomizationController>();
+				AchievementScenes.HudDisplays(persistent.transform);
 				return persistent;
 			}),
 		};

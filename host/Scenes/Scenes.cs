@@ -9,6 +9,7 @@ public static class Scenes
 		EngineLoop.RegisterScene(1, "MainMenu", MainMenuScene.Build);
 		EngineLoop.RegisterScene(2, "LoadingScreen", LoadingScreenScene.Build);
 		EngineLoop.RegisterScene(3, "ShopPopupScreen", ShopScenes.BuildShopPopupScreen);
+		EngineLoop.RegisterScene(4, "MoreGames", ServiceScenes.BuildMoreGames);
 		EngineLoop.SceneResolver = LevelScene.Resolve;
 	}
 }

@@ -671,7 +671,7 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
     {
         int level_score;
         var all_score = 0;
-        for (var lvl = 1; lvl < instance.maxLevels;  lvl++)
+        for (var lvl = 1; lvl <= instance.maxLevels;  lvl++)
         {
             level_score = Mathf.RoundToInt(instance.GetTime(_chapter, lvl) * 100.0f);
             all_score += level_score;

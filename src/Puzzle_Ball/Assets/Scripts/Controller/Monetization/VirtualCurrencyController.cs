@@ -45,8 +45,6 @@ public class VirtualCurrencyController : MonoBehaviour,VirtualCurrencyManager.De
 
     void InitVirtualCurrencyManager()
     {
-        AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.SetBackendData(moduleIdDefaultInterstitials, "Sponsorpay.weight", weightSponsorpay.ToString());
-        AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.SetBackendData(moduleIdDefaultInterstitials, "SuperSonic.weight", weightSupersonic.ToString());
 
         AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.AddDelegate(this, null);
         AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.Init();

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonRestart : ButtonBase
+{
+	protected override void OnButtonUp()
+	{
+		SoccerUtilities.ReloadLevel();
+	}
+}

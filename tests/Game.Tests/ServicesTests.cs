@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Xml.Linq;
+using galrerel;
+using miberen;
+using UnityEngine;
+using Xunit;
+
+// A4-A8: downloadable content, analytics events, dialogs, the banner, more games and the expansion-file check.
+// Where a Dummy backend answers nothing, a watching Dummy takes its place through the plug-in registry's module
+// templates (swapped right after the boot scene registered them, before the main menu starts the managers).
+public class ServicesTests
+{
+	static string Setting(string dir, string name)
+	{
+		return XElement.Load(Path.Combine(dir, "saveData.xml")).Element("settingsSaveData").Element(name).Value;
+	}
+
+	static void Run(params string[] lines)
+	{
+		foreach (string line in lines) Assert.True(GameHost.Execute(line), line);
+	}
+
+	static List<string> Log()
+	{
+		var log = new List<string>();
+		Application.RegisterLogCallback((text, stack, type) => log.Add(type + " " + text));
+		return log;
+	}
+
+	// frames with a little real time, for the ping and the download threads
+	static void WaitFor(Func<bool> done)
+	{
+		for (int i = 0; i < 300 && !done(); i++)
+		{
+			Thread.Sleep(2);
+			GameHost.Wait(0.1f);
+		}
+		Assert.True(done());
+	}
+
+	static void Watch(Type manager, string moduleType, ModuleDescriptor.factoryFunc factory)
+	{
+		PluginRegistry.GetModuleTemplates(manager)[moduleType] = new ModuleDescriptor(moduleType, factory);
+	}
+
+	class AnalyticsWatch : AnalyticsBackendDummy
+	{
+		public static readonly List<string> Events = new List<string>();
+		public AnalyticsWatch(string id) : base(id) { }
+		public override void LogEvent(string eventName) { Events.Add(ModuleIdentifier + " " + eventName); }
+		public override void LogEventWithParameters(string category, string action, string label) { Events.Add(ModuleIdentifier + " " + category + " " + action + " " + label); }
+		public override void EnterView(string viewName) { Events.Add(ModuleIdentifier + " view " + viewName); }
+	}
+
+	class DialogWatch : DialogBackendDummy
+	{
+		public static readonly List<string> Requests = new List<string>();
+		public DialogWatch(string id) : base(id) { }
+		public override bool RequestDialog(DialogManager.RequestType requestType)
+		{
+			var texts = DialogManager.Instance.GetBackendData(ModuleIdentifier);
+			string prefix = ModuleIdentifier == "MyRateMe" ? "rateme" : "info";
+			Requests.Add(ModuleIdentifier + " " + requestType + " " + texts[prefix + ".title"]);
+			return base.RequestDialog(requestType);
+		}
+	}
+
+	// ---- A4 ----
+
+	const string Content = "<downloadable_content><interstitialInformation><show_after_level_value>3</show_after_level_value>"
+		+ "<Admob>2</Admob><ChartBoost>1</ChartBoost><AdColonyNormalModule>0</AdColonyNormalModule></interstitialInformation>"
+		+ "<offerwallInformation><Sponsorpay>3</Sponsorpay><SuperSonic>0</SuperSonic></offerwallInformation></downloadable_content>";
+
+	[Fact]
+	public void A4_ContentXmlSetsInterstitialAndOfferwall_BadOrMissingKeepsDefaults()
+	{
+		string dir = Fresh.DataDir();
+		File.WriteAllText(Path.Combine(dir, "content.xml"), Content);
+		File.WriteAllText(Path.Combine(dir, "bad.xml"), "<downloadable_content><interstitialInformation>");
+		Fresh.Run(typeof(ServicesTests), nameof(ContentGood), dir);
+		Fresh.Run(typeof(ServicesTests), nameof(ContentBad), dir, "bad.xml", "XmlException");
+		Fresh.Run(typeof(ServicesTests), nameof(ContentBad), dir, "missing.xml", "There was an error downloading the contentXml");
+	}
+
+	public static void ContentGood(string dir)
+	{
+		GameHost.Boot(dir, new Uri(Path.Combine(dir, "content.xml")).AbsoluteUri);
+		WaitFor(() => InterstitialController.instance != null && VirtualCurrencyController.instance != null);
+		Assert.Equal(3, InterstitialController.showAfterLevelValue);
+		var interstitial = InterstitialManager.Instance.GetBackendData("DefaultInterstitial");
+		Assert.Equal("2", interstitial["Admob.weight"]);
+		Assert.Equal("0", interstitial["AdColonyNormalModule.weight"]);
+		var offerwall = VirtualCurrencyManager.Instance.GetBackendData("DefaultVirtualCurrency");
+		Assert.Equal("3", offerwall["Sponsorpay.weight"]);
+		Assert.Equal("0", offerwall["SuperSonic.weight"]);
+	}
+
+	public static void ContentBad(string dir, string file, string logged)
+	{
+		List<string> log = Log();
+		GameHost.Boot(dir, new Uri(Path.Combine(dir, file)).AbsoluteUri);
+		WaitFor(() => log.Exists(line => line.Contains(logged)));
+		GameHost.Wait(1f);
+		Assert.Equal(2, InterstitialController.showAfterLevelValue);
+		Assert.Null(InterstitialController.instance);
+		Assert.Null(VirtualCurrencyController.instance);
+	}
+
+	// ---- A5 ----
+
+	[Fact]
+	public void A5_EventsReachMyAnalytics_RefusedConsentHoldsAtTheNextStart()
+	{
+		string dir = Fresh.DataDir();
+		Fresh.Run(typeof(ServicesTests), nameof(AnalyticsEvents), dir);
+		Assert.Equal("false", Setting(dir, "analyticsEnabled"));
+		Fresh.Run(typeof(ServicesTests), nameof(AnalyticsNextStart), dir);
+		Assert.Equal("0", Setting(dir, "analyticsConversionRate"));
+	}
+
+	public static void AnalyticsEvents(string dir)
+	{
+		GameHost.Boot(dir);
+		Watch(typeof(AnalyticsManager), "google", (id, type) => new AnalyticsWatch(id));
+		Run("wait 1", "click ButtonNo", "wait 1", "click DebugMoneyMaker", "click DebugMoneyMaker", "click DebugMoneyMaker",
+			"click MainMenuPanel/ButtonPlay", "wait 0.5", "click TeamSelectionPanel/ButtonPlay", "wait 1",
+			"key RightArrow", "wait 1", "click JerseySelectionPanel/ButtonPlay", "wait 0.5",
+			"click ChapterSelectionPanel/ButtonPlay", "wait 0.5", "click LevelSelectionPanel/Level1", "wait 1");
+		Assert.Contains("MyAnalytics JERSEY BOUGHT SECOND", AnalyticsWatch.Events);
+		Assert.Contains("MyAnalytics LEVEL_STARTED COMBINED CHAPTER_1_LEVEL_1", AnalyticsWatch.Events);
+	}
+
+	public static void AnalyticsNextStart(string dir)
+	{
+		GameHost.Boot(dir);
+		GameHost.Wait(1f);
+		Assert.True(GameController.instance.IsOutfitUnlocked(1, 1));
+	}
+
+	// ---- A6 ----
+
+	[Fact]
+	public void A6_InfoAndRateMeRequestsReachTheirModulesWithTheirTexts()
+	{
+		Fresh.Run(typeof(ServicesTests), nameof(Dialogs), Fresh.DataDir());
+	}
+
+	public static void Dialogs(string dir)
+	{
+		GameHost.Boot(dir);
+		Watch(typeof(DialogManager), "info", (id, type) => new InfoDialog(id, type, new DialogWatch(id)));
+		Watch(typeof(DialogManager), "rateme", (id, type) => new RateMeDialog(id, type, new DialogWatch(id)));
+		Run("wait 1", "click ButtonYes", "wait 1", "click DebugUnlockAllLevels", "click MainMenuPanel/ButtonPlay", "wait 1",
+			"click TeamSelectionPanel/ButtonPlay", "wait 1", "click JerseySelectionPanel/ButtonPlay", "wait 1",
+			"click ChapterSelectionPanel/ButtonPlay", "wait 1", "click LevelSelectionPanel/Level5", "wait 6",
+			"click VSPopup/BallSelection/BallShopButton0", "click VSPopup/BallSelection/BallShopButton0", "wait 1");
+		for (int shot = 0; shot < 4; shot++) Run("down 208 180", "move 88 180", "wait 0.2", "up 88 180", "wait 2.4");
+		// the goal; three cups: the final cup sound at 1.4 s on the finish panel, the request 2 s later
+		Run("wait 5");
+		Assert.Empty(DialogWatch.Requests);
+		Run("wait 5");
+		Assert.Equal(3, GameController.instance.GetCups(1, 5));
+		Assert.Equal(new[] { "MyRateMe DIALOG_REQUEST_TYPE_DEFAULT Rate this game" }, DialogWatch.Requests);
+		Run("key Escape", "wait 7", "key Escape", "wait 1", "key Escape", "wait 1", "key Escape", "wait 1", "key Escape", "wait 1");
+		Run("click MainMenuPanel/ButtonOptions", "wait 0.5", "click ButtonInfo", "wait 0.5");
+		Assert.Equal("MyInfoDialog DIALOG_REQUEST_TYPE_DEFAULT Info", DialogWatch.Requests[1]);
+		Assert.Equal("OK", DialogManager.Instance.GetBackendData("MyInfoDialog")["info.back.button"]);
+		Assert.Equal("Later", DialogManager.Instance.GetBackendData("MyRateMe")["rateme.later.button"]);
+	}
+}

@@ -1,0 +1,165 @@
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using galrerel;
+using miberen;
+using UnityEngine;
+using Xunit;
+using Popup = MenuControllerParent.MenuPopup;
+
+// B3-B6: jerseys, coin shop, ball shop and the shop teaser.
+public class ShopTests
+{
+	static XElement Save(string dir) { return XElement.Load(Path.Combine(dir, "saveData.xml")); }
+	static string Coins(string dir) { return Save(dir).Element("playerSaveData").Element("coins").Value; }
+	static Popup Opened { get { return MenuControllerParent.currentPopupOpened; } }
+
+	static void Run(params string[] lines)
+	{
+		foreach (string line in lines) GameHost.Execute(line);
+	}
+
+	static void BootAnswered(string dir, int moneyMakerClicks = 0)
+	{
+		GameHost.Boot(dir);
+		Run("wait 1", "click ButtonYes", "wait 1");
+		for (int i = 0; i < moneyMakerClicks; i++) Run("click DebugMoneyMaker");
+	}
+
+	static void ToLevel1()
+	{
+		Run("click MainMenuPanel/ButtonPlay", "wait 0.5", "click TeamSelectionPanel/ButtonPlay", "wait 0.5",
+			"click JerseySelectionPanel/ButtonPlay", "wait 0.5", "click ChapterSelectionPanel/ButtonPlay", "wait 0.5");
+	}
+
+	[Fact]
+	public void B3_OutfitPaidAndSaved_TooFewCoinsOpensNotEnoughMoney()
+	{
+		string dir = Fresh.DataDir();
+		Fresh.Run(typeof(ShopTests), nameof(Jerseys), dir);
+		Assert.Equal("1000", Coins(dir));
+		var team1 = Save(dir).Element("teamData").Elements().Single(t => t.Element("ID").Value == "1");
+		Assert.Equal("1", team1.Element("boughtCostumes").Elements().Single().Element("id").Value);
+	}
+
+	public static void Jerseys(string dir)
+	{
+		BootAnswered(dir, 3);
+		Assert.Equal(2000, GameController.instance.PlayerCoins);
+		Run("click MainMenuPanel/ButtonPlay", "wait 0.5", "click TeamSelectionPanel/ButtonPlay", "wait 1");
+		// the second outfit, 1000 coins: paid, and the menu goes on
+		Run("key RightArrow", "wait 1", "click JerseySelectionPanel/ButtonPlay", "wait 0.5");
+		Assert.Equal(1000, GameController.instance.PlayerCoins);
+		Assert.True(GameController.instance.IsOutfitUnlocked(1, 1));
+		Assert.Equal(MenuController.MenuState.CHAPTERSELECTION, MenuController.instance.currentMenuState);
+		// Hawaii, 3000 coins: the not-enough-money popup with its packs; its shop button opens the coin shop
+		Run("key Escape", "wait 1", "key RightArrow", "wait 1", "click JerseySelectionPanel/ButtonPlay", "wait 1");
+		Assert.Equal(Popup.NOTENOUGHMONEY, Opened);
+		Assert.Equal(MenuController.MenuState.JERSEYSELECTION, MenuController.instance.currentMenuState);
+		Assert.NotNull(GameObject.Find("NotEnoughMoney(Clone)/ButtonHolder/ButtonLeft/free"));
+		Assert.NotNull(GameObject.Find("NotEnoughMoney(Clone)/ButtonHolder/Package5000/ButtonRight"));
+		Run("click NotEnoughMoney(Clone)/ButtonHolder/ButtonShop", "wait 1");
+		Assert.Equal(Popup.COINSHOP, Opened);
+		Assert.Equal(1000, GameController.instance.PlayerCoins);
+	}
+
+	[Fact]
+	public void B4_DummyLeavesPackUnpaid_DeliveredPurchaseGrants_LikeUsOnce()
+	{
+		string dir = Fresh.DataDir();
+		Fresh.Run(typeof(ShopTests), nameof(CoinShop), dir);
+		Assert.Equal("2800", Coins(dir));
+		Assert.Equal("true", Save(dir).Element("settingsSaveData").Element("likedUs").Value);
+		Assert.Equal("true", Save(dir).Element("settingsSaveData").Attribute("adsAway").Value);
+	}
+
+	public static void CoinShop(string dir)
+	{
+		BootAnswered(dir);
+		int failures = 0;
+		GameController.BillingOnPurchaseFailure += () => failures++;
+		SpinnerDisplayLoading spinner = GameController.instance.GetComponentInChildren<SpinnerDisplayLoading>(true);
+		Run("click CoinPlus", "wait 0.5");
+		Assert.Equal(Popup.COINSHOP, Opened);
+		ScrollSelectionCoinShop shop = ScrollSelectionCoinShop.instance;
+		Assert.Equal("2", shop.selectedItem.GetComponent<SwipeSelectionItem>().GetItemId());
+		// the 5000 pack: the Dummy answers failed, no coins, the spinner is off
+		Run("click CoinShop(Clone)/ScrollSelection", "wait 0.5");
+		Assert.Equal(1, failures);
+		Assert.False(spinner.gameObject.activeSelf);
+		Assert.Equal(0, GameController.instance.PlayerCoins);
+		// like us: +100 once, and the item is gone
+		int items = shop.countItems;
+		Run("key RightArrow", "wait 1", "key RightArrow", "wait 1", "click CoinShop(Clone)/ScrollSelection", "wait 0.5");
+		Assert.Equal(100, GameController.instance.PlayerCoins);
+		Assert.Equal(items - 1, shop.countItems);
+		// a completed purchase, as a store would deliver it
+		NativeMessageHandler.CreateMessage(BillingManager.Instance, (int)BillingConnector.CallbackMethods.CALLBACK_FIRE_ON_COMPLETE_TRANSACTION, "MyBillingModule", "com.hg.spsfootball.coinpackage02");
+		NativeMessageHandler.CreateMessage(BillingManager.Instance, (int)BillingConnector.CallbackMethods.CALLBACK_FIRE_ON_COMPLETE_TRANSACTION, "MyBillingModule", "com.hg.spsfootball.removeads");
+		Run("wait 0.5");
+		Assert.Equal(2800, GameController.instance.PlayerCoins);
+		Assert.True(GameController.adsAway);
+	}
+
+	[Fact]
+	public void B5_BallFreeFirstTime_PricedAfter_ReachesTheBall_TooFewCoinsOpensNotEnoughMoney()
+	{
+		string dir = Fresh.DataDir();
+		// the money maker's 200 coins are saved with the ball
+		Assert.Equal("free", (string)Fresh.Run(typeof(ShopTests), nameof(Ball), dir, 2));
+		Assert.Equal("200", Coins(dir));
+		Assert.Equal("150", (string)Fresh.Run(typeof(ShopTests), nameof(Ball), dir, 0));
+		Assert.Equal("50", Coins(dir));
+		Fresh.Run(typeof(ShopTests), nameof(BallTooFewCoins), dir);
+		Assert.Equal("50", Coins(dir));
+	}
+
+	public static string Ball(string dir, int moneyMakerClicks)
+	{
+		BootAnswered(dir, moneyMakerClicks);
+		ToLevel1();
+		Run("click LevelSelectionPanel/Level1", "wait 2");
+		string price = GameObject.Find("VSPopup/BallSelection/BallShopButton1/PriceText").GetComponent<CCText>().Text;
+		Run("click VSPopup/BallSelection/BallShopButton1", "click VSPopup/BallSelection/BallShopButton1", "wait 1");
+		Assert.Equal(BallType.TIME, LevelController.instance.ball.ballType);
+		Assert.True(GameController.WasBallAlreadyUsed((int)BallType.TIME));
+		return price == "150" ? price : "free";
+	}
+
+	public static void BallTooFewCoins(string dir)
+	{
+		BootAnswered(dir);
+		ToLevel1();
+		Run("click LevelSelectionPanel/Level1", "wait 2", "click VSPopup/BallSelection/BallShopButton1", "click VSPopup/BallSelection/BallShopButton1", "wait 1");
+		Assert.Equal(Popup.NOTENOUGHMONEY, Opened);
+		Assert.Equal(BallType.NORMAL, LevelController.instance.ball.ballType);
+		Run("click NotEnoughMoney(Clone)/ButtonHolder/ButtonShop", "wait 1");
+		Assert.Equal(Popup.COINSHOP, Opened);
+	}
+
+	[Fact]
+	public void B6_TeaserAfterFiveLevels_DeclineGoesOn()
+	{
+		Fresh.Run(typeof(ShopTests), nameof(Teaser), Fresh.DataDir());
+	}
+
+	public static void Teaser(string dir)
+	{
+		BootAnswered(dir);
+		ToLevel1();
+		for (int level = 1; level <= 5; level++)
+		{
+			Run("click LevelSelectionPanel/Level1", level == 1 ? "wait 2" : "wait 6",
+				"click VSPopup/BallSelection/BallShopButton0", "click VSPopup/BallSelection/BallShopButton0", "wait 1");
+			foreach (string wait in new[] { "wait 1.5", "wait 2.5", "wait 1.9", "wait 10" })
+				Run("down 208 180", "move 88 180", "wait 0.2", "up 88 180", wait);
+			Assert.Equal(level, GameController.instance.levelPlayedSinceLastShopScreen);
+			Run("key Escape", "wait 7");
+		}
+		Assert.Equal("ShopPopupScreen", Application.loadedLevelName);
+		Assert.Equal(0, GameController.instance.levelPlayedSinceLastShopScreen);
+		Assert.Equal(1000, Object.FindObjectOfType<PopupShopTeaser>().outfitPrice);
+		Run("key Escape", "wait 7");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+	}
+}
