@@ -16,6 +16,10 @@ public static class LevelExtras
 				TutorialPopup();
 				SceneKit.Make("Tutorial_4").AddComponent<Tutorial_4>();
 				PowerUp("PowerUpDestruction", global::PowerUp.PowerUpType.T_POWERUP_DESTRUCTION, 5.5f, 0.4f);
+				CircleCollider2D coin = Art("Coin", 0.5f, 0.5f, null, 4.8f, 0.4f).AddComponent<CircleCollider2D>();
+				coin.radius = 0.25f;
+				coin.isTrigger = true;
+				coin.gameObject.AddComponent<Coin>();
 				Mascot mascot = AddEnemy<Mascot>("Mascot", 1f, 0.8f, 1.6f);
 				mascot.transform.FindChild("PlayerHolder").gameObject.AddComponent<MascotAnimationController>().Set("attachedMascot", mascot);
 				break;

@@ -100,7 +100,7 @@ public static class LevelHud
 		GameObject menu = SceneKit.Make("IngameMenu", hud);
 
 		GameObject pause = Panel("PauseMenuPanel", menu.transform);
-		Button<ButtonBase>("ButtonLocalHighscore/ButtonLocalHighscore", pause.transform, -4f, 2f);
+		Button<ButtonLocalHighscore>("ButtonLocalHighscore/ButtonLocalHighscore", pause.transform, -4f, 2f);
 		Button<ButtonIngameMainMenu>("ButtonMainMenu", pause.transform, -4f, -2f);
 		Button<ButtonBase>("ButtonOptions", pause.transform, 0f, -2f);
 		Button<ButtonRestart>("ButtonRestart", pause.transform, 0f, 2f);
@@ -114,7 +114,7 @@ public static class LevelHud
 		Button<ButtonIngameMainMenu>("ButtonMainMenu", finish.transform, -4f, -3f);
 		Button<ButtonRestart>("ButtonRestart", finish.transform, 0f, -3f);
 		Button<ButtonLevelFinishPlay>("ButtonPlay", finish.transform, 4f, -3f);
-		Button<ButtonBase>("ButtonLocalHighscore/ButtonLocalHighscore", finish.transform, 6f, 3f);
+		Button<ButtonLocalHighscore>("ButtonLocalHighscore/ButtonLocalHighscore", finish.transform, 6f, 3f);
 		AddCupDisplay(finish.transform);
 		SceneKit.Text("ScoreText", finish.transform, 0f, -1.5f).gameObject.AddComponent<LevelFinishScoreDisplay>();
 		GameObject newRecord = SceneKit.Make("NewRecord", finish.transform, 4f, 1f);
@@ -125,7 +125,7 @@ public static class LevelHud
 		GameObject lost = Panel("LevelLostPanel", menu.transform);
 		Button<ButtonIngameMainMenu>("ButtonMainMenu", lost.transform, -4f, -3f);
 		Button<ButtonRestart>("ButtonRestart", lost.transform, 0f, -3f);
-		Button<ButtonBase>("ButtonLocalHighscore/ButtonLocalHighscore", lost.transform, 6f, 3f);
+		Button<ButtonLocalHighscore>("ButtonLocalHighscore/ButtonLocalHighscore", lost.transform, 6f, 3f);
 		Button<ButtonBase>("ButtonPlay", lost.transform, 4f, -3f);
 
 		menu.AddComponent<IngameMenuController>()

@@ -1,7 +1,7 @@
 using UnityEngine;
 
-// "MoreGames": the more-games screen of the maker's framework. MoregamesController answers Back or Enter as the
-// play button; GameController then loads the scene after this one in the build.
+// "MoreGames": the more-games screen of the maker's framework (nothing in the game loads it by name). MoregamesController
+// takes Back or Enter as the play button, as MoreGamesManager's answer does; GameController then loads the next build index.
 public static class ServiceScenes
 {
 	public static void BuildMoreGames()

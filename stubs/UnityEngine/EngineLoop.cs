@@ -25,6 +25,8 @@ namespace UnityEngine
 
 		public static int frameCount { get { return Time.frameCount; } }
 
+		static float s_fixedSteps;
+
 		public static void RegisterScene(int buildIndex, string name, Action build)
 		{
 			s_scenes.RemoveAll(s => s.index == buildIndex || s.name == name);
@@ -64,7 +66,9 @@ namespace UnityEngine
 		{
 			ProcessLoad();
 			RunStarts();
-			if (Time.timeScale > 0f) SendToAll("FixedUpdate");
+			// FixedUpdate follows scaled time: one call for each fixed step that scaled time has covered
+			s_fixedSteps += Time.timeScale;
+			for (; s_fixedSteps >= 1f; s_fixedSteps -= 1f) SendToAll("FixedUpdate");
 			Physics2D.Simulate(Time.fixedDeltaTime);
 			MousePicking();
 			SendToAll("Update");
@@ -78,6 +82,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			s_fixedSteps = 0f;
 			s_pendingLoad = null;
 			s_coroutines.Clear();
 			s_invokes.Clear();

@@ -42,12 +42,10 @@ public class AchievementTests
 		Assert.Equal(IngameMenuController.IngameMenuState.FINISH, IngameMenuController.currentIngameMenuState);
 	}
 
-	// The gamepad's highscore button (Action3) on the finish panel opens the highscore popup.
+	// The finish panel's highscore button opens the highscore popup.
 	static Transform OpenHighscorePopup()
 	{
-		InControl.InputManager.ActiveDevice.Action3.SetPressed(true);
-		GameHost.Wait(0.1f);
-		InControl.InputManager.ActiveDevice.Action3.SetPressed(false);
+		Assert.True(GameHost.Click("LevelFinishPanel/ButtonLocalHighscore/ButtonLocalHighscore"));
 		GameHost.Wait(0.5f);
 		Assert.Equal(MenuControllerParent.MenuPopup.HIGHSCORE, MenuControllerParent.currentPopupOpened);
 		return MenuControllerParent.currentMenuController.GetPopupInstance(MenuControllerParent.MenuPopup.HIGHSCORE).transform;

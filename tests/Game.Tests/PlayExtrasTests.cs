@@ -53,20 +53,19 @@ public class PlayExtrasTests
 		Assert.Equal(1, TutorialController.GetTimesShowed("Tutorial_4"));
 		RunTo("3:");
 		Assert.Equal(2, (int)UnityEngine.Object.FindObjectOfType<EnemyHeavy>().Get("hitPoints"));
-		// the level's coin counter, as the coin pickup (missing in the source) would raise it
-		LC.AddCoin();
+		// the pass picked up the coin on its way
+		Assert.False(GameObject.Find("Coin"));
 		int coins = GameController.instance.PlayerCoins;
 		RunTo("then the pan");
 		Assert.Null(UnityEngine.Object.FindObjectOfType<EnemyHeavy>());
 		Assert.Equal(LevelState.GOAL, LevelController.CurrentState);
 		Assert.True(CameraOn<GoalCamera>());
-		RunTo("the power-up ran out");
+		RunTo("back to");
 		Assert.True(CameraOn<PanCamera>());
 		Assert.Equal(IngameMenuController.IngameMenuState.FINISH, IngameMenuController.currentIngameMenuState);
 		Assert.Equal(coins + 1, GameController.instance.PlayerCoins);
 		Assert.Contains("<coins>" + (coins + 1) + "</coins>", File.ReadAllText(Path.Combine(dir, "saveData.xml")));
 		Assert.True(UnityEngine.Object.FindObjectOfType<Mascot>().isStunned);
-		RunTo("back to");
 		Assert.Equal(PowerUp.PowerUpType.T_POWERUP_NONE, LC.ball.powerupType);
 		Assert.Null(GameObject.Find("PowerUpDestruction"));
 	}

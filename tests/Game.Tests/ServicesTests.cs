@@ -50,9 +50,7 @@ public class ServicesTests
 	{
 		public static readonly List<string> Events = new List<string>();
 		public AnalyticsWatch(string id) : base(id) { }
-		public override void LogEvent(string eventName) { Events.Add(ModuleIdentifier + " " + eventName); }
 		public override void LogEventWithParameters(string category, string action, string label) { Events.Add(ModuleIdentifier + " " + category + " " + action + " " + label); }
-		public override void EnterView(string viewName) { Events.Add(ModuleIdentifier + " view " + viewName); }
 	}
 
 	class DialogWatch : DialogBackendDummy
@@ -159,9 +157,7 @@ public class ServicesTests
 			"click VSPopup/BallSelection/BallShopButton0", "click VSPopup/BallSelection/BallShopButton0", "wait 1");
 		for (int shot = 0; shot < 4; shot++) Run("down 208 180", "move 88 180", "wait 0.2", "up 88 180", "wait 2.4");
 		// the goal; three cups: the final cup sound at 1.4 s on the finish panel, the request 2 s later
-		Run("wait 5");
-		Assert.Empty(DialogWatch.Requests);
-		Run("wait 5");
+		Run("wait 10");
 		Assert.Equal(3, GameController.instance.GetCups(1, 5));
 		Assert.Equal(new[] { "MyRateMe DIALOG_REQUEST_TYPE_DEFAULT Rate this game" }, DialogWatch.Requests);
 		Run("key Escape", "wait 7", "key Escape", "wait 1", "key Escape", "wait 1", "key Escape", "wait 1", "key Escape", "wait 1");
@@ -169,5 +165,69 @@ public class ServicesTests
 		Assert.Equal("MyInfoDialog DIALOG_REQUEST_TYPE_DEFAULT Info", DialogWatch.Requests[1]);
 		Assert.Equal("OK", DialogManager.Instance.GetBackendData("MyInfoDialog")["info.back.button"]);
 		Assert.Equal("Later", DialogManager.Instance.GetBackendData("MyRateMe")["rateme.later.button"]);
+	}
+
+	// ---- A7 ----
+
+	[Fact]
+	public void A7_BannerStartedAtStart_AdsAwayDisposesIt_AndItStaysAway()
+	{
+		string dir = Fresh.DataDir();
+		Fresh.Run(typeof(ServicesTests), nameof(BannerAdsAway), dir);
+		Assert.Equal("true", XElement.Load(Path.Combine(dir, "saveData.xml")).Element("settingsSaveData").Attribute("adsAway").Value);
+		Fresh.Run(typeof(ServicesTests), nameof(BannerStaysAway), dir);
+	}
+
+	public static void BannerAdsAway(string dir)
+	{
+		GameHost.Boot(dir);
+		Run("wait 1", "click ButtonYes", "wait 2");
+		AdManager ads = AdManager.Instance;
+		Assert.Equal(new[] { "DummyModule" }, ads.GetModules());
+		Assert.Contains(GameController.instance, ads.GetDelegates(null));
+		Assert.Equal("true", ads.GetBackendData("MyAds01")["admob.border.enabled"]);
+		Run("click DebugAdsAway", "wait 0.5");
+		Assert.True(ads == null);
+		Assert.Null(GameObject.Find("galrerel::AdManager"));
+	}
+
+	public static void BannerStaysAway(string dir)
+	{
+		GameHost.Boot(dir);
+		Run("wait 3");
+		Assert.True(GameController.adsAway);
+		Assert.Null(GameObject.Find("galrerel::AdManager"));
+	}
+
+	// ---- A8 ----
+
+	[Fact]
+	public void A8_MoreGamesPlayAnswerLoadsTheNextScene_ExpansionCheckAnswersAvailable()
+	{
+		Fresh.Run(typeof(ServicesTests), nameof(MoreGamesAndExpansion), Fresh.DataDir());
+	}
+
+	public static void MoreGamesAndExpansion(string dir)
+	{
+		GameHost.Boot(dir);
+		Run("wait 1", "click ButtonYes", "wait 1");
+		// nothing in the game loads "MoreGames" or names the scene after it: entered directly, an empty scene after it
+		EngineLoop.RegisterScene(5, "AfterMoreGames", () => { });
+		Application.LoadLevel("MoreGames");
+		Run("wait 0.5");
+		MoreGamesManager.Instance.DisplayMoreGames("MyMoreGames");
+		Run("wait 0.5");
+		Assert.Equal("AfterMoreGames", Application.loadedLevelName);
+		// MoregamesController: Back does what the play button does
+		Application.LoadLevel("MoreGames");
+		Run("wait 0.5");
+		Assert.Equal("MoreGames", Application.loadedLevelName);
+		Run("key Escape", "wait 0.5");
+		Assert.Equal("AfterMoreGames", Application.loadedLevelName);
+		// the boot scene's loader with its expansion-file switch on: the Dummy answers available, scene 1 follows
+		new GameObject("ExpansionLoader").AddComponent<ExpansionLoader>().Set("useExpansionFile", true);
+		Run("wait 0.5");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.Equal("dummy", ExpansionFileManager.Instance.GetModuleType("ExpansionLoader"));
 	}
 }

@@ -15,5 +15,10 @@ public static class BackendInit
         MoreGamesManager.Instance.Init();
 
         AnalyticsManager.Instance.Init();
+
+        if (!GameController.adsAway)
+        {
+            GameController.InitAd();
+        }
     }
 }

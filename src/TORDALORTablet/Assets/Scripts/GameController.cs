@@ -1414,7 +1414,7 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
         {
             instance.adHeight = AdManager.Instance.GetAdDimension(null).y;
             instance.CheckAllCamsForAds();
-            OnResize();
+            if (OnResize != null) OnResize();
             if (NormalCamera.instance != null)
             {
                 NormalCamera.ApplyNewScreenBorders();

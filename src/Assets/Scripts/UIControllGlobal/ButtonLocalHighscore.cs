@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonLocalHighscore : ButtonBase
+{
+	protected override void OnButtonUp()
+	{
+		IngameMenuController.instance.ShowPopup(MenuControllerParent.MenuPopup.HIGHSCORE, true);
+	}
+}
