@@ -1116,7 +1116,7 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
 
     public bool GetAdsAwayStatus()
     {
-        return true;
+        return adsAway;
     }
 
     public bool GetLikedUsStatus
