@@ -1,4 +1,4 @@
-// Stand-in for InControl (InputManager, InputDevice, InputControl, TwoAxisInputControl): one device whose controls read 0 / not pressed unless the host sets them with SetValue; WasPressed/WasReleased hold for the first frame that reads them after a change.
+// Stand-in for InControl (InputManager, InputDevice, InputControl, TwoAxisInputControl): one device whose controls read 0 / not pressed; WasPressed/WasReleased hold for the first frame that reads them after a change.
 using UnityEngine;
 
 namespace InControl
@@ -12,13 +12,8 @@ namespace InControl
 	{
 		public InputDevice(string name)
 		{
-			Name = name;
 			LeftStick = new TwoAxisInputControl(LeftStickX, LeftStickY);
-			RightStick = new TwoAxisInputControl(RightStickX, RightStickY);
-			DPad = new TwoAxisInputControl(DPadX, DPadY);
 		}
-
-		public string Name { get; private set; }
 
 		public InputControl Action1 { get; } = new InputControl();
 		public InputControl Action2 { get; } = new InputControl();
@@ -32,12 +27,8 @@ namespace InControl
 		public InputControl LeftStickY { get; } = new InputControl();
 		public InputControl RightStickX { get; } = new InputControl();
 		public InputControl RightStickY { get; } = new InputControl();
-		public InputControl DPadX { get; } = new InputControl();
-		public InputControl DPadY { get; } = new InputControl();
 
 		public TwoAxisInputControl LeftStick { get; private set; }
-		public TwoAxisInputControl RightStick { get; private set; }
-		public TwoAxisInputControl DPad { get; private set; }
 	}
 
 	public class InputControl
@@ -49,21 +40,8 @@ namespace InControl
 
 		public float Value { get { return m_Value; } }
 		public bool IsPressed { get { return m_Value != 0f; } }
-		public bool State { get { return IsPressed; } }
 		public bool WasPressed { get { return Edge() && IsPressed && !m_LastState; } }
 		public bool WasReleased { get { return Edge() && !IsPressed && m_LastState; } }
-		public bool HasChanged { get { return Edge(); } }
-
-		// Set by the host (a test or a script): the control's new value.
-		public void SetValue(float value)
-		{
-			if (!m_Changed || m_EdgeFrame >= 0) m_LastState = IsPressed;
-			m_Value = value;
-			m_Changed = true;
-			m_EdgeFrame = -1;
-		}
-
-		public void SetPressed(bool pressed) { SetValue(pressed ? 1f : 0f); }
 
 		bool Edge()
 		{
@@ -75,7 +53,6 @@ namespace InControl
 		}
 
 		public static implicit operator bool(InputControl control) { return control.IsPressed; }
-		public static implicit operator float(InputControl control) { return control.Value; }
 	}
 
 	public class TwoAxisInputControl
@@ -84,13 +61,6 @@ namespace InControl
 
 		public TwoAxisInputControl(InputControl x, InputControl y) { m_X = x; m_Y = y; }
 
-		public float X { get { return m_X.Value; } }
-		public float Y { get { return m_Y.Value; } }
 		public Vector2 Vector { get { return new Vector2(m_X.Value, m_Y.Value); } }
-		public Vector2 Value { get { return Vector; } }
-		public bool IsPressed { get { return m_X.IsPressed || m_Y.IsPressed; } }
-
-		public static implicit operator bool(TwoAxisInputControl control) { return control.IsPressed; }
-		public static implicit operator Vector2(TwoAxisInputControl control) { return control.Vector; }
 	}
 }

@@ -15,14 +15,10 @@ public class EventDelegate
 
 	public bool oneShot = false;
 
-	public EventDelegate() { }
 	public EventDelegate(Callback call) { Set(call); }
 	public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
 
-	public MonoBehaviour target { get { return mTarget; } set { mTarget = value; mCachedCallback = null; } }
-	public string methodName { get { return mMethodName; } set { mMethodName = value; mCachedCallback = null; } }
 	public bool isValid { get { return mCachedCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); } }
-	public bool isEnabled { get { return mCachedCallback != null || (mTarget != null && mTarget.enabled); } }
 
 	public void Set(Callback call)
 	{
@@ -51,13 +47,6 @@ public class EventDelegate
 		if (mCachedCallback == null) return false;
 		mCachedCallback();
 		return true;
-	}
-
-	public void Clear()
-	{
-		mTarget = null;
-		mMethodName = null;
-		mCachedCallback = null;
 	}
 
 	public override bool Equals(object obj)
@@ -94,12 +83,6 @@ public class EventDelegate
 		}
 	}
 
-	public static bool IsValid(List<EventDelegate> list)
-	{
-		if (list != null) foreach (EventDelegate del in list) if (del != null && del.isValid) return true;
-		return false;
-	}
-
 	public static EventDelegate Set(List<EventDelegate> list, Callback callback)
 	{
 		if (list == null) return null;
@@ -107,13 +90,6 @@ public class EventDelegate
 		list.Clear();
 		list.Add(del);
 		return del;
-	}
-
-	public static void Set(List<EventDelegate> list, EventDelegate del)
-	{
-		if (list == null) return;
-		list.Clear();
-		list.Add(del);
 	}
 
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
@@ -128,8 +104,6 @@ public class EventDelegate
 		return del;
 	}
 
-	public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev.oneShot); }
-
 	public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
 	{
 		if (list == null) return;
@@ -138,25 +112,5 @@ public class EventDelegate
 		copy.mCachedCallback = ev.mCachedCallback;
 		copy.oneShot = oneShot;
 		list.Add(copy);
-	}
-
-	public static bool Remove(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; i++)
-		{
-			if (list[i] != null && list[i].Equals(callback)) { list.RemoveAt(i); return true; }
-		}
-		return false;
-	}
-
-	public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; i++)
-		{
-			if (list[i] != null && list[i].Equals(ev)) { list.RemoveAt(i); return true; }
-		}
-		return false;
 	}
 }

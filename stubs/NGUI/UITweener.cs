@@ -35,8 +35,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
 	// Each tween owns its list, a clone made by Instantiate too (the engine copies this component's fields as they are).
 	protected virtual void Awake() { onFinished = new List<EventDelegate>(onFinished); }
 
@@ -96,9 +94,7 @@ public abstract class UITweener : MonoBehaviour
 	}
 
 	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-	public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
 	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-	public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
 
 	public void RemoveOnFinished(EventDelegate del)
 	{
@@ -121,13 +117,6 @@ public abstract class UITweener : MonoBehaviour
 			mStarted = false;
 		}
 		Update();
-	}
-
-	public void Toggle()
-	{
-		if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
-		else mAmountPerDelta = Mathf.Abs(amountPerDelta);
-		enabled = true;
 	}
 
 	public void ResetToBeginning()

@@ -5,29 +5,15 @@ namespace UnityEngine
 {
 	public struct jvalue
 	{
-		public bool z;
-		public sbyte b;
-		public char c;
-		public short s;
-		public int i;
-		public long j;
-		public float f;
-		public double d;
-		public IntPtr l;
 	}
 
 	public class AndroidJavaObject : IDisposable
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
 
-		public void Call(string methodName, params object[] args) { }
 		public T Call<T>(string methodName, params object[] args) { return default(T); }
 		public void CallStatic(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-		public T Get<T>(string fieldName) { return default(T); }
-		public void Set<T>(string fieldName, T val) { }
-		public T GetStatic<T>(string fieldName) { return default(T); }
-		public void SetStatic<T>(string fieldName, T val) { }
 		public IntPtr GetRawObject() { return IntPtr.Zero; }
 		public IntPtr GetRawClass() { return IntPtr.Zero; }
 		public void Dispose() { }
@@ -42,25 +28,18 @@ namespace UnityEngine
 	{
 		public readonly AndroidJavaClass javaInterface;
 
-		public AndroidJavaProxy(string javaInterface) : this(new AndroidJavaClass(javaInterface)) { }
 		public AndroidJavaProxy(AndroidJavaClass javaInterface) { this.javaInterface = javaInterface; }
-
-		public virtual AndroidJavaObject Invoke(string methodName, object[] args) { return null; }
 	}
 
 	public static class AndroidJNI
 	{
 		public static IntPtr CallObjectMethod(IntPtr obj, IntPtr methodID, jvalue[] args) { return IntPtr.Zero; }
-		public static void CallVoidMethod(IntPtr obj, IntPtr methodID, jvalue[] args) { }
-		public static IntPtr FindClass(string name) { return IntPtr.Zero; }
-		public static void DeleteLocalRef(IntPtr obj) { }
 	}
 
 	public static class AndroidJNIHelper
 	{
 		public static IntPtr GetMethodID(IntPtr javaClass, string methodName, string signature = "", bool isStatic = false) { return IntPtr.Zero; }
 		public static jvalue[] CreateJNIArgArray(object[] args) { return new jvalue[args != null ? args.Length : 0]; }
-		public static void DeleteJNIArgArray(object[] args, jvalue[] jniArgs) { }
 		public static ArrayType ConvertFromJNIArray<ArrayType>(IntPtr array) { return default(ArrayType); }
 	}
 }

@@ -21,25 +21,11 @@ namespace UnityEngine
 		Keyframe[] m_Keys;
 
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-		public AnimationCurve() : this(new Keyframe[0]) { }
 
 		public Keyframe[] keys
 		{
 			get { return (Keyframe[])m_Keys.Clone(); }
 			set { m_Keys = value == null ? new Keyframe[0] : (Keyframe[])value.Clone(); Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time)); }
-		}
-
-		public int length { get { return m_Keys.Length; } }
-		public Keyframe this[int index] { get { return m_Keys[index]; } }
-
-		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-
-		public int AddKey(Keyframe key)
-		{
-			var list = new System.Collections.Generic.List<Keyframe>(m_Keys);
-			list.Add(key);
-			keys = list.ToArray();
-			return Array.FindIndex(m_Keys, k => k.time == key.time);
 		}
 
 		public float Evaluate(float time)
@@ -60,17 +46,6 @@ namespace UnityEngine
 				return h00 * a.value + h10 * dt * a.outTangent + h01 * b.value + h11 * dt * b.inTangent;
 			}
 			return last.value;
-		}
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
 		}
 	}
 }

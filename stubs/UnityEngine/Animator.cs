@@ -6,27 +6,11 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		public int nameHash { get; internal set; }
-		public int fullPathHash { get { return nameHash; } }
-		public int shortNameHash { get; internal set; }
-		public int tagHash { get; internal set; }
-		public float normalizedTime { get; internal set; }
-		public float length { get; internal set; }
-		public float speed { get; internal set; }
-		public bool loop { get; internal set; }
-
-		public bool IsName(string name) { int h = Animator.StringToHash(name); return h == nameHash || h == shortNameHash; }
-		public bool IsTag(string tag) { return Animator.StringToHash(tag) == tagHash; }
 	}
 
 	public struct AnimatorTransitionInfo
 	{
 		public int nameHash { get; internal set; }
-		public int fullPathHash { get { return nameHash; } }
-		public int userNameHash { get; internal set; }
-		public float normalizedTime { get; internal set; }
-
-		public bool IsName(string name) { return Animator.StringToHash(name) == nameHash; }
-		public bool IsUserName(string name) { return Animator.StringToHash(name) == userNameHash; }
 	}
 
 	public class Animator : Behaviour
@@ -41,7 +25,6 @@ namespace UnityEngine
 		Parameters m_Parameters;
 
 		public float speed { get; set; } = 1f;
-		public bool applyRootMotion { get; set; }
 
 		Dictionary<int, double> Values
 		{
@@ -66,8 +49,6 @@ namespace UnityEngine
 		public bool GetBool(int id) { return Get(id) != 0.0; }
 		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
 		public void SetFloat(int id, float value) { Values[id] = value; }
-		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-		public float GetFloat(int id) { return (float)Get(id); }
 		public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
 		public void SetInteger(int id, int value) { Values[id] = value; }
 		public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
@@ -78,13 +59,9 @@ namespace UnityEngine
 		public void ResetTrigger(int id) { Values[id] = 0f; }
 
 		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
-		public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
-		public void CrossFade(string stateName, float transitionDuration, int layer = -1) { }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return new AnimatorTransitionInfo(); }
-		public bool IsInTransition(int layerIndex) { return false; }
 
 		// CRC-32 of the name, as Unity computes it; never 0.
 		public static int StringToHash(string name)

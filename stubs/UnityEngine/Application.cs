@@ -5,9 +5,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
-		WindowsEditor = 7, IPhonePlayer = 8, XBOX360 = 10, PS3 = 9, Android = 11, LinuxPlayer = 13, LinuxEditor = 16,
-		WebGLPlayer = 17, WSAPlayerX86 = 18, WSAPlayerX64 = 19, WSAPlayerARM = 20, PS4 = 25, XboxOne = 27, tvOS = 31
+		WindowsPlayer = 2, IPhonePlayer = 8, XBOX360 = 10, Android = 11, XboxOne = 27
 	}
 
 	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
@@ -20,7 +18,6 @@ namespace UnityEngine
 		internal static LogCallback s_logCallback;
 
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
-		public static bool isEditor { get { return false; } }
 		public static int targetFrameRate { get; set; } = -1;
 		public static bool runInBackground { get; set; }
 
@@ -40,13 +37,6 @@ namespace UnityEngine
 
 		public static void LoadLevel(int index) { EngineLoop.RequestLoad(index, null, null); }
 		public static void LoadLevel(string name) { EngineLoop.RequestLoad(-1, name, null); }
-
-		public static AsyncOperation LoadLevelAsync(int index)
-		{
-			AsyncOperation op = new AsyncOperation();
-			EngineLoop.RequestLoad(index, null, op);
-			return op;
-		}
 
 		public static AsyncOperation LoadLevelAsync(string name)
 		{

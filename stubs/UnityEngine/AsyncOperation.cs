@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AsyncOperation, YieldInstruction, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate, Coroutine (Unity engine): real yield markers that MonoBehaviour coroutines wait on.
+// Stand-in for UnityEngine.AsyncOperation, YieldInstruction, WaitForSeconds, Coroutine (Unity engine): real yield markers that MonoBehaviour coroutines wait on.
 using System.Collections;
 
 namespace UnityEngine
@@ -8,9 +8,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; private set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 
 		internal void Complete() { isDone = true; }
 	}
@@ -20,10 +17,6 @@ namespace UnityEngine
 		internal float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, Depth = 3 }
 
 	public sealed class Camera : Behaviour
 	{
@@ -25,8 +25,6 @@ namespace UnityEngine
 			get { return m_aspect > 0f ? m_aspect : (pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f); }
 			set { m_aspect = value; }
 		}
-
-		public void ResetAspect() { m_aspect = -1f; }
 
 		public Rect pixelRect { get { Rect r = rect; return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height); } }
 		public int pixelWidth { get { return (int)pixelRect.width; } }
@@ -54,8 +52,6 @@ namespace UnityEngine
 				return all.ToArray();
 			}
 		}
-
-		public static int allCamerasCount { get { return FindAllLive<Camera>(false).Count; } }
 
 		// Camera space: x right, y up, z forward along the camera's transform (scale ignored, as Unity's view matrix does).
 		Vector3 ToCameraSpace(Vector3 world) { return Quaternion.Inverse(transform.rotation) * (world - transform.position); }

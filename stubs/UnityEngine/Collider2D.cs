@@ -34,7 +34,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool OverlapPoint(Vector2 point) { return GetShape().Contains(point); }
 
 		internal abstract Shape2D GetShape();
 
@@ -84,9 +83,7 @@ namespace UnityEngine
 	public class PhysicsMaterial2D : Object
 	{
 		public float bounciness { get; set; }
-		public float friction { get; set; } = 0.4f;
 
-		public PhysicsMaterial2D() { }
 		public PhysicsMaterial2D(string name) { this.name = name; }
 	}
 

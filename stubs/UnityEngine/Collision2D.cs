@@ -4,12 +4,9 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
 		public Rigidbody2D rigidbody { get; internal set; }
-		public Rigidbody2D otherRigidbody { get; internal set; }
 		public ContactPoint2D[] contacts { get; internal set; } = new ContactPoint2D[0];
 		public Vector2 relativeVelocity { get; internal set; }
-		public bool enabled { get { return true; } }
 
 		// As in Unity: the incoming body's object if it has one, else the incoming collider's.
 		public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider != null ? collider.gameObject : null; } }
@@ -20,17 +17,12 @@ namespace UnityEngine
 	{
 		public Vector2 point { get; internal set; }
 		public Vector2 normal { get; internal set; }
-		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
 	}
 
 	public struct RaycastHit2D
 	{
-		public Vector2 centroid { get; set; }
 		public Vector2 point { get; set; }
-		public Vector2 normal { get; set; }
 		public float distance { get; set; }
-		public float fraction { get; set; }
 		public Collider2D collider { get; set; }
 
 		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }

@@ -55,13 +55,6 @@ namespace UnityEngine
 			return root;
 		}
 
-		// Sends a message (OnApplicationPause, OnApplicationFocus, ...) to every script on active scene objects.
-		public static void Broadcast(string methodName, object arg)
-		{
-			foreach (GameObject go in GameObject.s_all.ToArray())
-				if (go.activeInHierarchy) go.SendMessageToScripts(methodName, arg);
-		}
-
 		public static void Step()
 		{
 			ProcessLoad();
@@ -280,12 +273,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopRoutine(MonoBehaviour owner, Predicate<Coroutine> match)
-		{
-			foreach (Coroutine co in s_coroutines)
-				if ((object)co.owner == owner && match(co)) co.done = true;
-		}
-
 		internal static void StopRoutines(MonoBehaviour owner, bool alsoInvokes)
 		{
 			foreach (Coroutine co in s_coroutines)
@@ -352,11 +339,6 @@ namespace UnityEngine
 		{
 			foreach (Invocation inv in s_invokes)
 				if ((object)inv.owner == owner && (method == null || inv.method == method)) inv.cancelled = true;
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_invokes.Exists(inv => !inv.cancelled && (object)inv.owner == owner && (method == null || inv.method == method));
 		}
 
 		static void RunInvokes()

@@ -29,11 +29,6 @@ namespace UnityEngine
 			s_all.Add(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
-
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return m_transform; } }
 		public int layer { get; set; }
@@ -119,8 +114,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			Component[] all = GetComponentsInChildren(type, includeInactive);
@@ -129,7 +122,6 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
@@ -145,30 +137,6 @@ namespace UnityEngine
 				if (!c.m_destroyed && type.IsInstanceOfType(c)) result.Add(c);
 			foreach (Transform child in go.m_transform.m_children.ToArray())
 				CollectInChildren(child.m_gameObject, type, includeInactive, result);
-		}
-
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
-		public Component GetComponentInParent(Type type)
-		{
-			Component[] all = GetComponentsInParent(type, false);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-		public T[] GetComponentsInParent<T>(bool includeInactive) { return Cast<T>(GetComponentsInParent(typeof(T), includeInactive)); }
-
-		public Component[] GetComponentsInParent(Type type, bool includeInactive)
-		{
-			var result = new List<Component>();
-			for (Transform t = m_transform; (object)t != null; t = t.m_parent)
-			{
-				GameObject g = t.m_gameObject;
-				if (!includeInactive && !g.activeInTree) continue;
-				foreach (Component c in g.m_components)
-					if (!c.m_destroyed && type.IsInstanceOfType(c)) result.Add(c);
-			}
-			return result.ToArray();
 		}
 
 		static T[] Cast<T>(Component[] items)

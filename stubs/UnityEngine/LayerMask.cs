@@ -10,21 +10,8 @@ namespace UnityEngine
 
 		int m_Mask;
 
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
-
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
-
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? s_names[layer] : ""; }
-
-		public static int NameToLayer(string layerName) { return Array.IndexOf(s_names, layerName); }
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
-			return mask;
-		}
 
 		// Host side: name a user layer (8..31) as the project's tag manager would.
 		public static void SetLayerName(int layer, string layerName) { s_names[layer] = layerName; }

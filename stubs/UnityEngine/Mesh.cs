@@ -7,11 +7,7 @@ namespace UnityEngine
 		public int[] triangles { get; set; } = new int[0];
 		public Vector2[] uv { get; set; } = new Vector2[0];
 		public Color[] colors { get; set; } = new Color[0];
-		public Vector3[] normals { get; set; } = new Vector3[0];
 		public Bounds bounds { get; set; }
-		public int vertexCount { get { return vertices.Length; } }
-
-		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; normals = new Vector3[0]; }
 		public void RecalculateNormals() { }
 
 		public void RecalculateBounds()
@@ -27,7 +23,6 @@ namespace UnityEngine
 	{
 		Mesh m_Mesh;
 
-		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
 		public Mesh mesh { get { if (m_Mesh == null) m_Mesh = new Mesh(); return m_Mesh; } set { m_Mesh = value; } }
 	}
 }

@@ -12,8 +12,6 @@ namespace UnityEngine
 		internal bool m_started;
 		internal bool m_removing;
 
-		public bool useGUILayout { get; set; } = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) return null;
@@ -44,18 +42,9 @@ namespace UnityEngine
 			return EngineLoop.StartRoutine(this, routine, methodName);
 		}
 
-		public void StopCoroutine(IEnumerator routine) { EngineLoop.StopRoutine(this, r => r.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { EngineLoop.StopRoutine(this, r => r == routine); }
-		public void StopCoroutine(string methodName) { EngineLoop.StopRoutine(this, r => r.methodName == methodName); }
 		public void StopAllCoroutines() { EngineLoop.StopRoutines(this, false); }
 
 		public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

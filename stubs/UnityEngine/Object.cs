@@ -54,8 +54,6 @@ namespace UnityEngine
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		internal bool IsAlive { get { return !m_destroyed; } }
-
 		public static bool operator ==(Object x, Object y)
 		{
 			if ((object)x == null && (object)y == null) return true;
@@ -77,8 +75,6 @@ namespace UnityEngine
 			if (!obj) return;
 			EngineLoop.ScheduleDestroy(obj, Time.time + Math.Max(0f, t));
 		}
-
-		public static void DestroyImmediate(Object obj) { if (obj) DestroyNow(obj); }
 
 		internal static void DestroyNow(Object obj)
 		{
@@ -114,8 +110,6 @@ namespace UnityEngine
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindScene(typeof(T), int.MaxValue).ConvertAll(o => (T)o).ToArray(); }
-
-		public static Object[] FindObjectsOfType(Type type) { return FindScene(type, int.MaxValue).ToArray(); }
 
 		// Objects of the loaded scenes on active GameObjects (disabled components included, as Unity does).
 		static List<Object> FindScene(Type type, int max)

@@ -8,11 +8,6 @@ namespace UnityEngine
 {
 	public partial class Object
 	{
-		public static Object Instantiate(Object original)
-		{
-			return Clone(original, false, Vector3.zero, Quaternion.identity);
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Clone(original, true, position, rotation);

@@ -6,9 +6,7 @@ namespace UnityEngine
 {
 	public static class Physics2D
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 
 		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 		public static bool queriesHitTriggers { get; set; } = true;
@@ -60,19 +58,9 @@ namespace UnityEngine
 			return hits.Count > 0 ? hits[0] : new RaycastHit2D();
 		}
 
-		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			return CastAll(origin, direction, distance, layerMask, float.NegativeInfinity, float.PositiveInfinity).ToArray();
-		}
-
 		public static int RaycastNonAlloc(Vector2 origin, Vector2 direction, RaycastHit2D[] results, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			return Fill(CastAll(origin, direction, distance, layerMask, float.NegativeInfinity, float.PositiveInfinity), results);
-		}
-
-		public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(start, end - start, (end - start).magnitude, layerMask);
 		}
 
 		public static int LinecastNonAlloc(Vector2 start, Vector2 end, RaycastHit2D[] results, int layerMask = DefaultRaycastLayers)
@@ -97,10 +85,7 @@ namespace UnityEngine
 					RaycastHit2D hit = new RaycastHit2D();
 					hit.collider = c;
 					hit.point = new Vector2(p.x, p.y);
-					hit.centroid = hit.point;
-					hit.normal = -new Vector2(d.x, d.y).normalized;
 					hit.distance = t;
-					hit.fraction = float.IsInfinity(distance) ? 0f : t / distance;
 					hits.Add(hit);
 				}
 			}
@@ -122,16 +107,12 @@ namespace UnityEngine
 				{
 					if (!queriesStartInColliders) continue;
 					t = 0f;
-					n = -dir;
 				}
 				else if (!s.Raycast(origin, dir, distance, out t, out n)) continue;
 				RaycastHit2D hit = new RaycastHit2D();
 				hit.collider = c;
 				hit.point = origin + dir * t;
-				hit.centroid = hit.point;
-				hit.normal = n;
 				hit.distance = t;
-				hit.fraction = float.IsInfinity(distance) || distance <= 0f ? 0f : t / distance;
 				hits.Add(hit);
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
@@ -359,17 +340,13 @@ namespace UnityEngine
 		{
 			Collision2D col = new Collision2D();
 			col.collider = other;
-			col.otherCollider = self;
 			col.rigidbody = otherBody;
-			col.otherRigidbody = selfBody;
 			col.relativeVelocity = relativeVelocity;
 			if (!exit)
 			{
 				ContactPoint2D cp = new ContactPoint2D();
 				cp.point = point;
 				cp.normal = normal;
-				cp.collider = other;
-				cp.otherCollider = self;
 				col.contacts = new ContactPoint2D[] { cp };
 			}
 			return col;

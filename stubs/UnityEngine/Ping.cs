@@ -6,11 +6,9 @@ namespace UnityEngine
 	public sealed class Ping
 	{
 		volatile bool m_Done;
-		volatile int m_Time = -1;
 
 		public Ping(string address)
 		{
-			ip = address;
 			Task.Run(() =>
 			{
 				try
@@ -20,7 +18,6 @@ namespace UnityEngine
 						System.Net.NetworkInformation.PingReply reply = ping.Send(address, 4000);
 						if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
 						{
-							m_Time = (int)reply.RoundtripTime;
 							m_Done = true;
 						}
 					}
@@ -31,11 +28,6 @@ namespace UnityEngine
 			});
 		}
 
-		public string ip { get; private set; }
 		public bool isDone { get { return m_Done; } }
-		// Round trip in milliseconds, -1 until a reply came.
-		public int time { get { return m_Time; } }
-
-		public void DestroyPing() { }
 	}
 }

@@ -1,14 +1,10 @@
-// Stand-in for UnityEngine.Random (Unity engine): real pseudo-random numbers, seedable with InitState.
+// Stand-in for UnityEngine.Random (Unity engine): real pseudo-random numbers.
 namespace UnityEngine
 {
 	public static class Random
 	{
 		static int s_seed = System.Environment.TickCount;
 		static System.Random s_rng = new System.Random(s_seed);
-
-		public static void InitState(int seed) { s_seed = seed; s_rng = new System.Random(seed); }
-
-		public static int seed { get { return s_seed; } set { InitState(value); } }
 
 		public static float value { get { return (float)s_rng.NextDouble(); } }
 

@@ -11,10 +11,6 @@ namespace UnityEngine
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public int sortingOrder { get; set; }
 		public string sortingLayerName { get; set; } = "Default";
-		public int sortingLayerID { get; set; }
-		public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
-
-		public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
 
 		// As in Unity: the first read gives this renderer its own copy of the shared material.
 		public Material material
@@ -30,9 +26,6 @@ namespace UnityEngine
 			}
 			set { m_Material = value; }
 		}
-
-		public Material[] sharedMaterials { get { return m_Material != null ? new Material[] { m_Material } : new Material[0]; } set { m_Material = value != null && value.Length > 0 ? value[0] : null; } }
-		public Material[] materials { get { return new Material[] { material }; } set { sharedMaterials = value; } }
 
 		// The drawn rectangle in local units (centre and size); a unit square unless a sprite says otherwise.
 		internal virtual Rect LocalRect { get { return new Rect(-0.5f, -0.5f, 1f, 1f); } }
@@ -59,8 +52,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 
 		internal override Rect LocalRect
 		{
@@ -76,9 +67,6 @@ namespace UnityEngine
 	public class TrailRenderer : Renderer
 	{
 		public float time { get; set; } = 5f;
-		public float startWidth { get; set; } = 1f;
-		public float endWidth { get; set; } = 1f;
-		public bool autodestruct { get; set; }
 	}
 
 	public class Sprite : Object
@@ -87,11 +75,6 @@ namespace UnityEngine
 		public Vector2 size { get; set; } = new Vector2(1f, 1f);
 		// Pivot as a fraction of the size (0.5, 0.5 is the centre).
 		public Vector2 normalizedPivot { get; set; } = new Vector2(0.5f, 0.5f);
-		public float pixelsPerUnit { get; set; } = 100f;
-		public Texture2D texture { get; set; }
-
-		public Rect rect { get { return new Rect(0f, 0f, size.x * pixelsPerUnit, size.y * pixelsPerUnit); } }
-		public Vector2 pivot { get { return new Vector2(normalizedPivot.x * rect.width, normalizedPivot.y * rect.height); } }
 
 		public Bounds bounds
 		{
@@ -100,16 +83,6 @@ namespace UnityEngine
 				Vector2 s = size;
 				return new Bounds(new Vector3((0.5f - normalizedPivot.x) * s.x, (0.5f - normalizedPivot.y) * s.y, 0f), new Vector3(s.x, s.y, 0f));
 			}
-		}
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
-		{
-			Sprite s = new Sprite();
-			s.texture = texture;
-			s.pixelsPerUnit = pixelsPerUnit;
-			s.size = new Vector2(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit);
-			s.normalizedPivot = pivot;
-			return s;
 		}
 
 		// Blank art of a given size in world units.

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static string RootPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
@@ -25,7 +24,6 @@ namespace UnityEngine
 		}
 
 		public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 
 		public static Object[] LoadAll(string path, Type systemTypeInstance)
 		{
@@ -59,7 +57,6 @@ namespace UnityEngine
 		}
 
 		public static T[] FindObjectsOfTypeAll<T>() where T : Object { return Object.AllObjects(typeof(T)).Cast<T>().ToArray(); }
-		public static Object[] FindObjectsOfTypeAll(Type type) { return Object.AllObjects(type).ToArray(); }
 
 		static string FindFile(string path, Type type)
 		{
@@ -95,8 +92,7 @@ namespace UnityEngine
 			Object asset;
 			if (typeof(TextAsset).IsAssignableFrom(type))
 			{
-				byte[] bytes = File.ReadAllBytes(file);
-				asset = new TextAsset { text = File.ReadAllText(file), bytes = bytes };
+				asset = new TextAsset { text = File.ReadAllText(file) };
 			}
 			else if (type.IsAbstract || type == typeof(Object))
 			{

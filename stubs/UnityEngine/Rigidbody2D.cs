@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine.Rigidbody2D (Unity engine): real body state (velocity, gravity scale, drag, mass, kinematic, sleep) moved by Physics2D.Simulate.
 namespace UnityEngine
 {
-	public enum RigidbodySleepMode2D { NeverSleep, StartAwake, StartAsleep }
+	public enum RigidbodySleepMode2D { StartAwake = 1, StartAsleep = 2 }
 
-	public enum RigidbodyInterpolation2D { None, Interpolate, Extrapolate }
+	public enum RigidbodyInterpolation2D { Interpolate = 1 }
 
 	public class Rigidbody2D : Component
 	{
@@ -35,12 +35,6 @@ namespace UnityEngine
 			set { m_AngularVelocity = value; if (value != 0f) m_Sleeping = false; }
 		}
 
-		public Vector2 position
-		{
-			get { return transform.position; }
-			set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-		}
-
 		public float rotation
 		{
 			get { return transform.eulerAngles.z; }
@@ -48,11 +42,8 @@ namespace UnityEngine
 		}
 
 		public void AddForce(Vector2 force) { m_Force += force; m_Sleeping = false; }
-		public void MovePosition(Vector2 position) { this.position = position; }
 		public void Sleep() { m_Sleeping = true; m_Velocity = Vector2.zero; m_AngularVelocity = 0f; }
 		public void WakeUp() { m_Sleeping = false; }
-		public bool IsSleeping() { return m_Sleeping; }
-		public bool IsAwake() { return !m_Sleeping; }
 
 		internal bool IsDynamic { get { return !isKinematic; } }
 		internal float InverseMass { get { return isKinematic ? 0f : 1f / Mathf.Max(mass, 0.0001f); } }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms (Unity engine): no social platform here; Authenticate answers false, achievements load as an empty list, reports answer false.
+// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms (Unity engine): no social platform here; Authenticate answers false, achievements load as an empty list.
 using System;
 using UnityEngine.SocialPlatforms;
 
@@ -11,26 +11,14 @@ namespace UnityEngine
 		public static ILocalUser localUser { get { return s_LocalUser; } }
 
 		public static void LoadAchievements(Action<IAchievement[]> callback) { if (callback != null) callback(new IAchievement[0]); }
-		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { if (callback != null) callback(false); }
-		public static void ReportScore(long score, string board, Action<bool> callback) { if (callback != null) callback(false); }
-		public static void ShowAchievementsUI() { }
-		public static void ShowLeaderboardUI() { }
 	}
 }
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface IUserProfile
-	{
-		string userName { get; }
-		string id { get; }
-	}
-
-	public interface ILocalUser : IUserProfile
+	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
-		bool underage { get; }
 	}
 
 	public interface IAchievement
@@ -38,17 +26,10 @@ namespace UnityEngine.SocialPlatforms
 		string id { get; set; }
 		double percentCompleted { get; set; }
 		bool completed { get; }
-		bool hidden { get; }
-		DateTime lastReportedDate { get; }
-		void ReportProgress(Action<bool> callback);
 	}
 
 	internal sealed class LocalUser : ILocalUser
 	{
-		public string userName { get { return "Player"; } }
-		public string id { get { return "0"; } }
-		public bool authenticated { get { return false; } }
-		public bool underage { get { return false; } }
 		public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
 	}
 }

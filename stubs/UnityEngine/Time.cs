@@ -14,10 +14,7 @@ namespace UnityEngine
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 		public static float unscaledDeltaTime { get { return FrameLength; } }
 		public static float deltaTime { get { return FrameLength * s_timeScale; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float fixedDeltaTime { get; set; } = FrameLength;
-		public static float fixedTime { get { return time; } }
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 		public static int frameCount { get; internal set; }
 
 		public static float timeScale

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW (Unity engine): real download of http(s) and file URLs with HttpClient in the background; isDone, text, bytes and error as in Unity.
+// Stand-in for UnityEngine.WWW (Unity engine): real download of http(s) and file URLs with HttpClient in the background; isDone, text and error as in Unity.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -17,15 +17,11 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			Task.Run(() => Fetch(url));
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return m_Done; } }
-		public float progress { get { return m_Done ? 1f : 0f; } }
 		public string error { get { return m_Done ? m_Error : null; } }
-		public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
 
 		public string text
 		{
