@@ -5,6 +5,5 @@ public enum WindowsViewStates
 {
     FullScreenLandscape,
     Filled,
-    Snapped,
-    FullScreenPortrait
+    Snapped
 }

@@ -9,15 +9,12 @@ namespace galrerel
 	{
 		public enum LeaderboardContext
 		{
-			GLOBAL,
-			FRIENDS
+			GLOBAL
 		};
 		
 		public enum LeaderboardTimescope
 		{
-			COMPLETE,
-			WEEK,
-			DAY
+			COMPLETE
 		};
 		
 		public class PlayerProfile
