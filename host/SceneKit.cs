@@ -88,6 +88,22 @@ public static class SceneKit
 		return renderer;
 	}
 
+	/// <summary>A new object with blank art of that size, under parent if given, at a local position.</summary>
+	public static GameObject Art(string name, float w, float h, Transform parent = null, float x = 0f, float y = 0f)
+	{
+		GameObject go = Make(name, parent, x, y);
+		Art(go, w, h);
+		return go;
+	}
+
+	/// <summary>A new inactive object under parent.</summary>
+	public static GameObject Inactive(string name, Transform parent)
+	{
+		GameObject go = Make(name, parent);
+		go.SetActive(false);
+		return go;
+	}
+
 	/// <summary>n blank sprites, for a serialized Sprite[] (flags, variants, states).</summary>
 	public static Sprite[] Blanks(int n, float w = 1f, float h = 1f)
 	{

@@ -51,14 +51,8 @@ public static class AchievementScenes
 	{
 		return SceneKit.Template(name, () =>
 		{
-			GameObject root = SceneKit.Make(name, null, x, y, -5f);
-			SceneKit.Art(SceneKit.Make("Background", root.transform, 0f, 0f, 0.5f), 10f, 7f);
-			TweenScale scale = root.AddComponent<TweenScale>();
-			scale.from = new Vector3(0.5f, 0.5f, 1f);
-			scale.to = Vector3.one;
-			scale.duration = 0.25f;
-			PopupBase2 popup = root.AddComponent<PopupBase2>();
-			popup.scaleAnimation = scale;
+			GameObject root;
+			PopupBase2 popup = MenuPopups.PopupRoot<PopupBase2>(name, out root, x, y);
 
 			HighscorePanel(root.transform);
 			AchievementPanel(root.transform);

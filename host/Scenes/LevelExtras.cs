@@ -16,7 +16,7 @@ public static class LevelExtras
 				TutorialPopup();
 				SceneKit.Make("Tutorial_4").AddComponent<Tutorial_4>();
 				PowerUp("PowerUpDestruction", global::PowerUp.PowerUpType.T_POWERUP_DESTRUCTION, 5.5f, 0.4f);
-				CircleCollider2D coin = Art("Coin", 0.5f, 0.5f, null, 4.8f, 0.4f).AddComponent<CircleCollider2D>();
+				CircleCollider2D coin = SceneKit.Art("Coin", 0.5f, 0.5f, null, 4.8f, 0.4f).AddComponent<CircleCollider2D>();
 				coin.radius = 0.25f;
 				coin.isTrigger = true;
 				coin.gameObject.AddComponent<Coin>();
@@ -100,7 +100,7 @@ public static class LevelExtras
 	// Spikes on the ground: they pop the ball and knock out players and enemies; the invincible ball passes them.
 	static void Spikes(string name, float x, float w)
 	{
-		GameObject spikes = Art(name, w, 0.4f, null, x, 0.2f);
+		GameObject spikes = SceneKit.Art(name, w, 0.4f, null, x, 0.2f);
 		spikes.tag = "Spike";
 		spikes.layer = SpikeLayer;
 		SceneKit.Box(spikes, w, 0.4f);
@@ -133,14 +133,14 @@ public static class LevelExtras
 	// A platform's art: its left end, middle part and right end, side by side; the platform scripts lay them out by size.
 	static GameObject PlatformParts(GameObject platform)
 	{
-		Art("Left", 1f, 0.5f, platform.transform, -1f, 0f);
-		Art("Right", 1f, 0.5f, platform.transform, 1f, 0f);
-		return Art("Middle", 1f, 0.5f, platform.transform);
+		SceneKit.Art("Left", 1f, 0.5f, platform.transform, -1f, 0f);
+		SceneKit.Art("Right", 1f, 0.5f, platform.transform, 1f, 0f);
+		return SceneKit.Art("Middle", 1f, 0.5f, platform.transform);
 	}
 
 	static void Stone(float x, float y)
 	{
-		GameObject stone = Art("Stone", 0.6f, 0.6f, null, x, y);
+		GameObject stone = SceneKit.Art("Stone", 0.6f, 0.6f, null, x, y);
 		stone.tag = "Stone";
 		stone.AddComponent<Rigidbody2D>().angularDrag = 0.5f;
 		stone.AddComponent<CircleCollider2D>().radius = 0.3f;
@@ -168,19 +168,19 @@ public static class LevelExtras
 	static void BalancePlatforms(float leftX, float rightX, float y)
 	{
 		GameObject balance = SceneKit.Make("BalancePlatforms");
-		balance.AddComponent<BalancePlatforms>().tileLayer = Ground;
+		balance.AddComponent<BalancePlatforms>().tileLayer = LevelScene.Ground;
 		BalancePlatform("LeftBalancePlatform", balance.transform, leftX, y, BalancingScript.PlatformPosition.Left);
 		BalancePlatform("RightBalancePlatform", balance.transform, rightX, y, BalancingScript.PlatformPosition.Right);
 	}
 
 	static void BalancePlatform(string name, Transform parent, float x, float y, BalancingScript.PlatformPosition position)
 	{
-		GameObject platform = Art(name, 2f, 0.4f, parent, x, y);
+		GameObject platform = SceneKit.Art(name, 2f, 0.4f, parent, x, y);
 		platform.tag = "BalancePlatform";
 		platform.layer = LevelScene.GroundLayer;
 		SceneKit.Box(platform, 2f, 0.4f);
-		Art("PoleMiddle", 0.2f, 1f, platform.transform, 0f, -0.5f);
-		Art("PoleBottom", 0.6f, 0.3f, platform.transform, 0f, -1f);
+		SceneKit.Art("PoleMiddle", 0.2f, 1f, platform.transform, 0f, -0.5f);
+		SceneKit.Art("PoleBottom", 0.6f, 0.3f, platform.transform, 0f, -1f);
 		platform.AddComponent<BalancingScript>().myPosition = position;
 	}
 
@@ -215,21 +215,6 @@ public static class LevelExtras
 			.Set("waitTimer", 0.5f);
 	}
 
-	static LayerMask Ground { get { return 1 << LevelScene.GroundLayer; } }
-
-	static GameObject Art(string name, float w, float h, Transform parent = null, float x = 0f, float y = 0f)
-	{
-		GameObject go = SceneKit.Make(name, parent, x, y);
-		SceneKit.Art(go, w, h);
-		return go;
-	}
-
-	static GameObject Inactive(string name, Transform parent)
-	{
-		GameObject go = SceneKit.Make(name, parent);
-		go.SetActive(false);
-		return go;
-	}
 
 	// The tutorial popup of the ingame menu (MenuControllerParent.popupTutorialPrefab): it scales in and is closed with enter or back.
 	static void TutorialPopup()
@@ -252,15 +237,15 @@ public static class LevelExtras
 	// A power-up the ball collects by flying through it; it is used up when its time runs out (no respawn).
 	static void PowerUp(string name, PowerUp.PowerUpType type, float x, float y)
 	{
-		GameObject go = Art(name, 0.8f, 0.8f, null, x, y);
+		GameObject go = SceneKit.Art(name, 0.8f, 0.8f, null, x, y);
 		CircleCollider2D trigger = go.AddComponent<CircleCollider2D>();
 		trigger.radius = 0.4f;
 		trigger.isTrigger = true;
 		go.AddComponent<Animator>();
-		GameObject fx = Inactive("TransformationFX", go.transform);
+		GameObject fx = SceneKit.Inactive("TransformationFX", go.transform);
 		SceneKit.Make("Ring", fx.transform);
 		SceneKit.Make("Sparks", fx.transform);
-		go.AddComponent<PowerUp>().Set("particleFx", Inactive("ParticleFX", go.transform)).powerUpType = type;
+		go.AddComponent<PowerUp>().Set("particleFx", SceneKit.Inactive("ParticleFX", go.transform)).powerUpType = type;
 	}
 
 	// An enemy that is not needed for the goal, built like LevelScene's: the body on the ground, the enemy (tag Enemy) following it.
@@ -271,24 +256,24 @@ public static class LevelExtras
 		root.AddComponent<Rigidbody2D>().fixedAngle = true;
 		SceneKit.Box(root, w, h, 0f, h * 0.5f);
 		EnemyMovement movement = root.AddComponent<EnemyMovement>();
-		movement.WallLayers = Ground;
+		movement.WallLayers = LevelScene.Ground;
 		EnemyFollowPosition follow = root.AddComponent<EnemyFollowPosition>().Set("myMovementScript", movement);
 
 		GameObject go = SceneKit.Make(name, root.transform);
 		go.tag = "Enemy";
 		go.layer = LevelScene.EnemyLayer;
 		SceneKit.Box(go, w, h, 0f, h * 0.5f);
-		Art("PlayerHolder", w, h, go.transform, 0f, h * 0.5f).AddComponent<Animator>();
-		Inactive("HitImpactFX", go.transform).AddComponent<WobbleAndDeactivate>();
+		SceneKit.Art("PlayerHolder", w, h, go.transform, 0f, h * 0.5f).AddComponent<Animator>();
+		SceneKit.Inactive("HitImpactFX", go.transform).AddComponent<WobbleAndDeactivate>();
 		SceneKit.Make("TimePopupHolder", go.transform, 0f, h + 0.5f);
-		GameObject head = Art("Head", 0.5f, 0.5f, go.transform, 0f, h);
+		GameObject head = SceneKit.Art("Head", 0.5f, 0.5f, go.transform, 0f, h);
 		head.AddComponent<Rigidbody2D>();
 		Enemy model = GameObject.Find("Enemy").GetComponent<Enemy>();
 		head.AddComponent<EnemyHead>().Set("destroyedParticleSystem", ((GameObject)model.Get("myHead")).GetComponent<EnemyHead>().Get("destroyedParticleSystem"));
 		T enemy = go.AddComponent<T>();
 		enemy.Set("myHead", head)
 			.Set("requiredForGoal", false)
-			.Set("groundLayers", Ground)
+			.Set("groundLayers", LevelScene.Ground)
 			.Set("myFollowPosition", follow)
 			.Set("timePopup_prefab", model.Get("timePopup_prefab"));
 		enemy.burstThreshold = 3f;

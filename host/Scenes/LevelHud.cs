@@ -14,14 +14,14 @@ public static class LevelHud
 
 		GameObject score = SceneKit.Make("PanelHUDScore", hud.transform, 0f, 4.2f);
 		SceneKit.Text("TimeText", score.transform, 0f, 0f);
-		Art("PlayerTeamFlag", score.transform, -1.5f, 0f, 1f, 0.7f);
-		Art("EnemyTeamFlag", score.transform, 1.5f, 0f, 1f, 0.7f);
+		SceneKit.Art("PlayerTeamFlag", 1f, 0.7f, score.transform, -1.5f, 0f);
+		SceneKit.Art("EnemyTeamFlag", 1f, 0.7f, score.transform, 1.5f, 0f);
 		score.AddComponent<HUDScore>().Set("teamFlags", SceneKit.Blanks(30, 1f, 0.7f));
 
 		// The pad: pressed, dragged and released with the mouse (OnMouseDown/Drag/Up on its collider).
-		GameObject pad = Art("AnalogPad", hud.transform, -6f, -2.5f, 3f, 3f);
+		GameObject pad = SceneKit.Art("AnalogPad", 3f, 3f, hud.transform, -6f, -2.5f);
 		pad.AddComponent<CircleCollider2D>().radius = 1.5f;
-		Art("Knob", pad.transform, 0f, 0f, 1f, 1f);
+		SceneKit.Art("Knob", 1f, 1f, pad.transform, 0f, 0f);
 		pad.AddComponent<HudAnalogPadRelative>().Set("knobSprites", SceneKit.Blanks(5));
 
 		SceneKit.Make("HUDPanel", hud.transform).AddComponent<HUDPanel>();
@@ -42,13 +42,6 @@ public static class LevelHud
 		SceneKit.Layer(hud, LevelScene.UILayer);
 	}
 
-	static GameObject Art(string name, Transform parent, float x, float y, float w, float h)
-	{
-		GameObject go = SceneKit.Make(name, parent, x, y);
-		SceneKit.Art(go, w, h);
-		return go;
-	}
-
 	/// <summary>A clickable button (blank sprite, box collider) with its button script.</summary>
 	static T Button<T>(string path, Transform parent, float x, float y, float w = 2f, float h = 1f) where T : ButtonBase
 	{
@@ -65,7 +58,7 @@ public static class LevelHud
 		GameObject display = SceneKit.Make("CoinDisplay", holder.transform);
 		GameObject left = SceneKit.Make("CoinDisplayLeftPart", SceneKit.Make("CoinDisplayLeftPartHolder", display.transform).transform, -1f, 0f);
 		GameObject plus = SceneKit.Sprite("CoinPlus", left.transform, 0f, 0f, 0.6f, 0.6f);
-		Art("ButtonA", plus.transform, 0.3f, -0.3f, 0.3f, 0.3f);
+		SceneKit.Art("ButtonA", 0.3f, 0.3f, plus.transform, 0.3f, -0.3f);
 		plus.AddComponent<PurchasePlusButton>();
 		GameObject right = SceneKit.Make("CoinDisplayRightPart", SceneKit.Make("CoinDisplayRightPartHolder", display.transform).transform, 0.5f, 0f);
 		SceneKit.Text("Number", right.transform, 0f, 0f);
@@ -165,7 +158,7 @@ public static class LevelHud
 		GameObject cups = SceneKit.Make("CupDisplay", finish, 0f, 1f);
 		for (int i = 1; i <= 3; i++)
 		{
-			GameObject cup = Art("Cup_" + i, cups.transform, -4f + 2f * i, 0f, 1.5f, 1.5f);
+			GameObject cup = SceneKit.Art("Cup_" + i, 1.5f, 1.5f, cups.transform, -4f + 2f * i, 0f);
 			SceneKit.Make("BlingBling", cup.transform).SetActive(false);
 			SceneKit.Make("Cup" + i + "_Stars", cup.transform).SetActive(false);
 			SceneKit.Text("Cup" + i + "_Text", cup.transform, 0f, -1f);

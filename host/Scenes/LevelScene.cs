@@ -37,7 +37,7 @@ public static class LevelScene
 
 		GameObject levelController = SceneKit.Make("LevelController");
 		levelController.AddComponent<LevelController>().Set("levelSize", Width).Set("levelHeight", Height);
-		levelController.AddComponent<CloudGenerator>().Set("cloudPrefabs", new[] { SceneKit.Template("Cloud", () => Art("Cloud", 3f, 1.5f)) });
+		levelController.AddComponent<CloudGenerator>().Set("cloudPrefabs", new[] { SceneKit.Template("Cloud", () => SceneKit.Art("Cloud", 3f, 1.5f)) });
 		levelController.AddComponent<LevelInformation>();
 		levelController.AddComponent<CountdownSound>().Set("normalBeepTime", 10f).Set("finalBeepTime", 3f);
 
@@ -86,21 +86,8 @@ public static class LevelScene
 		SceneKit.Box(border, w, h, sideX * w * 0.5f, sideY * h * 0.5f);
 	}
 
-	static LayerMask Ground { get { return 1 << GroundLayer; } }
+	public static LayerMask Ground { get { return 1 << GroundLayer; } }
 
-	static GameObject Art(string name, float w, float h, Transform parent = null, float x = 0f, float y = 0f)
-	{
-		GameObject go = SceneKit.Make(name, parent, x, y);
-		SceneKit.Art(go, w, h);
-		return go;
-	}
-
-	static GameObject Inactive(string name, Transform parent)
-	{
-		GameObject go = SceneKit.Make(name, parent);
-		go.SetActive(false);
-		return go;
-	}
 
 	// Main Camera with its behaviours in CameraType order (NORMAL, GOAL, REFEREE, HEAVY, INTRO, OVERVIEW), all off:
 	// CameraController switches them. The two GUI cameras look at the HUD, far from the level.
@@ -120,8 +107,8 @@ public static class LevelScene
 		main.AddComponent<IntroCamera>().enabled = false;
 		main.AddComponent<PanCamera>().enabled = false;
 
-		GameObject indicator = Art("EnemyOutIndicator", 1f, 1f);
-		GameObject arrow = Art("Arrow", 0.5f, 0.5f, indicator.transform);
+		GameObject indicator = SceneKit.Art("EnemyOutIndicator", 1f, 1f);
+		GameObject arrow = SceneKit.Art("Arrow", 0.5f, 0.5f, indicator.transform);
 		indicator.AddComponent<EnemyOutIndicator>().Set("arrowTransform", arrow.transform);
 
 		GuiCamera("NGUICamera", 1f);
@@ -151,17 +138,17 @@ public static class LevelScene
 		circle.radius = 0.3f;
 		circle.sharedMaterial = new PhysicsMaterial2D("Ball") { bounciness = 0.6f };
 
-		Art("BallSprite", 0.6f, 0.6f, ball.transform).AddComponent<Animator>();
-		GameObject fire = Inactive("BallFire", ball.transform);
+		SceneKit.Art("BallSprite", 0.6f, 0.6f, ball.transform).AddComponent<Animator>();
+		GameObject fire = SceneKit.Inactive("BallFire", ball.transform);
 		SceneKit.Make("BallFire1", fire.transform).AddComponent<ParticleSystem>();
 		SceneKit.Make("BallFire2", fire.transform).AddComponent<ParticleSystem>();
-		GameObject trail = Inactive("Trail", ball.transform);
+		GameObject trail = SceneKit.Inactive("Trail", ball.transform);
 		SceneKit.Make("Particle System", trail.transform).AddComponent<ParticleSystem>();
-		GameObject burning = Inactive("BurningParticles", ball.transform);
-		GameObject pulse = Art("BallPulse", 0.8f, 0.8f, ball.transform);
+		GameObject burning = SceneKit.Inactive("BurningParticles", ball.transform);
+		GameObject pulse = SceneKit.Art("BallPulse", 0.8f, 0.8f, ball.transform);
 		pulse.AddComponent<Animator>();
 		pulse.AddComponent<BallPulse>();
-		GameObject transformation = Inactive("BallTransformationFX", ball.transform);
+		GameObject transformation = SceneKit.Inactive("BallTransformationFX", ball.transform);
 		SceneKit.Make("Ring", transformation.transform);
 
 		ball.AddComponent<NormalBall>()
@@ -176,12 +163,12 @@ public static class LevelScene
 		// The aiming arrows: ShootIndicator (name and tag) puts itself on the ball and copies the arrow nine times.
 		GameObject indicator = SceneKit.Make("ShootIndicator");
 		indicator.tag = "ShootIndicator";
-		GameObject arrowStart = Art("ArrowStart", 0.5f, 0.5f, indicator.transform);
+		GameObject arrowStart = SceneKit.Art("ArrowStart", 0.5f, 0.5f, indicator.transform);
 		indicator.AddComponent<ShootIndicator>()
 			.Set("arrowPrefab", SceneKit.Template("Arrow", () =>
 			{
-				GameObject arrow = Art("Arrow", 0.6f, 0.4f);
-				Art("Outline", 0.7f, 0.5f, arrow.transform);
+				GameObject arrow = SceneKit.Art("Arrow", 0.6f, 0.4f);
+				SceneKit.Art("Outline", 0.7f, 0.5f, arrow.transform);
 				return arrow;
 			}))
 			.Set("arrowStartPrefab", arrowStart)
@@ -192,9 +179,9 @@ public static class LevelScene
 	// A round bar of four segments over its target (the player with the ball, or the keeper).
 	static void AddRadialBar(string name)
 	{
-		GameObject bar = Art(name, 1f, 1f);
+		GameObject bar = SceneKit.Art(name, 1f, 1f);
 		SpriteRenderer[] segments = new SpriteRenderer[4];
-		for (int i = 0; i < segments.Length; i++) segments[i] = Art("Segment" + i, 0.5f, 0.5f, bar.transform).GetComponent<SpriteRenderer>();
+		for (int i = 0; i < segments.Length; i++) segments[i] = SceneKit.Art("Segment" + i, 0.5f, 0.5f, bar.transform).GetComponent<SpriteRenderer>();
 		bar.AddComponent<RadialBar>().Set("segments", segments);
 	}
 
@@ -212,10 +199,10 @@ public static class LevelScene
 		player.tag = "Player";
 		SceneKit.Box(player, 1.6f, 2f, 0f, 1f, true);
 		player.AddComponent<PlayerController>().Set("ballKeepPositionOffset", new Vector3(-0.6f, 0.3f, 0f)).kickSounds = new AudioClip[0];
-		GameObject animation = Art("PlayerAnimation", 1f, 2f, player.transform, 0f, 1f);
+		GameObject animation = SceneKit.Art("PlayerAnimation", 1f, 2f, player.transform, 0f, 1f);
 		animation.AddComponent<Animator>();
 		animation.AddComponent<PlayerAnimation>();
-		Inactive("HitImpactFX", player.transform);
+		SceneKit.Inactive("HitImpactFX", player.transform);
 	}
 
 	// An enemy that must be knocked out: its body (EnemyFollowPosition, EnemyMovement) stands on the ground;
@@ -236,7 +223,7 @@ public static class LevelScene
 		go.layer = EnemyLayer;
 		SceneKit.Box(go, w, h, 0f, h * 0.5f);
 		GameObject head = EnemyParts(go, w, h);
-		Enemy enemy = heavy ? go.AddComponent<EnemyHeavy>().Set("starFX", Inactive("StarFX", go.transform)) : go.AddComponent<Enemy>();
+		Enemy enemy = heavy ? go.AddComponent<EnemyHeavy>().Set("starFX", SceneKit.Inactive("StarFX", go.transform)) : go.AddComponent<Enemy>();
 		enemy.Set("myHead", head)
 			.Set("hitPoints", heavy ? 2 : 1)
 			.Set("requiredForGoal", true)
@@ -250,10 +237,10 @@ public static class LevelScene
 	// (which Enemy.Start takes out of the enemy). Returns the head.
 	static GameObject EnemyParts(GameObject enemy, float w, float h)
 	{
-		Art("PlayerHolder", w, h, enemy.transform, 0f, h * 0.5f).AddComponent<Animator>();
-		Inactive("HitImpactFX", enemy.transform).AddComponent<WobbleAndDeactivate>();
+		SceneKit.Art("PlayerHolder", w, h, enemy.transform, 0f, h * 0.5f).AddComponent<Animator>();
+		SceneKit.Inactive("HitImpactFX", enemy.transform).AddComponent<WobbleAndDeactivate>();
 		SceneKit.Make("TimePopupHolder", enemy.transform, 0f, h + 0.5f);
-		GameObject head = Art("Head", 0.5f, 0.5f, enemy.transform, 0f, h);
+		GameObject head = SceneKit.Art("Head", 0.5f, 0.5f, enemy.transform, 0f, h);
 		head.AddComponent<Rigidbody2D>();
 		head.AddComponent<EnemyHead>().Set("destroyedParticleSystem", SceneKit.Template("HeadParticles", () => SceneKit.Make("HeadParticles")));
 		return head;
@@ -263,8 +250,8 @@ public static class LevelScene
 	static GameObject MakeTimePopup()
 	{
 		GameObject popup = SceneKit.Make("TimePopup");
-		Art("ClockIcon", 0.4f, 0.4f, popup.transform, -0.3f, 0f);
-		GameObject text = Art("TimeText", 0.6f, 0.4f, popup.transform, 0.3f, 0f);
+		SceneKit.Art("ClockIcon", 0.4f, 0.4f, popup.transform, -0.3f, 0f);
+		GameObject text = SceneKit.Art("TimeText", 0.6f, 0.4f, popup.transform, 0.3f, 0f);
 		text.AddComponent<CCText>();
 		popup.AddComponent<TimePopup>();
 		popup.SetActive(false);

@@ -120,9 +120,9 @@ public static class MenuPopups
 	// ---- Popups ----
 
 	/// <summary>A popup root: PopupBase2 (or a subclass) that scales in with its TweenScale, in front of the menu.</summary>
-	static T PopupRoot<T>(string name, out GameObject root) where T : PopupBase2
+	public static T PopupRoot<T>(string name, out GameObject root, float x = 0f, float y = 0f, float z = -5f) where T : PopupBase2
 	{
-		root = SceneKit.Make(name, null, 0f, 0f, -5f);
+		root = SceneKit.Make(name, null, x, y, z);
 		SceneKit.Art(SceneKit.Make("Background", root.transform, 0f, 0f, 0.5f), 10f, 7f);
 		TweenScale scale = root.AddComponent<TweenScale>();
 		scale.from = new Vector3(0.5f, 0.5f, 1f);

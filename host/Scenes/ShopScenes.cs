@@ -8,20 +8,6 @@ public static class ShopScenes
 	// the coin shop's items, in CoinShopScript's order: four coin packs, remove ads, like us, offerwall
 	public const int CoinShopItemCount = 7;
 
-	/// <summary>A popup root: the popup script, a TweenScale that scales it in and a background.</summary>
-	static T PopupRoot<T>(string name, float z, out GameObject root) where T : PopupBase2
-	{
-		root = SceneKit.Make(name, null, 0f, 0f, z);
-		SceneKit.Art(SceneKit.Make("Background", root.transform, 0f, 0f, 0.5f), 10f, 7f);
-		TweenScale scale = root.AddComponent<TweenScale>();
-		scale.from = new Vector3(0.5f, 0.5f, 1f);
-		scale.to = Vector3.one;
-		scale.duration = 0.25f;
-		T popup = root.AddComponent<T>();
-		popup.scaleAnimation = scale;
-		return popup;
-	}
-
 	/// <summary>
 	/// COINSHOP: CoinShopScript with the ScrollSelectionCoinShop of its seven items (ItemBackground, TextCoins, TextPreis),
 	/// the item points, the restore and the close button. MenuControllerParent instantiates it at the origin, so its parts
@@ -32,7 +18,7 @@ public static class ShopScenes
 		return SceneKit.Template(ingame ? "CoinShopIngame" : "CoinShop", () =>
 		{
 			GameObject root;
-			PopupBase2 popup = PopupRoot<PopupBase2>("CoinShop", 0f, out root);
+			PopupBase2 popup = MenuPopups.PopupRoot<PopupBase2>("CoinShop", out root, 0f, 0f, 0f);
 			root.transform.FindChild("Background").localPosition = new Vector3(0f, 0f, -4.5f);
 			root.AddComponent<CoinShopScript>();
 
@@ -90,7 +76,7 @@ public static class ShopScenes
 		return SceneKit.Template(ingame ? "NotEnoughMoneyIngame" : "NotEnoughMoney", () =>
 		{
 			GameObject root;
-			NEM_Script popup = PopupRoot<NEM_Script>("NotEnoughMoney", -5f, out root);
+			NEM_Script popup = MenuPopups.PopupRoot<NEM_Script>("NotEnoughMoney", out root);
 			TweenPositioningScript slide = root.AddComponent<TweenPositioningScript>();
 			slide.SetFromToValue(new Vector2(0.5f, 0.5f));
 			slide.SetToToValue(new Vector2(0.5f, -0.5f));
