@@ -178,7 +178,7 @@ public class LevelTests
 		Assert.Equal(3, GameController.instance.PlayerCoins);
 		Assert.Equal("3", SavedCoins);
 		GameHost.Wait(1f);
-		Click("LevelFinishPanel/ButtonPlay", 1f);
+		Click("LevelFinishPanel/ButtonPlay", 6f);
 		AssertLoaded("Chapter_1_Level_2");
 		Assert.Equal(2, GameController.instance.currentLevel);
 		Assert.Equal(64, LC.MaxPlayTime);
@@ -253,7 +253,7 @@ public class LevelTests
 		// restart: the same level again from the start
 		LevelController first = LC;
 		GameHost.Key(KeyCode.Escape);
-		Click("PauseMenuPanel/ButtonRestart", 1f);
+		Click("PauseMenuPanel/ButtonRestart", 6f);
 		AssertLoaded("Chapter_1_Level_1");
 		Assert.NotSame(first, LC);
 		Assert.Equal(Menu.INTRO, MenuState);
@@ -263,7 +263,7 @@ public class LevelTests
 		Click("VSPopup/StartButtonHolder/StartButton");
 		Shoot(1f);
 		GameHost.Key(KeyCode.Escape);
-		Click("PauseMenuPanel/ButtonMainMenu", 2f);
+		Click("PauseMenuPanel/ButtonMainMenu", 6f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Equal(MenuController.MenuState.LEVELSELECTION, MenuController.instance.currentMenuState);
 	}

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using Popup = MenuControllerParent.MenuPopup;
 
-// A1, A3, A5, B2, B7, B8: the start, the main menu, its popups and debug buttons.
+// A1, A3, B2, B7, B8: the start, the main menu, its popups and debug buttons.
 public class MenuTests
 {
 	static XElement Save(string dir) { return XElement.Load(Path.Combine(dir, "saveData.xml")); }
@@ -93,37 +93,6 @@ public class MenuTests
 		Assert.Equal("th-", Text("DebugLanguage/Text"));
 		// no th file: the en strings stay
 		Assert.Equal("Chapter", Language.Get("T_LEVEL_PACK_TITLE_CUPS"));
-	}
-
-	[Fact]
-	public void A5_AnalyticsAskedOnceAnswerSaved()
-	{
-		string dir = Fresh.DataDir();
-		Fresh.Run(typeof(MenuTests), nameof(AnalyticsFirst), dir);
-		Assert.Equal("true", Setting(dir, "askedForAnalytics"));
-		Assert.Equal("false", Setting(dir, "analyticsEnabled"));
-		Fresh.Run(typeof(MenuTests), nameof(AnalyticsSecond), dir);
-	}
-
-	public static void AnalyticsFirst(string dir)
-	{
-		GameHost.Boot(dir);
-		GameHost.Wait(1f);
-		Assert.Equal(Popup.ANALYTICS, Opened);
-		Click("MainMenuPanel/ButtonPlay");
-		Assert.Equal(MenuController.MenuState.MAIN, State);
-		Click("ButtonNo", 1f);
-		Assert.Equal(Popup.NONE, Opened);
-		Click("MainMenuPanel/ButtonPlay");
-		Assert.Equal(MenuController.MenuState.TEAMSELECTION, State);
-	}
-
-	public static void AnalyticsSecond(string dir)
-	{
-		GameHost.Boot(dir);
-		GameHost.Wait(1f);
-		Assert.Equal(Popup.NONE, Opened);
-		Assert.Null(GameObject.Find("ButtonNo"));
 	}
 
 	[Fact]

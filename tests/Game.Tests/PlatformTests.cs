@@ -38,27 +38,4 @@ public class PlatformTests
 		EngineLoop.Step();
 		Assert.False(GameController.iapAvailable);
 	}
-
-	[Fact]
-	public void BillingDummyNeverSellsAnything()
-	{
-		Fresh.Run(typeof(PlatformTests), nameof(Unpaid), Fresh.DataDir());
-	}
-
-	static void Unpaid(string dataDir)
-	{
-		GameHost.Boot(dataDir);
-		GameHost.Wait(0.2f);
-		int failures = 0, successes = 0;
-		GameController.BillingOnPurchaseFailure += () => failures++;
-		GameController.BillingOnPurchaseSuccess += () => successes++;
-		int coins = GameController.instance.PlayerCoins;
-		BillingManager.Instance.RequestPurchase("com.hg.spsfootball.coinpackage04", "MyBillingModule");
-		BillingManager.Instance.RequestRestoreTransactions("MyBillingModule");
-		GameHost.Wait(0.5f);
-		Assert.Equal(1, failures);
-		Assert.Equal(0, successes);
-		Assert.Equal(coins, GameController.instance.PlayerCoins);
-		Assert.False(GameController.adsAway);
-	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
 using galrerel;
@@ -110,32 +111,56 @@ public class ServicesTests
 	// ---- A5 ----
 
 	[Fact]
-	public void A5_EventsReachMyAnalytics_RefusedConsentHoldsAtTheNextStart()
+	public void A5_AskedOnce_NoKeepsEventsAway_AlsoAtTheNextStart_YesSendsThemAtOnce()
 	{
 		string dir = Fresh.DataDir();
-		Fresh.Run(typeof(ServicesTests), nameof(AnalyticsEvents), dir);
+		Fresh.Run(typeof(ServicesTests), nameof(AnalyticsAnswered), dir, false);
+		Assert.Equal("true", Setting(dir, "askedForAnalytics"));
 		Assert.Equal("false", Setting(dir, "analyticsEnabled"));
 		Fresh.Run(typeof(ServicesTests), nameof(AnalyticsNextStart), dir);
 		Assert.Equal("0", Setting(dir, "analyticsConversionRate"));
+		dir = Fresh.DataDir();
+		Fresh.Run(typeof(ServicesTests), nameof(AnalyticsAnswered), dir, true);
+		Assert.Equal("true", Setting(dir, "analyticsEnabled"));
 	}
 
-	public static void AnalyticsEvents(string dir)
+	static readonly string[] ToLevel1 = { "click MainMenuPanel/ButtonPlay", "wait 0.5", "click TeamSelectionPanel/ButtonPlay", "wait 1",
+		"click JerseySelectionPanel/ButtonPlay", "wait 0.5", "click ChapterSelectionPanel/ButtonPlay", "wait 0.5", "click LevelSelectionPanel/Level1", "wait 1" };
+
+	public static void AnalyticsAnswered(string dir, bool yes)
 	{
 		GameHost.Boot(dir);
 		Watch(typeof(AnalyticsManager), "google", (id, type) => new AnalyticsWatch(id));
-		Run("wait 1", "click ButtonNo", "wait 1", "click DebugMoneyMaker", "click DebugMoneyMaker", "click DebugMoneyMaker",
-			"click MainMenuPanel/ButtonPlay", "wait 0.5", "click TeamSelectionPanel/ButtonPlay", "wait 1",
-			"key RightArrow", "wait 1", "click JerseySelectionPanel/ButtonPlay", "wait 0.5",
-			"click ChapterSelectionPanel/ButtonPlay", "wait 0.5", "click LevelSelectionPanel/Level1", "wait 1");
-		Assert.Contains("MyAnalytics JERSEY BOUGHT SECOND", AnalyticsWatch.Events);
-		Assert.Contains("MyAnalytics LEVEL_STARTED COMBINED CHAPTER_1_LEVEL_1", AnalyticsWatch.Events);
+		Run("wait 1");
+		Assert.Equal(MenuControllerParent.MenuPopup.ANALYTICS, MenuControllerParent.currentPopupOpened);
+		// Play waits for the answer
+		Run("click MainMenuPanel/ButtonPlay", "wait 0.5");
+		Assert.Equal(MenuController.MenuState.MAIN, MenuController.instance.currentMenuState);
+		Run(yes ? "click ButtonYes" : "click ButtonNo", "wait 1", "click DebugMoneyMaker", "click DebugMoneyMaker", "click DebugMoneyMaker",
+			"click MainMenuPanel/ButtonPlay", "wait 0.5", "click TeamSelectionPanel/ButtonPlay", "wait 1", "key RightArrow", "wait 1");
+		Run(ToLevel1.Skip(4).ToArray());
+		Assert.Equal("Chapter_1_Level_1", Application.loadedLevelName);
+		if (yes)
+		{
+			Assert.Contains("MyAnalytics JERSEY BOUGHT SECOND", AnalyticsWatch.Events);
+			Assert.Contains("MyAnalytics LEVEL_STARTED COMBINED CHAPTER_1_LEVEL_1", AnalyticsWatch.Events);
+		}
+		else
+		{
+			Assert.True(GameController.instance.IsOutfitUnlocked(1, 1));
+			Assert.Empty(AnalyticsWatch.Events);
+		}
 	}
 
 	public static void AnalyticsNextStart(string dir)
 	{
 		GameHost.Boot(dir);
-		GameHost.Wait(1f);
-		Assert.True(GameController.instance.IsOutfitUnlocked(1, 1));
+		Watch(typeof(AnalyticsManager), "google", (id, type) => new AnalyticsWatch(id));
+		Run("wait 1");
+		Assert.Null(GameObject.Find("ButtonNo"));
+		Run(ToLevel1);
+		Assert.Equal("Chapter_1_Level_1", Application.loadedLevelName);
+		Assert.Empty(AnalyticsWatch.Events);
 	}
 
 	// ---- A6 ----
@@ -170,12 +195,29 @@ public class ServicesTests
 	// ---- A7 ----
 
 	[Fact]
-	public void A7_BannerStartedAtStart_AdsAwayDisposesIt_AndItStaysAway()
+	public void A7_BannerStartedAtStart_AdsAwayDisposesIt_AndItStaysAway_UnansweredInterstitialTimesOut()
 	{
 		string dir = Fresh.DataDir();
 		Fresh.Run(typeof(ServicesTests), nameof(BannerAdsAway), dir);
 		Assert.Equal("true", XElement.Load(Path.Combine(dir, "saveData.xml")).Element("settingsSaveData").Attribute("adsAway").Value);
 		Fresh.Run(typeof(ServicesTests), nameof(BannerStaysAway), dir);
+		Fresh.Run(typeof(ServicesTests), nameof(InterstitialTimeout), Fresh.DataDir());
+	}
+
+	// after a level was started, the next LoadingScreen asks for an interstitial; none answers, its timeout loads the level
+	public static void InterstitialTimeout(string dir)
+	{
+		GameHost.Boot(dir);
+		List<string> log = Log();
+		Run("wait 1", "click ButtonYes", "wait 1", "click MainMenuPanel/ButtonPlay", "wait 0.5", "click TeamSelectionPanel/ButtonPlay", "wait 0.5",
+			"click JerseySelectionPanel/ButtonPlay", "wait 0.5", "click ChapterSelectionPanel/ButtonPlay", "wait 0.5", "click LevelSelectionPanel/Level1", "wait 1");
+		Assert.Equal("Chapter_1_Level_1", Application.loadedLevelName);
+		Assert.DoesNotContain(log, line => line.Contains("RequestInterstitial"));
+		Run("click VSPopup/StartButtonHolder/StartButton", "wait 0.5", "key Escape", "click PauseMenuPanel/ButtonRestart", "wait 4.5");
+		Assert.Equal("LoadingScreen", Application.loadedLevelName);
+		Assert.Contains(log, line => line.Contains("RequestInterstitial"));
+		Run("wait 1");
+		Assert.Equal("Chapter_1_Level_1", Application.loadedLevelName);
 	}
 
 	public static void BannerAdsAway(string dir)

@@ -88,14 +88,12 @@ public class ShopTests
 		Assert.Equal(1, failures);
 		Assert.False(spinner.gameObject.activeSelf);
 		Assert.Equal(0, GameController.instance.PlayerCoins);
-		// remove ads: offered while ads are on; the Dummy answers failed
-		Run("key RightArrow", "wait 1", "key RightArrow", "wait 1", "click CoinShop(Clone)/ScrollSelection", "wait 0.5");
-		Assert.Equal("4", shop.selectedItem.GetComponent<SwipeSelectionItem>().GetItemId());
-		Assert.Equal(2, failures);
-		Assert.False(GameController.adsAway);
-		// like us: +100 once, and the item is gone
+		// remove ads is not offered; like us: +100 once, and the item is gone
 		int items = shop.countItems;
-		Run("key RightArrow", "wait 1", "click CoinShop(Clone)/ScrollSelection", "wait 0.5");
+		Assert.Equal(ShopScenes.CoinShopItemCount - 1, items);
+		Run("key RightArrow", "wait 1", "key RightArrow", "wait 1");
+		Assert.Equal("5", shop.selectedItem.GetComponent<SwipeSelectionItem>().GetItemId());
+		Run("click CoinShop(Clone)/ScrollSelection", "wait 0.5");
 		Assert.Equal(100, GameController.instance.PlayerCoins);
 		Assert.Equal(items - 1, shop.countItems);
 		// a completed purchase, as a store would deliver it

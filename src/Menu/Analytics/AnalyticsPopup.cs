@@ -10,6 +10,10 @@ public class AnalyticsPopup : PopupBase2
 		GameController.instance.SetAnalyticsEnabled(analyticsAccepted);
 		GameController.instance.SetAnalyticsAsked(true);
 		GameController.instance.WriteSaveGame();
+		if (analyticsAccepted)
+		{
+			galrerel.AnalyticsManager.Instance.Init();
+		}
 
 		Hide();
 		MenuControllerParent.currentMenuController.CloseLastPopup();

@@ -14,7 +14,10 @@ public static class BackendInit
         MoreGamesManager.Instance.AddDelegate(gameController);
         MoreGamesManager.Instance.Init();
 
-        AnalyticsManager.Instance.Init();
+        if (gameController.GetAnalyticsEnabled())
+        {
+            AnalyticsManager.Instance.Init();
+        }
 
         if (!GameController.adsAway)
         {

@@ -1116,7 +1116,7 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
 
     public bool GetAdsAwayStatus()
     {
-        return adsAway;
+        return true;
     }
 
     public bool GetLikedUsStatus
@@ -1414,7 +1414,10 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
         {
             instance.adHeight = AdManager.Instance.GetAdDimension(null).y;
             instance.CheckAllCamsForAds();
-            if (OnResize != null) OnResize();
+            if (OnResize != null)
+            {
+                OnResize();
+            }
             if (NormalCamera.instance != null)
             {
                 NormalCamera.ApplyNewScreenBorders();

@@ -6,6 +6,6 @@ public class ButtonCShopRestore : ButtonBase {
 
     protected override void OnButtonUp() 
 	{
-        miberen.AbstractManager<galrerel.BillingManager, miberen.BillingConnector, galrerel.BillingManager.Delegate>.Instance.RequestRestoreTransactions("MyBillingModule");
+        miberen.AbstractManager<galrerel.BillingManager, miberen.BillingConnector, galrerel.BillingManager.Delegate>.Instance.RequestItemInformation("MyBillingModule");
     }
 }

@@ -52,7 +52,7 @@ namespace miberen
             {
 				string type = InterstitialManager.Instance.GetModuleType(ident);
 
-				if( !"dummy".Equals(type) && !string.IsNullOrEmpty(type) ) {
+				if( !"dummy".Equals(type) ) {
 					backendIdentifiers.Add(ident );
 					
 					key = ident + ".weight";
