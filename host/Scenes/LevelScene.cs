@@ -259,7 +259,8 @@ public static class LevelScene
 	}
 
 	// The keeper guards the goal: a detection trigger in front of him and a solid box that blocks the ball
-	// until the last required kill unlocks the goal. He is not required for the goal.
+	// until the last required kill unlocks the goal. He is not required for the goal. His blocks close the goal
+	// mouth and the goal's frame the rest: here the box reaches the level's top, so nothing gets past him until then.
 	static void AddKeeper()
 	{
 		GameObject holder = SceneKit.Make("KeeperHolder", null, KeeperX, 0f);
@@ -267,7 +268,7 @@ public static class LevelScene
 		keeper.tag = "Keeper";
 		keeper.layer = EnemyLayer;
 		SceneKit.Box(keeper, 4f, 4f, -2.5f, 2f, true);
-		SceneKit.Box(keeper, 1f, 2.4f, 0f, 1.2f);
+		SceneKit.Box(keeper, 1f, Height, 0f, Height * 0.5f);
 		GameObject head = EnemyParts(keeper, 1f, 2.4f);
 		Keeper component = keeper.AddComponent<Keeper>().Set("myHead", head).Set("hitPoints", 1).Set("requiredForGoal", false).Set("groundLayers", Ground);
 		component.burstThreshold = 1f;

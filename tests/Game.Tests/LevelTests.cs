@@ -163,6 +163,12 @@ public class LevelTests
 		StartLevel1(dir);
 		for (int i = 0; i < 3; i++) LC.AddCoin();
 		Shoot(1.5f);
+		// a lob over the keeper while the goal is locked: kept out; Space brings the ball back
+		Run("down 208 180", "move 128 110", "wait 0.2", "up 128 110", "wait 5");
+		Assert.NotEqual(LevelState.GOAL, LevelController.CurrentState);
+		Assert.False(LC.keeper.GetGoalUnlocked());
+		Run("key Space", "wait 1");
+		Assert.Equal(LevelScene.Player2X, LC.currentPlayer.transform.position.x, 0);
 		Shoot(2.5f);
 		Shoot(1.9f);
 		Shoot(0f);

@@ -184,8 +184,18 @@ public class MenuTests
 		Assert.Equal("0", Save(dir).Element("playerSaveData").Element("coins").Value);
 		Click("DebugUnlockAllLevels");
 		Assert.True(GameController.instance.CheckLevelUnlockStatus(10, 10));
+		// a level played and left: the coin shops of the earlier scenes no longer hear the ads-away event
+		foreach (string panel in new[] { "MainMenuPanel", "TeamSelectionPanel", "JerseySelectionPanel", "ChapterSelectionPanel" }) Click(panel + "/ButtonPlay");
+		Click("LevelSelectionPanel/Level1", 1f);
+		Click("VSPopup/StartButtonHolder/StartButton");
+		GameHost.Key(KeyCode.Escape);
+		Click("PauseMenuPanel/ButtonMainMenu", 6f);
+		foreach (string panel in new[] { "LevelSelectionPanel", "ChapterSelectionPanel", "JerseySelectionPanel", "TeamSelectionPanel" }) Click(panel + "/ButtonBack");
+		var errors = new System.Collections.Generic.List<string>();
+		Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Exception) errors.Add(text); });
 		Click("DebugAdsAway");
 		Assert.True(GameController.adsAway);
+		Assert.Empty(errors);
 	}
 
 	[Fact]

@@ -105,7 +105,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void B5_BallFreeFirstTime_PricedAfter_ReachesTheBall_TooFewCoinsOpensNotEnoughMoney()
+	public void B5_BallFreeFirstTime_PricedAfter_ReachesTheBall_TooFewCoinsOpensNotEnoughMoney_C1_LevelPlaysAfterIt()
 	{
 		string dir = Fresh.DataDir();
 		// the money maker's 200 coins are saved with the ball
@@ -136,8 +136,23 @@ public class ShopTests
 		Run("click LevelSelectionPanel/Level1", "wait 2", "click VSPopup/BallSelection/BallShopButton1", "click VSPopup/BallSelection/BallShopButton1", "wait 1");
 		Assert.Equal(Popup.NOTENOUGHMONEY, Opened);
 		Assert.Equal(BallType.NORMAL, LevelController.instance.ball.ballType);
+		Assert.True(Time.timeScale < 0.01f);
+		Run("key Escape", "wait 1");
+		Assert.Equal(LevelState.IDLE, LevelController.CurrentState);
+		Assert.Equal(1f, Time.timeScale);
+		// once more, on to the coin shop and closed
+		Run("click VSPopup/BallSelection/BallShopButton1", "wait 1");
+		Assert.Equal(Popup.NOTENOUGHMONEY, Opened);
 		Run("click NotEnoughMoney(Clone)/ButtonHolder/ButtonShop", "wait 1");
 		Assert.Equal(Popup.COINSHOP, Opened);
+		Run("key Escape", "wait 1");
+		// the normal ball chosen: the level plays, a shot moves the ball and starts the clock
+		Run("click VSPopup/BallSelection/BallShopButton0", "click VSPopup/BallSelection/BallShopButton0", "wait 1");
+		Assert.Equal(Popup.NONE, Opened);
+		Assert.Equal(LevelState.IDLE, LevelController.CurrentState);
+		Run("down 208 180", "move 88 180", "wait 0.2", "up 88 180", "wait 0.2");
+		Assert.True(LevelController.instance.GameStarted);
+		Assert.True(LevelController.instance.ball.transform.position.x > LevelScene.Player1X + 2f);
 	}
 
 	[Fact]

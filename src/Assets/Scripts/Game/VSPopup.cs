@@ -28,6 +28,12 @@ public class VSPopup : MonoBehaviour
 
 		IngameMenuController.SetMenuState(IngameMenuController.IngameMenuState.NONE);
 
+		// a popup closed over the VS screen (the coin shop after not-enough-money) can leave the level paused
+		if (LevelController.CurrentState == LevelState.PAUSE)
+		{
+			GameController.ReleaseTimeAndEnableElements();
+		}
+
 		gameObject.SetActive(false);
 	}
 }

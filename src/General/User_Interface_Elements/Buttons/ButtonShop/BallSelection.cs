@@ -35,7 +35,11 @@ public class BallSelection : MonoBehaviour
 
 			if (GameController.instance.PlayerCoins < price)
 			{
-				//SHOW POP UP
+				//SHOW POP UP, the level waits while it is open (released when it closes)
+				if (IngameMenuController.shouldStopTime)
+				{
+					GameController.StopTimeAndDisableElements();
+				}
 				MenuControllerParent.currentMenuController.ShowPopup(MenuControllerParent.MenuPopup.NOTENOUGHMONEY);
 				return;
 			}

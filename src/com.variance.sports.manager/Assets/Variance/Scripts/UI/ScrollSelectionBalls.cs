@@ -137,9 +137,10 @@ public class ScrollSelectionCoinShop : ScrollSelectionHorizontal
         }
     }
 
-    private void Destroy()
+    private void OnDestroy()
     {
         instance = null;
+        GameController.OnAdsDisable -= EliminateAdsShopItem;
     }
 
     private void OnEnable()
