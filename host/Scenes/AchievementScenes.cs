@@ -67,7 +67,7 @@ public static class AchievementScenes
 		GameObject panel = SceneKit.Make("HighscorePanel", root, -2.5f, 0f);
 		panel.AddComponent<HighscoreController>();
 		// the online leaderboard button that the gamepad's highscore button presses while the popup is open
-		MenuPopups.Button<ButtonBase>("ButtonHighscoreHSPopup", SceneKit.Make("ButtonHighscore", panel.transform, 0f, -3f).transform, 0f, 0f, 2f, 0.6f);
+		MenuPopups.Button<ButtonHighscoreHSPopup>("ButtonHighscoreHSPopup", SceneKit.Make("ButtonHighscore", panel.transform, 0f, -3f).transform, 0f, 0f, 2f, 0.6f);
 		GameObject normal = SceneKit.Make("HighscoreHolderNormal", panel.transform);
 
 		GameObject holder = SceneKit.Make("HighscoreScrollHolder", panel.transform);
@@ -91,13 +91,15 @@ public static class AchievementScenes
 			.Set("scrollbarHighscore", scrollbar);
 	}
 
-	// AchievementPanel: the count (n/28) and AchievementScrollHolder with one AchievementScrollItem per achievement.
+	// AchievementPanel: the count (n/28), the online button and AchievementScrollHolder with one AchievementScrollItem per achievement.
 	static void AchievementPanel(Transform root)
 	{
 		GameObject panel = SceneKit.Make("AchievementPanel", root, 2.5f, 0f);
 		GameObject count = SceneKit.Make("AchievementsCount", panel.transform, 0f, 3f);
 		SceneKit.Text("Text", count.transform);
 		count.AddComponent<LTDisplayAchievements>();
+		// the online achievements button, pressed by the gamepad's highscore button as well
+		MenuPopups.Button<ButtonAchievementHSPopup>("ButtonAchievementHSPopup", SceneKit.Make("ButtonAchievementHolder", panel.transform, 0f, -3f).transform, 0f, 0f, 2f, 0.6f);
 
 		GameObject holder = SceneKit.Make("AchievementScrollHolder", panel.transform);
 		holder.AddComponent<AchievementScrollHolderScript>().Set("iconSprites", SceneKit.Blanks(IconCount, 0.4f, 0.4f));

@@ -83,8 +83,9 @@ public static class LevelHud
 			button.Set("priceText", price).Set("selectedBallShopButtonSprite", SceneKit.Blank(2f, 2f)).Set("normalBallShopButtonSprite", SceneKit.Blank(2f, 2f));
 		}
 		Button<ButtonVSStart>("StartButtonHolder/StartButton", popup.transform, 0f, -3f).Set("ballSelection", selection.GetComponent<BallSelection>());
-		Button<ButtonBase>("LevelSelectionButtonHolder/LevelSelectionButton", popup.transform, -6f, 3.5f, 1f, 1f);
-		Button<ButtonVSSuperSonic>("ButtonHolder_ButtonSuperSonic/ButtonSuperSonic/SuperSonicTweenAnimationHolder/SuperSonicBox", popup.transform, 6f, 3.5f, 1.5f, 1f);
+		Button<ButtonVSLevelSelection>("LevelSelectionButtonHolder/LevelSelectionButton", popup.transform, -6f, 3.5f, 1f, 1f);
+		Button<ButtonVSSuperSonic>("ButtonHolder_ButtonSuperSonic/ButtonSuperSonic/SuperSonicTweenAnimationHolder/SuperSonicBox", popup.transform, 6f, 3.5f, 1.5f, 1f)
+			.Set("CallOnButtonClick", new EventDelegate(VirtualCurrencyController.OpenOfferwall));
 	}
 
 	// IngameMenuController with the pause, extra time, finish and lost panels (inactive until their menu state).
@@ -95,7 +96,7 @@ public static class LevelHud
 		GameObject pause = Panel("PauseMenuPanel", menu.transform);
 		Button<ButtonLocalHighscore>("ButtonLocalHighscore/ButtonLocalHighscore", pause.transform, -4f, 2f);
 		Button<ButtonIngameMainMenu>("ButtonMainMenu", pause.transform, -4f, -2f);
-		Button<ButtonBase>("ButtonOptions", pause.transform, 0f, -2f);
+		Button<ButtonOpenOptionMenu>("ButtonOptions", pause.transform, 0f, -2f);
 		Button<ButtonRestart>("ButtonRestart", pause.transform, 0f, 2f);
 		Button<ButtonPausePlay>("ButtonPlay", pause.transform, 4f, 0f);
 
@@ -129,6 +130,10 @@ public static class LevelHud
 			.Set("menuAnimation_LevelFinished", Animation(finish))
 			.Set("newRecord", newRecord)
 			.Set("newChapter", newChapter)
+			.Set("popupOptionsTouchPrefab", MenuPopups.Options(false, true, true))
+			.Set("popupOptionsTouchPrefabNoVib", MenuPopups.Options(false, false, true))
+			.Set("popupOptionsGamepadPrefab", MenuPopups.Options(true, true, true))
+			.Set("popupOptionsGamepadPrefabNoVib", MenuPopups.Options(true, false, true))
 			.Set("menuConsistentGUIHolderPrefab", SceneKit.Template("IngameGUIHolder", () =>
 			{
 				GameObject holder = SceneKit.Make("MenuConsistentGUIHolder");

@@ -160,11 +160,12 @@ public static class MenuPopups
 		});
 	}
 
-	/// <summary>Options for touch and mouse (ButtonToggleSound first) or gamepad (ButtonToggleMusic first), with or without the vibration toggle.</summary>
-	public static GameObject Options(bool gamepad, bool vibration)
+	/// <summary>Options for touch and mouse (ButtonToggleSound first) or gamepad (ButtonToggleMusic first), with or without the vibration toggle;
+	/// in a level on the UI layer.</summary>
+	public static GameObject Options(bool gamepad, bool vibration, bool ingame = false)
 	{
 		string name = (gamepad ? "OptionsGamepad" : "OptionsTouch") + (vibration ? "" : "NoVib");
-		return SceneKit.Template(name, () =>
+		return SceneKit.Template(name + (ingame ? "Ingame" : ""), () =>
 		{
 			GameObject root;
 			PopupBase2 popup = PopupRoot<PopupBase2>(name, out root);
@@ -194,7 +195,7 @@ public static class MenuPopups
 			buttons.Add(Button<ButtonOptionsInfo>("ButtonInfo", panel, 0f, y -= 1.1f, 3f, 0.9f));
 			buttons.Add(CloseButton<ButtonCloseOptionMenu>(panel, popup));
 			Column(buttons.ToArray());
-			return root;
+			return ingame ? SceneKit.Layer(root, LevelScene.UILayer) : root;
 		});
 	}
 

@@ -137,7 +137,7 @@ public static class ShopScenes
 	/// <summary>
 	/// "ShopPopupScreen": PopupTeaserController with the coin display, the coin-shop and not-enough-money popups,
 	/// Panel/ShopTeaserPopup (PopupShopTeaser, the first outfit not owned yet) and Panel/Buttons/ButtonYes, ButtonNo.
-	/// Back declines and loads the next scene.
+	/// Yes buys the outfit (or opens not-enough-money); No and Back decline and load the next scene.
 	/// </summary>
 	public static void BuildShopPopupScreen()
 	{
@@ -154,8 +154,8 @@ public static class ShopScenes
 		SceneKit.Art(SceneKit.Make("Outfit", teaser.transform, 0f, 0.5f, -0.1f), 2f, 2.4f);
 		SceneKit.Text("Text", teaser.transform, 0f, 2f, "T_SHOP_TEASER");
 		Transform buttons = SceneKit.Make("Buttons", panel).transform;
-		ButtonBase yes = MenuPopups.Button<ButtonBase>("ButtonYes", buttons, -2f, -2.8f, 2.5f, 1f);
-		ButtonBase no = MenuPopups.Button<ButtonBase>("ButtonNo", buttons, 2f, -2.8f, 2.5f, 1f);
+		ButtonBase yes = MenuPopups.Button<ButtonShopTeaserYes>("ButtonYes", buttons, -2f, -2.8f, 2.5f, 1f);
+		ButtonBase no = MenuPopups.Button<ButtonShopTeaserNo>("ButtonNo", buttons, 2f, -2.8f, 2.5f, 1f);
 		yes.onRight = no.gameObject;
 		no.onLeft = yes.gameObject;
 

@@ -113,7 +113,7 @@ public class AchievementTests
 	}
 
 	[Fact]
-	public void D3_WonLevelSetsChapterScore_SubmitsIt_PopupShowsIt()
+	public void D3_WonLevelSetsChapterScore_SubmitsIt_PopupShowsIt_OnlineButtonsReachTheDummy()
 	{
 		Fresh.Run(typeof(AchievementTests), nameof(ChapterScore), Fresh.DataDir());
 	}
@@ -130,6 +130,11 @@ public class AchievementTests
 		object[] submitted = Assert.Single(answers.Named("OnFailedToSubmitScore"));
 		Assert.Equal(new object[] { "1", (long)score }, submitted.Skip(2));
 		Assert.Equal(score.ToString(), Text(OpenHighscorePopup(), "HighscorePanel/HighscoreScrollHolder/Chapter1/ScoreText"));
+		// the online leaderboard and achievements: the Dummy closes its view at once
+		Assert.True(GameHost.Click("ButtonHighscoreHSPopup"));
+		Assert.True(GameHost.Click("ButtonAchievementHSPopup"));
+		GameHost.Wait(0.2f);
+		Assert.Equal(2, answers.Named("OnSocialGamingUIClosed").Count);
 	}
 
 	[Fact]

@@ -228,7 +228,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void C7_EscapePausesAndResumes_RestartReloads_MainMenuQuits()
+	public void C7_EscapePausesAndResumes_OptionsSaved_RestartReloads_VSPopupOfferwallAndLevelSelection()
 	{
 		Fresh.Run(typeof(LevelTests), nameof(PauseRestartQuit), Fresh.DataDir());
 	}
@@ -256,20 +256,31 @@ public class LevelTests
 		Click("PauseMenuPanel/ButtonPlay");
 		Assert.Equal(Menu.NONE, MenuState);
 		Assert.Equal(playing, LevelController.CurrentState);
-		// restart: the same level again from the start
-		LevelController first = LC;
+		// the pause menu's options: music off, saved
 		GameHost.Key(KeyCode.Escape);
+		Click("PauseMenuPanel/ButtonOptions");
+		Assert.Equal(MenuControllerParent.MenuPopup.OPTIONSTOUCH, MenuControllerParent.currentPopupOpened);
+		Click("ButtonToggleMusic");
+		Assert.Equal("false", Save.Element("settingsSaveData").Element("musicEnabled").Value);
+		GameHost.Key(KeyCode.Escape);
+		GameHost.Wait(0.5f);
+		Assert.Equal(Menu.PAUSE, MenuState);
+		// restart from the pause menu: the same level again from the start
+		LevelController first = LC;
 		Click("PauseMenuPanel/ButtonRestart", 6f);
 		AssertLoaded("Chapter_1_Level_1");
 		Assert.NotSame(first, LC);
 		Assert.Equal(Menu.INTRO, MenuState);
 		Assert.False(LC.GameStarted);
 		Assert.Equal(1f, Time.timeScale);
-		// main menu from the pause menu: back to the level selection
-		Click("VSPopup/StartButtonHolder/StartButton");
-		Shoot(1f);
-		GameHost.Key(KeyCode.Escape);
-		Click("PauseMenuPanel/ButtonMainMenu", 6f);
+		// the VS popup's SuperSonic box: the offerwall, which the Dummy closes at once
+		var log = new List<string>();
+		Application.RegisterLogCallback((text, stack, type) => log.Add(type + " " + text));
+		Click("SuperSonicBox");
+		Assert.Contains("Log Offerwall Closed", log);
+		Assert.DoesNotContain(log, line => line.StartsWith("Exception"));
+		// its level selection button: back to the main menu's level selection
+		Click("VSPopup/LevelSelectionButtonHolder/LevelSelectionButton", 6f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Equal(MenuController.MenuState.LEVELSELECTION, MenuController.instance.currentMenuState);
 	}

@@ -156,14 +156,25 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void B6_TeaserAfterFiveLevels_DeclineGoesOn()
+	public void B6_TeaserAfterFiveLevels_TooFewCoinsOpensNotEnoughMoney_NoGoesOn_YesBuysTheOutfit()
 	{
-		Fresh.Run(typeof(ShopTests), nameof(Teaser), Fresh.DataDir());
+		string dir = Fresh.DataDir();
+		Fresh.Run(typeof(ShopTests), nameof(Teaser), dir, 0);
+		Assert.Equal("0", Coins(dir));
+		Fresh.Run(typeof(ShopTests), nameof(Teaser), dir, 4);
+		Assert.Equal("14000", Coins(dir));
+		var shared = Save(dir).Element("teamData").Elements().Single(t => t.Element("ID").Value == "0");
+		Assert.Contains("4", shared.Element("boughtCostumes").Elements().Select(c => c.Element("id").Value));
 	}
 
-	public static void Teaser(string dir)
+	// Five levels won in this start, then the teaser of the bunny outfit (6000): the first one not owned,
+	// by a player who owns the second outfit of his team, the hawaii and the suit ones.
+	public static void Teaser(string dir, int moneyMakerClicks)
 	{
-		BootAnswered(dir);
+		BootAnswered(dir, moneyMakerClicks);
+		GameController.instance.UnlockOutfit(GameController.instance.currentTeam, 1);
+		GameController.instance.UnlockOutfit(0, 2);
+		GameController.instance.UnlockOutfit(0, 3);
 		ToLevel1();
 		for (int level = 1; level <= 5; level++)
 		{
@@ -176,8 +187,18 @@ public class ShopTests
 		}
 		Assert.Equal("ShopPopupScreen", Application.loadedLevelName);
 		Assert.Equal(0, GameController.instance.levelPlayedSinceLastShopScreen);
-		Assert.Equal(1000, Object.FindObjectOfType<PopupShopTeaser>().outfitPrice);
-		Run("key Escape", "wait 7");
+		Assert.Equal(6000, Object.FindObjectOfType<PopupShopTeaser>().outfitPrice);
+		Run("click Panel/Buttons/ButtonYes", "wait 1");
+		if (moneyMakerClicks == 0)
+		{
+			// more than 5000 coins short: the 12500 pack in place of the 5000 one; No goes on
+			Assert.Equal(Popup.NOTENOUGHMONEY, Opened);
+			Assert.NotNull(GameObject.Find("NotEnoughMoney(Clone)/ButtonHolder/Package12500/ButtonRight"));
+			Assert.Null(GameObject.Find("NotEnoughMoney(Clone)/ButtonHolder/Package5000/ButtonRight"));
+			Run("key Escape", "wait 1", "click Panel/Buttons/ButtonNo");
+			Assert.False(GameController.instance.IsOutfitUnlocked(0, 4));
+		}
+		Run("wait 6");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 }

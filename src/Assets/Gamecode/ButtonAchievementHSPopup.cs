@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonAchievementHSPopup : ButtonBase
+{
+	protected override void OnButtonUp()
+	{
+		AchievementsController.ShowAchievements();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonHighscoreHSPopup : ButtonBase
+{
+	protected override void OnButtonUp()
+	{
+		HighscoreController.ShowHighscore();
+	}
+}
