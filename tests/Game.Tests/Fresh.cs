@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Loader;
@@ -31,6 +32,14 @@ public static class Fresh
 			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 			throw;
 		}
+	}
+
+	/// <summary>The game's log from now on, a line each: its type, then its text.</summary>
+	public static List<string> Log()
+	{
+		var log = new List<string>();
+		UnityEngine.Application.RegisterLogCallback((text, stack, type) => log.Add(type + " " + text));
+		return log;
 	}
 
 	/// <summary>A new empty data folder.</summary>

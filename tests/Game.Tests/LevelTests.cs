@@ -274,8 +274,7 @@ public class LevelTests
 		Assert.False(LC.GameStarted);
 		Assert.Equal(1f, Time.timeScale);
 		// the VS popup's SuperSonic box: the offerwall, which the Dummy closes at once
-		var log = new List<string>();
-		Application.RegisterLogCallback((text, stack, type) => log.Add(type + " " + text));
+		List<string> log = Fresh.Log();
 		Click("SuperSonicBox");
 		Assert.Contains("Log Offerwall Closed", log);
 		Assert.DoesNotContain(log, line => line.StartsWith("Exception"));

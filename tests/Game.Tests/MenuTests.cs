@@ -191,11 +191,10 @@ public class MenuTests
 		GameHost.Key(KeyCode.Escape);
 		Click("PauseMenuPanel/ButtonMainMenu", 6f);
 		foreach (string panel in new[] { "LevelSelectionPanel", "ChapterSelectionPanel", "JerseySelectionPanel", "TeamSelectionPanel" }) Click(panel + "/ButtonBack");
-		var errors = new System.Collections.Generic.List<string>();
-		Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Exception) errors.Add(text); });
+		var log = Fresh.Log();
 		Click("DebugAdsAway");
 		Assert.True(GameController.adsAway);
-		Assert.Empty(errors);
+		Assert.DoesNotContain(log, line => line.StartsWith("Exception"));
 	}
 
 	[Fact]

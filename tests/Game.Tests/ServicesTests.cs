@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
 using galrerel;
@@ -22,13 +21,6 @@ public class ServicesTests
 	static void Run(params string[] lines)
 	{
 		foreach (string line in lines) Assert.True(GameHost.Execute(line), line);
-	}
-
-	static List<string> Log()
-	{
-		var log = new List<string>();
-		Application.RegisterLogCallback((text, stack, type) => log.Add(type + " " + text));
-		return log;
 	}
 
 	// frames with a little real time, for the ping and the download threads
@@ -99,7 +91,7 @@ public class ServicesTests
 
 	public static void ContentBad(string dir, string file, string logged)
 	{
-		List<string> log = Log();
+		List<string> log = Fresh.Log();
 		GameHost.Boot(dir, new Uri(Path.Combine(dir, file)).AbsoluteUri);
 		WaitFor(() => log.Exists(line => line.Contains(logged)));
 		GameHost.Wait(1f);
@@ -137,8 +129,8 @@ public class ServicesTests
 		Run("click MainMenuPanel/ButtonPlay", "wait 0.5");
 		Assert.Equal(MenuController.MenuState.MAIN, MenuController.instance.currentMenuState);
 		Run(yes ? "click ButtonYes" : "click ButtonNo", "wait 1", "click DebugMoneyMaker", "click DebugMoneyMaker", "click DebugMoneyMaker",
-			"click MainMenuPanel/ButtonPlay", "wait 0.5", "click TeamSelectionPanel/ButtonPlay", "wait 1", "key RightArrow", "wait 1");
-		Run(ToLevel1.Skip(4).ToArray());
+			"click MainMenuPanel/ButtonPlay", "wait 0.5", "click TeamSelectionPanel/ButtonPlay", "wait 1", "key RightArrow", "wait 1",
+			"click JerseySelectionPanel/ButtonPlay", "wait 0.5", "click ChapterSelectionPanel/ButtonPlay", "wait 0.5", "click LevelSelectionPanel/Level1", "wait 1");
 		Assert.Equal("Chapter_1_Level_1", Application.loadedLevelName);
 		if (yes)
 		{
@@ -208,9 +200,9 @@ public class ServicesTests
 	public static void InterstitialTimeout(string dir)
 	{
 		GameHost.Boot(dir);
-		List<string> log = Log();
-		Run("wait 1", "click ButtonYes", "wait 1", "click MainMenuPanel/ButtonPlay", "wait 0.5", "click TeamSelectionPanel/ButtonPlay", "wait 0.5",
-			"click JerseySelectionPanel/ButtonPlay", "wait 0.5", "click ChapterSelectionPanel/ButtonPlay", "wait 0.5", "click LevelSelectionPanel/Level1", "wait 1");
+		List<string> log = Fresh.Log();
+		Run("wait 1", "click ButtonYes", "wait 1");
+		Run(ToLevel1);
 		Assert.Equal("Chapter_1_Level_1", Application.loadedLevelName);
 		Assert.DoesNotContain(log, line => line.Contains("RequestInterstitial"));
 		Run("click VSPopup/StartButtonHolder/StartButton", "wait 0.5", "key Escape", "click PauseMenuPanel/ButtonRestart", "wait 4.5");
