@@ -96,9 +96,11 @@ public static class LevelHud
 		GameObject pause = Panel("PauseMenuPanel", menu.transform);
 		Button<ButtonLocalHighscore>("ButtonLocalHighscore/ButtonLocalHighscore", pause.transform, -4f, 2f);
 		Button<ButtonIngameMainMenu>("ButtonMainMenu", pause.transform, -4f, -2f);
-		Button<ButtonOpenOptionMenu>("ButtonOptions", pause.transform, 0f, -2f);
+		ButtonBase options = Button<ButtonOpenOptionMenu>("ButtonOptions", pause.transform, 0f, -2f);
 		Button<ButtonRestart>("ButtonRestart", pause.transform, 0f, 2f);
-		Button<ButtonPausePlay>("ButtonPlay", pause.transform, 4f, 0f);
+		ButtonBase play = Button<ButtonPausePlay>("ButtonPlay", pause.transform, 4f, 0f);
+		play.onLeft = options.gameObject;
+		options.onRight = play.gameObject;
 
 		GameObject extraTime = Panel("ExtraTimePanel", menu.transform);
 		ExtraTimeController extraTimeController = extraTime.AddComponent<ExtraTimeController>();
@@ -134,6 +136,9 @@ public static class LevelHud
 			.Set("popupOptionsTouchPrefabNoVib", MenuPopups.Options(false, false, true))
 			.Set("popupOptionsGamepadPrefab", MenuPopups.Options(true, true, true))
 			.Set("popupOptionsGamepadPrefabNoVib", MenuPopups.Options(true, false, true))
+			.Set("popupGamepadSensitivityPrefab", MenuPopups.GamepadSensitivity(true))
+			.Set("popupGamepadInfoPrefab", MenuPopups.Info("GamepadInfo", true))
+			.Set("popupKeyboardInfoPrefab", MenuPopups.Info("KeyboardInfo", true))
 			.Set("menuConsistentGUIHolderPrefab", SceneKit.Template("IngameGUIHolder", () =>
 			{
 				GameObject holder = SceneKit.Make("MenuConsistentGUIHolder");

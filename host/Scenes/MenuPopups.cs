@@ -207,24 +207,24 @@ public static class MenuPopups
 		return toggle;
 	}
 
-	/// <summary>An information popup (keyboard keys, gamepad buttons) with its close button.</summary>
-	public static GameObject Info(string name)
+	/// <summary>An information popup (keyboard keys, gamepad buttons) with its close button; in a level on the UI layer.</summary>
+	public static GameObject Info(string name, bool ingame = false)
 	{
-		return SceneKit.Template(name, () =>
+		return SceneKit.Template(name + (ingame ? "Ingame" : ""), () =>
 		{
 			GameObject root;
 			PopupBase2 popup = PopupRoot<PopupBase2>(name, out root);
 			Transform panel = SceneKit.Make("Popup", root.transform).transform;
 			SceneKit.Art(SceneKit.Make("Picture", panel), 6f, 4f);
 			CloseButton<ButtonClosePopup>(panel, popup);
-			return root;
+			return ingame ? SceneKit.Layer(root, LevelScene.UILayer) : root;
 		});
 	}
 
-	/// <summary>The gamepad sensitivity popup: Popup/Slider, selected first, and the close button.</summary>
-	public static GameObject GamepadSensitivity()
+	/// <summary>The gamepad sensitivity popup: Popup/Slider, selected first, and the close button; in a level on the UI layer.</summary>
+	public static GameObject GamepadSensitivity(bool ingame = false)
 	{
-		return SceneKit.Template("GamepadSensitivity", () =>
+		return SceneKit.Template("GamepadSensitivity" + (ingame ? "Ingame" : ""), () =>
 		{
 			GameObject root;
 			PopupBase2 popup = PopupRoot<PopupBase2>("GamepadSensitivity", out root);
@@ -233,7 +233,7 @@ public static class MenuPopups
 			ButtonBase close = CloseButton<ButtonClosePopup>(panel, popup);
 			slider.onUp = close.gameObject;
 			close.onDown = slider.gameObject;
-			return root;
+			return ingame ? SceneKit.Layer(root, LevelScene.UILayer) : root;
 		});
 	}
 }

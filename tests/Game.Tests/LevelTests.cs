@@ -262,9 +262,23 @@ public class LevelTests
 		Assert.Equal(MenuControllerParent.MenuPopup.OPTIONSTOUCH, MenuControllerParent.currentPopupOpened);
 		Click("ButtonToggleMusic");
 		Assert.Equal("false", Save.Element("settingsSaveData").Element("musicEnabled").Value);
+		// the keyboard info over them; Escape closes it, the options and the pause, and a shot moves the ball
+		Click("ButtonKeyboard");
+		Assert.Equal(MenuControllerParent.MenuPopup.KEYBOARDINFO, MenuControllerParent.currentPopupOpened);
+		GameHost.Key(KeyCode.Escape);
+		GameHost.Wait(0.5f);
+		Assert.Equal(MenuControllerParent.MenuPopup.OPTIONSTOUCH, MenuControllerParent.currentPopupOpened);
 		GameHost.Key(KeyCode.Escape);
 		GameHost.Wait(0.5f);
 		Assert.Equal(Menu.PAUSE, MenuState);
+		GameHost.Key(KeyCode.Escape);
+		GameHost.Wait(0.5f);
+		Assert.Equal(Menu.NONE, MenuState);
+		Vector3 ball = LC.ball.transform.position;
+		Shoot(1f);
+		Assert.NotEqual(ball, LC.ball.transform.position);
+		GameHost.Key(KeyCode.Escape);
+		GameHost.Wait(0.5f);
 		// restart from the pause menu: the same level again from the start
 		LevelController first = LC;
 		Click("PauseMenuPanel/ButtonRestart", 6f);
