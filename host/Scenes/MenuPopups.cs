@@ -133,6 +133,12 @@ public static class MenuPopups
 		return popup;
 	}
 
+	/// <summary>A popup's template, built once; in a level (key "...Ingame") on the UI layer.</summary>
+	public static GameObject PopupTemplate(string name, bool ingame, System.Func<GameObject> build)
+	{
+		return SceneKit.Template(name + (ingame ? "Ingame" : ""), () => ingame ? SceneKit.Layer(build(), LevelScene.UILayer) : build());
+	}
+
 	static ButtonClosePopup2 CloseButton<T>(Transform parent, PopupBase2 popup) where T : ButtonClosePopup2
 	{
 		T close = Button<T>("ButtonClose", parent, 4.2f, 2.8f, 0.8f, 0.8f);
@@ -165,7 +171,7 @@ public static class MenuPopups
 	public static GameObject Options(bool gamepad, bool vibration, bool ingame = false)
 	{
 		string name = (gamepad ? "OptionsGamepad" : "OptionsTouch") + (vibration ? "" : "NoVib");
-		return SceneKit.Template(name + (ingame ? "Ingame" : ""), () =>
+		return PopupTemplate(name, ingame, () =>
 		{
 			GameObject root;
 			PopupBase2 popup = PopupRoot<PopupBase2>(name, out root);
@@ -195,7 +201,7 @@ public static class MenuPopups
 			buttons.Add(Button<ButtonOptionsInfo>("ButtonInfo", panel, 0f, y -= 1.1f, 3f, 0.9f));
 			buttons.Add(CloseButton<ButtonCloseOptionMenu>(panel, popup));
 			Column(buttons.ToArray());
-			return ingame ? SceneKit.Layer(root, LevelScene.UILayer) : root;
+			return root;
 		});
 	}
 
@@ -210,21 +216,21 @@ public static class MenuPopups
 	/// <summary>An information popup (keyboard keys, gamepad buttons) with its close button; in a level on the UI layer.</summary>
 	public static GameObject Info(string name, bool ingame = false)
 	{
-		return SceneKit.Template(name + (ingame ? "Ingame" : ""), () =>
+		return PopupTemplate(name, ingame, () =>
 		{
 			GameObject root;
 			PopupBase2 popup = PopupRoot<PopupBase2>(name, out root);
 			Transform panel = SceneKit.Make("Popup", root.transform).transform;
 			SceneKit.Art(SceneKit.Make("Picture", panel), 6f, 4f);
 			CloseButton<ButtonClosePopup>(panel, popup);
-			return ingame ? SceneKit.Layer(root, LevelScene.UILayer) : root;
+			return root;
 		});
 	}
 
 	/// <summary>The gamepad sensitivity popup: Popup/Slider, selected first, and the close button; in a level on the UI layer.</summary>
 	public static GameObject GamepadSensitivity(bool ingame = false)
 	{
-		return SceneKit.Template("GamepadSensitivity" + (ingame ? "Ingame" : ""), () =>
+		return PopupTemplate("GamepadSensitivity", ingame, () =>
 		{
 			GameObject root;
 			PopupBase2 popup = PopupRoot<PopupBase2>("GamepadSensitivity", out root);
@@ -233,7 +239,7 @@ public static class MenuPopups
 			ButtonBase close = CloseButton<ButtonClosePopup>(panel, popup);
 			slider.onUp = close.gameObject;
 			close.onDown = slider.gameObject;
-			return ingame ? SceneKit.Layer(root, LevelScene.UILayer) : root;
+			return root;
 		});
 	}
 }

@@ -15,7 +15,7 @@ public static class ShopScenes
 	/// </summary>
 	public static GameObject CoinShop(bool ingame = false)
 	{
-		return SceneKit.Template(ingame ? "CoinShopIngame" : "CoinShop", () =>
+		return MenuPopups.PopupTemplate("CoinShop", ingame, () =>
 		{
 			GameObject root;
 			PopupBase2 popup = MenuPopups.PopupRoot<PopupBase2>("CoinShop", out root, 0f, 0f, 0f);
@@ -62,7 +62,7 @@ public static class ShopScenes
 			close.Set("myPopup", popup);
 			restore.onRight = close.gameObject;
 			close.onLeft = restore.gameObject;
-			return ingame ? SceneKit.Layer(root, LevelScene.UILayer) : root;
+			return root;
 		});
 	}
 
@@ -73,7 +73,7 @@ public static class ShopScenes
 	/// </summary>
 	public static GameObject NotEnoughMoney(bool ingame = false)
 	{
-		return SceneKit.Template(ingame ? "NotEnoughMoneyIngame" : "NotEnoughMoney", () =>
+		return MenuPopups.PopupTemplate("NotEnoughMoney", ingame, () =>
 		{
 			GameObject root;
 			NEM_Script popup = MenuPopups.PopupRoot<NEM_Script>("NotEnoughMoney", out root);
@@ -121,7 +121,7 @@ public static class ShopScenes
 				.Set("package12500", package12500.gameObject)
 				.Set("packageLeft", left)
 				.Set("posTween", slide);
-			return ingame ? SceneKit.Layer(root, LevelScene.UILayer) : root;
+			return root;
 		});
 	}
 
