@@ -94,23 +94,27 @@ public static class LevelHud
 		GameObject menu = SceneKit.Make("IngameMenu", hud);
 
 		GameObject pause = Panel("PauseMenuPanel", menu.transform);
-		Button<ButtonLocalHighscore>("ButtonLocalHighscore/ButtonLocalHighscore", pause.transform, -4f, 2f);
-		Button<ButtonIngameMainMenu>("ButtonMainMenu", pause.transform, -4f, -2f);
+		ButtonBase highscore = Button<ButtonLocalHighscore>("ButtonLocalHighscore/ButtonLocalHighscore", pause.transform, -4f, 2f);
+		ButtonBase mainMenu = Button<ButtonIngameMainMenu>("ButtonMainMenu", pause.transform, -4f, -2f);
 		ButtonBase options = Button<ButtonOpenOptionMenu>("ButtonOptions", pause.transform, 0f, -2f);
-		Button<ButtonRestart>("ButtonRestart", pause.transform, 0f, 2f);
+		ButtonBase restart = Button<ButtonRestart>("ButtonRestart", pause.transform, 0f, 2f);
 		ButtonBase play = Button<ButtonPausePlay>("ButtonPlay", pause.transform, 4f, 0f);
-		play.onLeft = options.gameObject;
-		options.onRight = play.gameObject;
+		MenuPopups.Row(highscore, restart, play);
+		MenuPopups.Row(mainMenu, options, play);
+		MenuPopups.Column(highscore, mainMenu);
+		MenuPopups.Column(restart, options);
 
 		GameObject extraTime = Panel("ExtraTimePanel", menu.transform);
 		ExtraTimeController extraTimeController = extraTime.AddComponent<ExtraTimeController>();
 		Button<ButtonExtraTimeGetIt>("Popup/ButtonGetIt", extraTime.transform, 0f, -1f).Set("extraTimeController", extraTimeController);
 
 		GameObject finish = Panel("LevelFinishPanel", menu.transform);
-		Button<ButtonIngameMainMenu>("ButtonMainMenu", finish.transform, -4f, -3f);
-		Button<ButtonRestart>("ButtonRestart", finish.transform, 0f, -3f);
-		Button<ButtonLevelFinishPlay>("ButtonPlay", finish.transform, 4f, -3f);
-		Button<ButtonLocalHighscore>("ButtonLocalHighscore/ButtonLocalHighscore", finish.transform, 6f, 3f);
+		mainMenu = Button<ButtonIngameMainMenu>("ButtonMainMenu", finish.transform, -4f, -3f);
+		restart = Button<ButtonRestart>("ButtonRestart", finish.transform, 0f, -3f);
+		play = Button<ButtonLevelFinishPlay>("ButtonPlay", finish.transform, 4f, -3f);
+		highscore = Button<ButtonLocalHighscore>("ButtonLocalHighscore/ButtonLocalHighscore", finish.transform, 6f, 3f);
+		MenuPopups.Row(mainMenu, restart, play);
+		MenuPopups.Column(highscore, play);
 		AddCupDisplay(finish.transform);
 		SceneKit.Text("ScoreText", finish.transform, 0f, -1.5f).gameObject.AddComponent<LevelFinishScoreDisplay>();
 		GameObject newRecord = SceneKit.Make("NewRecord", finish.transform, 4f, 1f);
@@ -118,11 +122,14 @@ public static class LevelHud
 		newRecord.SetActive(false);
 		newChapter.SetActive(false);
 
+		// the lost panel's plain ButtonPlay does nothing and stays out of the links
 		GameObject lost = Panel("LevelLostPanel", menu.transform);
-		Button<ButtonIngameMainMenu>("ButtonMainMenu", lost.transform, -4f, -3f);
-		Button<ButtonRestart>("ButtonRestart", lost.transform, 0f, -3f);
-		Button<ButtonLocalHighscore>("ButtonLocalHighscore/ButtonLocalHighscore", lost.transform, 6f, 3f);
+		mainMenu = Button<ButtonIngameMainMenu>("ButtonMainMenu", lost.transform, -4f, -3f);
+		restart = Button<ButtonRestart>("ButtonRestart", lost.transform, 0f, -3f);
+		highscore = Button<ButtonLocalHighscore>("ButtonLocalHighscore/ButtonLocalHighscore", lost.transform, 6f, 3f);
 		Button<ButtonBase>("ButtonPlay", lost.transform, 4f, -3f);
+		MenuPopups.Row(mainMenu, restart);
+		MenuPopups.Column(highscore, restart);
 
 		menu.AddComponent<IngameMenuController>()
 			.Set("extraTimeController", extraTimeController)

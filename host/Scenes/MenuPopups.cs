@@ -21,6 +21,16 @@ public static class MenuPopups
 		}
 	}
 
+	/// <summary>Links buttons for keyboard and gamepad navigation, left to right.</summary>
+	public static void Row(params ButtonBase[] buttons)
+	{
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			if (i > 0) buttons[i].onLeft = buttons[i - 1].gameObject;
+			if (i < buttons.Length - 1) buttons[i].onRight = buttons[i + 1].gameObject;
+		}
+	}
+
 	// ---- GameController's instantiatedOnStart: the objects that live through every scene ----
 
 	public static GameObject[] InstantiatedOnStart()

@@ -279,9 +279,12 @@ public class LevelTests
 		Assert.NotEqual(ball, LC.ball.transform.position);
 		GameHost.Key(KeyCode.Escape);
 		GameHost.Wait(0.5f);
-		// restart from the pause menu: the same level again from the start
+		// restart from the pause menu by arrow keys (play, options, restart): the same level again from the start
 		LevelController first = LC;
-		Click("PauseMenuPanel/ButtonRestart", 6f);
+		GameHost.Key(KeyCode.LeftArrow);
+		GameHost.Key(KeyCode.UpArrow);
+		GameHost.Key(KeyCode.Return);
+		GameHost.Wait(6f);
 		AssertLoaded("Chapter_1_Level_1");
 		Assert.NotSame(first, LC);
 		Assert.Equal(Menu.INTRO, MenuState);
