@@ -78,10 +78,7 @@ public static class MainMenuScene
 		ButtonBase play = MenuPopups.Button<ButtonMainMenuPlay>("ButtonPlay", panel, 0f, -0.5f, 3f, 1.5f);
 		ButtonBase options = MenuPopups.Button<ButtonOpenOptionMenu>("ButtonOptions", panel, -6.5f, -3f, 1.5f, 1.5f);
 		ButtonBase facebook = MenuPopups.Button<ButtonMainMenuFacebook>("ButtonFacebook", panel, 6.5f, -3f, 1.5f, 1.5f);
-		play.onLeft = options.gameObject;
-		play.onRight = facebook.gameObject;
-		options.onRight = play.gameObject;
-		facebook.onLeft = play.gameObject;
+		MenuPopups.Row(options, play, facebook);
 
 		Display<LTDisplayCoins>("CoinsTotal", panel, -6.5f, 3f);
 		Display<LTDisplayCups>("CupsTotal", panel, -6.5f, 2.2f);
@@ -111,8 +108,7 @@ public static class MainMenuScene
 		selection.Set("selectionItems", flags);
 		ButtonBase play = MenuPopups.Button<ButtonTeamSelectionPlay>("ButtonPlay", panel, 0f, -3f, 3f, 1.2f);
 		ButtonBase back = MenuPopups.Button<ButtonBack>("ButtonBack", panel, -7f, -4f, 1.2f, 1f);
-		play.onLeft = back.gameObject;
-		back.onRight = play.gameObject;
+		MenuPopups.Row(back, play);
 	}
 
 	static void BuildJerseySelectionPanel(Transform menu)
@@ -144,8 +140,7 @@ public static class MainMenuScene
 		selection.Set("selectionItems", jerseys);
 		ButtonBase play = MenuPopups.Button<ButtonTeamSelectionPlay>("ButtonPlay", panel, 0f, -3.3f, 3f, 1.2f);
 		ButtonBase back = MenuPopups.Button<ButtonBack>("ButtonBack", panel, -7f, -4f, 1.2f, 1f);
-		play.onLeft = back.gameObject;
-		back.onRight = play.gameObject;
+		MenuPopups.Row(back, play);
 	}
 
 	static void BuildChapterSelectionPanel(Transform menu)
@@ -192,8 +187,7 @@ public static class MainMenuScene
 		SceneKit.Text("ChapterText", panel, 0f, 3.5f).gameObject.AddComponent<ChapterSelectionTextDisplay>();
 		ButtonBase play = MenuPopups.Button<ButtonChapterSelectionPlay>("ButtonPlay", panel, 0f, -3.5f, 3f, 1.2f);
 		ButtonBase back = MenuPopups.Button<ButtonBack>("ButtonBack", panel, -7f, -4f, 1.2f, 1f);
-		play.onLeft = back.gameObject;
-		back.onRight = play.gameObject;
+		MenuPopups.Row(back, play);
 	}
 
 	static void BuildLevelSelectionPanel(Transform menu)

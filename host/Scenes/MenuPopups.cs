@@ -167,8 +167,7 @@ public static class MenuPopups
 			ButtonBase yes = Button<ButtonAnalyticsYes>("ButtonYes", root.transform, -2f, -1f);
 			ButtonBase no = Button<ButtonAnalyticsNo>("ButtonNo", root.transform, 2f, -1f);
 			ButtonBase privacy = Button<ButtonAnalyticsPrivacyPolicy>("ButtonPrivacyPolicy", root.transform, 0f, -2.5f, 3f, 0.6f);
-			yes.onRight = no.gameObject;
-			no.onLeft = yes.gameObject;
+			Row(yes, no);
 			yes.onDown = privacy.gameObject;
 			no.onDown = privacy.gameObject;
 			privacy.onUp = yes.gameObject;

@@ -60,8 +60,7 @@ public static class ShopScenes
 			ButtonBase close = MenuPopups.Button<ButtonClosePopup2>("ButtonClose", root.transform, 4.2f, 2.8f, 0.8f, 0.8f);
 			close.transform.localPosition = new Vector3(4.2f, 2.8f, -5f);
 			close.Set("myPopup", popup);
-			restore.onRight = close.gameObject;
-			close.onLeft = restore.gameObject;
+			MenuPopups.Row(restore, close);
 			return root;
 		});
 	}
@@ -114,8 +113,7 @@ public static class ShopScenes
 			package12500.onLeft = left.gameObject;
 			package12500.onDown = shop.gameObject;
 			shop.onUp = left.gameObject;
-			shop.onRight = close.gameObject;
-			close.onLeft = shop.gameObject;
+			MenuPopups.Row(shop, close);
 
 			popup.Set("package5000", package5000.gameObject)
 				.Set("package12500", package12500.gameObject)
@@ -156,8 +154,7 @@ public static class ShopScenes
 		Transform buttons = SceneKit.Make("Buttons", panel).transform;
 		ButtonBase yes = MenuPopups.Button<ButtonShopTeaserYes>("ButtonYes", buttons, -2f, -2.8f, 2.5f, 1f);
 		ButtonBase no = MenuPopups.Button<ButtonShopTeaserNo>("ButtonNo", buttons, 2f, -2.8f, 2.5f, 1f);
-		yes.onRight = no.gameObject;
-		no.onLeft = yes.gameObject;
+		MenuPopups.Row(yes, no);
 
 		go.AddComponent<PopupTeaserController>()
 			.Set("teaser", teaser.AddComponent<PopupShopTeaser>())
