@@ -1,31 +1,28 @@
-// Stand-in for UnityEngine.Ping (Unity engine): really pings the address (System.Net.NetworkInformation.Ping) in the background; as in Unity, isDone only turns true when a reply comes.
-using System.Threading.Tasks;
+// Stand-in for UnityEngine.Ping (Unity engine): really pings the address (System.Net.NetworkInformation.Ping) when it is made, so the
+// reply is there at the game's next frame whatever the machine's load; as in Unity, isDone only turns true when a reply came.
 
 namespace UnityEngine
 {
 	public sealed class Ping
 	{
-		volatile bool m_Done;
+		bool m_Done;
 
 		public Ping(string address)
 		{
-			Task.Run(() =>
+			try
 			{
-				try
+				using (System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping())
 				{
-					using (System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping())
+					System.Net.NetworkInformation.PingReply reply = ping.Send(address, 4000);
+					if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
 					{
-						System.Net.NetworkInformation.PingReply reply = ping.Send(address, 4000);
-						if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
-						{
-							m_Done = true;
-						}
+						m_Done = true;
 					}
 				}
-				catch (System.Exception)
-				{
-				}
-			});
+			}
+			catch (System.Exception)
+			{
+			}
 		}
 
 		public bool isDone { get { return m_Done; } }

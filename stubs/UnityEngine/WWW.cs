@@ -1,9 +1,9 @@
-// Stand-in for UnityEngine.WWW (Unity engine): real download of http(s) and file URLs with HttpClient in the background; isDone, text and error as in Unity.
+// Stand-in for UnityEngine.WWW (Unity engine): real download of http(s) and file URLs with HttpClient when it is made, so the file
+// is there at the game's next frame whatever the machine's load; isDone, text and error as in Unity.
 using System;
 using System.IO;
 using System.Net.Http;
 using System.Text;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -11,13 +11,13 @@ namespace UnityEngine
 	{
 		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
-		volatile bool m_Done;
+		bool m_Done;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
 
 		public WWW(string url)
 		{
-			Task.Run(() => Fetch(url));
+			Fetch(url);
 		}
 
 		public bool isDone { get { return m_Done; } }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using System.Xml.Linq;
 using galrerel;
 using miberen;
@@ -23,14 +22,9 @@ public class ServicesTests
 		foreach (string line in lines) Assert.True(GameHost.Execute(line), line);
 	}
 
-	// frames with a little real time, for the ping and the download threads
 	static void WaitFor(Func<bool> done)
 	{
-		for (int i = 0; i < 300 && !done(); i++)
-		{
-			Thread.Sleep(2);
-			GameHost.Wait(0.1f);
-		}
+		for (int i = 0; i < 300 && !done(); i++) GameHost.Wait(0.1f);
 		Assert.True(done());
 	}
 
