@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.WWW (Unity engine): real download of http(s) and file URLs with HttpClient when it is made, so the file
-// is there at the game's next frame whatever the machine's load; isDone, text and error as in Unity.
+// is there at the game's next frame whatever the machine's load, and isDone is true once it is made; text and error as in Unity.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
-		bool m_Done;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
 
@@ -20,14 +19,13 @@ namespace UnityEngine
 			Fetch(url);
 		}
 
-		public bool isDone { get { return m_Done; } }
-		public string error { get { return m_Done ? m_Error : null; } }
+		public bool isDone { get { return true; } }
+		public string error { get { return m_Error; } }
 
 		public string text
 		{
 			get
 			{
-				if (!m_Done) return "";
 				string s = Encoding.UTF8.GetString(m_Bytes);
 				return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
 			}
@@ -57,7 +55,6 @@ namespace UnityEngine
 			{
 				m_Error = e.InnerException != null ? e.InnerException.Message : e.Message;
 			}
-			m_Done = true;
 		}
 
 		public void Dispose() { }
