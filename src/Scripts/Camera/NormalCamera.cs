@@ -542,7 +542,7 @@ public class NormalCamera : ICameraBehaviour
 		currentlyScrolling = false;
 	}
 
-	private void Destroy() {
+	private void OnDestroy() {
 		instance = null;
 	}
 

@@ -16,6 +16,7 @@ public class RefereeCamera : WaypointCamera {
 		
 		startPos = Camera.main.transform.position;
 		startFOV = Camera.main.fieldOfView;
+		camOnOriginalCamPosition = false;
 	}
 
 	/// <summary>

@@ -22,6 +22,8 @@ public class HeavyCamera : WaypointCamera {
         startFOV = Camera.main.fieldOfView;
         startPos = Camera.main.transform.position;
 
+        camOnOriginalCamPosition = false;
+        wasScrolling = false;
         if(normalCam.currentlyScrolling && normalCam.scrollResetTimer == 1.5f) {
             wasScrolling = true;
         }

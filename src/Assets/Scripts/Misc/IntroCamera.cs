@@ -23,7 +23,7 @@ public class IntroCamera : WaypointCamera {
 
         ResetValues();
 
-        skippingEnabled = true;
+        skippingEnabled = false;
         skipped = false;
         cameraSelector = CameraController.instance;
 
