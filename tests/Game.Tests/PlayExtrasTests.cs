@@ -35,7 +35,7 @@ public class PlayExtrasTests
 	static string Holder { get { return LC.currentPlayer.transform.parent.name; } }
 
 	[Fact]
-	public void C8_DestructionKnocksOutTheHeavyAtOnceUntilItRunsOut_CoinBanked_C10_TutorialGoalAndPanCameras()
+	public void C8_DestructionKnocksOutTheHeavyAtOnceUntilItRunsOut_CoinBanked_C10_TutorialGoalAndPanCameras_LetterBoxAndSpriteEffects()
 	{
 		Fresh.Run(typeof(PlayExtrasTests), nameof(PowerUpLevel), Fresh.DataDir());
 	}
@@ -68,6 +68,40 @@ public class PlayExtrasTests
 		Assert.True(UnityEngine.Object.FindObjectOfType<Mascot>().isStunned);
 		Assert.Equal(PowerUp.PowerUpType.T_POWERUP_NONE, LC.ball.powerupType);
 		Assert.Null(GameObject.Find("PowerUpDestruction"));
+		// the goal's letter box moves out by shrinking from its full height
+		GUITexture bar = GameObject.Find("BottomLetterbox").GetComponent<GUITexture>();
+		float full = bar.pixelInset.height;
+		LetterBox.Instance.MoveOut();
+		GameHost.Wait(0.1f);
+		Assert.InRange(bar.pixelInset.height, full / 2f, full - 1f);
+		SpriteEffects();
+	}
+
+	// Effects on sprites of the running level: a fade that calls once, a rotation kept by the animation, a scale
+	// that settles on its target, and fades and spins that go on unscaled while the time scale is zero.
+	static void SpriteEffects()
+	{
+		Time.timeScale = 1f;
+		Color color = Color.white;
+		color.Fade(1f, 0f);
+		Assert.True(color.a < 1f);
+		GameObject sprite = SceneKit.Art("Effect", 1f, 1f);
+		sprite.transform.rotation = Quaternion.Euler(0f, 0f, 30f);
+		int calls = 0;
+		sprite.AddComponent<FadeOutAndCall>().Set("del", new EventDelegate(() => calls++)).Set("fadeSpeed", 3f);
+		sprite.AddComponent<TransformAnimation>().Set("alwaysAnimate", true);
+		sprite.AddComponent<ScaleToTargetScale>().Set("targetScale", new Vector3(2f, 2f, 2f));
+		GameHost.Wait(1f);
+		Assert.Equal(1, calls);
+		Assert.Equal(30f, sprite.transform.eulerAngles.z, 1);
+		Assert.Equal(new Vector3(2f, 2f, 2f), sprite.transform.localScale);
+		GameObject spin = SceneKit.Art("Spin", 1f, 1f);
+		spin.AddComponent<SpriteFade>();
+		spin.AddComponent<Rotate>().Set("rotate360", true).Set("speed", 90f).Set("timeScaleIndependent", true);
+		Time.timeScale = 0f;
+		GameHost.Wait(0.2f);
+		Assert.InRange(spin.GetComponent<SpriteRenderer>().color.a, 0.5f, 0.7f);
+		Assert.Equal(18f, spin.transform.eulerAngles.z, 1);
 	}
 
 	[Fact]

@@ -41,7 +41,7 @@ public class LetterBox : MonoBehaviour
 				return;
 			}
 			
-			float newSize = smooth (startHeight, targetHeight, Mathf.Min (timer / 2f, 1f));
+			float newSize = moveIn ? smooth (startHeight, targetHeight, Mathf.Min (timer / 2f, 1f)) : smooth (targetHeight, startHeight, Mathf.Min (timer / 2f, 1f));
 			Rect tempRect = new Rect (0f, 0f, 0f, newSize);
 			topLetterbox.pixelInset = tempRect;
 			tempRect.height *= -1f;

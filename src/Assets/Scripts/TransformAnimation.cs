@@ -20,7 +20,7 @@ public class TransformAnimation : MonoBehaviour
 	void Start()
 	{
 		tempTransform = transform;
-		startRotation = tempTransform.localRotation.z;
+		startRotation = tempTransform.localEulerAngles.z;
 		startPosition = tempTransform.localPosition;
 		timer = Random.value;
 	}

@@ -3,7 +3,7 @@ using UnityEngine;
 public static class ColorExtension
 {
 	
-	public static void Fade(this Color fadeColor, float fadeSpeed, float targetAlpha)
+	public static void Fade(this ref Color fadeColor, float fadeSpeed, float targetAlpha)
 	{
 		float tDT = Time.deltaTime * SoccerUtilities.iDT * fadeSpeed * 10.0f;
 		if (fadeColor.a > targetAlpha)

@@ -46,7 +46,7 @@ public class SpriteFade : MonoBehaviour
     {
         if (fadeColor.a != targetAlpha)
         {
-            var fadeValue = Time.deltaTime * (1f / Time.timeScale) * fadeSpeed;
+            var fadeValue = SoccerUtilities.iDT * fadeSpeed;
 
             if (fadeColor.a > targetAlpha)
             {

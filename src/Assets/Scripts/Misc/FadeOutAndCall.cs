@@ -35,6 +35,7 @@ public class FadeOutAndCall : MonoBehaviour {
 		}
 		else {
 			del.Execute();
+			enabled = false;
 		}
 	}
 	

@@ -24,14 +24,15 @@ public class ScaleToTargetScale : MonoBehaviour {
             float s = Time.deltaTime * speed;
             if(currentScale.x < targetScale.x)
             {
-                currentScale.x += s;
-                currentScale.y += s;
+                currentScale.x = Mathf.Min(currentScale.x + s, targetScale.x);
+                currentScale.y = Mathf.Min(currentScale.y + s, targetScale.y);
             }
             else
             {
-                currentScale.x -= s;
-                currentScale.y -= s;
+                currentScale.x = Mathf.Max(currentScale.x - s, targetScale.x);
+                currentScale.y = Mathf.Max(currentScale.y - s, targetScale.y);
             }
+            currentScale.z = targetScale.z;
             transform.localScale = currentScale;
         }
 	}
