@@ -19,7 +19,7 @@ public class GlowFX : MonoBehaviour
 	void Awake ()
 	{
 		if (getStoredAlphaForTransition && PersistentData.levelTransitionBackgroundAlpha >= 0f) {
-			timer = Mathf.Asin ((PersistentData.levelTransitionBackgroundAlpha - baseBrightness) / pulseAmplitude);
+			timer = Mathf.Asin (Mathf.Clamp ((PersistentData.levelTransitionBackgroundAlpha - baseBrightness) / pulseAmplitude, -1f, 1f));
 		}
 	}
 

@@ -26,10 +26,10 @@ public class FollowPosition : MonoBehaviour {
 		}
 		//then Update by the stuff required
 		else if(transformX){
-			transform.position = new Vector2(targetGameObject.transform.position.x + offsetX, transform.position.y);
+			transform.position = new Vector3(targetGameObject.transform.position.x + offsetX, transform.position.y, transform.position.z);
 		}
 		else if(transformY){
-			transform.position = new Vector2(transform.position.x, targetGameObject.transform.position.y + offsetY);
+			transform.position = new Vector3(transform.position.x, targetGameObject.transform.position.y + offsetY, transform.position.z);
 		}
 		else{
 			DebugTORDALOR.Log("You are not Transforming anything and this is wasting Memory! Please Fix");
