@@ -3,6 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // The start and the maker's framework: boot scene, plug-in registry, Dummy backends, message delivery.
+// C9: the platforms of Chapter 1 Level 3 (host/scripts/extras-platforms.txt) with something in their way.
 public class PlatformTests
 {
 	[Fact]
@@ -37,5 +38,59 @@ public class PlatformTests
 		Assert.True(GameController.iapAvailable);
 		EngineLoop.Step();
 		Assert.False(GameController.iapAvailable);
+	}
+
+	[Fact]
+	public void C9_SeesawBlockedAbove_StopsUnderItWithoutJumps()
+	{
+		Fresh.Run(typeof(PlatformTests), nameof(Blocked), Fresh.DataDir(), 1f);
+	}
+
+	[Fact]
+	public void C9_SeesawBlockedBelow_StopsOverItWithoutJumps()
+	{
+		Fresh.Run(typeof(PlatformTests), nameof(Blocked), Fresh.DataDir(), -1f);
+	}
+
+	// side 1: an obstacle above the rising right platform of the seesaw; -1: an obstacle below the sinking left one.
+	static void Blocked(string dir, float side)
+	{
+		PlayExtrasTests.Start(dir, "platforms");
+		PlayExtrasTests.RunTo("1:");
+		Transform left = GameObject.Find("LeftBalancePlatform").transform, right = GameObject.Find("RightBalancePlatform").transform;
+		// the seesaw platform's BalancingCollider meets the obstacle: the pair stops short of it
+		Transform blocked = side > 0 ? right : left;
+		GameObject sensor = SceneKit.Make("Sensor", blocked);
+		SceneKit.Box(sensor, 2f, 2f, 0f, 0f, true);
+		sensor.AddComponent<BalancingCollider>();
+		Obstacle(SceneKit.Make("Block", null, blocked.position.x, blocked.position.y + side * 2.5f), 2f);
+		LargestStep leftSteps = left.gameObject.AddComponent<LargestStep>(), rightSteps = right.gameObject.AddComponent<LargestStep>();
+		PlayExtrasTests.RunTo();
+		Assert.InRange(leftSteps.largest, 0.01f, 0.1f);
+		Assert.InRange(rightSteps.largest, 0.01f, 0.1f);
+		Assert.InRange(right.position.y, 4f, 5.8f);
+		Assert.Equal(7f, left.position.y + right.position.y, 2);
+	}
+
+	// A trigger on a kinematic body, so that the platforms, moved by their transforms, run into it.
+	static void Obstacle(GameObject go, float width)
+	{
+		SceneKit.Box(go, width, 0.4f, 0f, 0f, true);
+		go.AddComponent<Rigidbody2D>().isKinematic = true;
+	}
+
+	// The largest distance its object moved in one frame.
+	class LargestStep : MonoBehaviour
+	{
+		public float largest;
+		Vector3 last;
+
+		void Start() { last = transform.position; }
+
+		void LateUpdate()
+		{
+			largest = Mathf.Max(largest, (transform.position - last).magnitude);
+			last = transform.position;
+		}
 	}
 }

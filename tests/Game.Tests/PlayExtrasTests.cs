@@ -12,7 +12,7 @@ public class PlayExtrasTests
 	static string[] script;
 	static int next;
 
-	static void Start(string dir, string name, [CallerFilePath] string source = null)
+	internal static void Start(string dir, string name, [CallerFilePath] string source = null)
 	{
 		script = File.ReadAllLines(Path.Combine(Path.GetDirectoryName(source), "..", "..", "host", "scripts", "extras-" + name + ".txt"));
 		next = 0;
@@ -20,7 +20,7 @@ public class PlayExtrasTests
 	}
 
 	// Runs the script up to its comment that starts with mark, or to its end.
-	static void RunTo(string mark = null)
+	internal static void RunTo(string mark = null)
 	{
 		for (; next < script.Length; next++)
 		{

@@ -199,7 +199,7 @@ public class BalancingScript : MonoBehaviour
 
     private void LateUpdate()
     {
-        for (int i = 0; i < shouldBeUnregisteredList.Count; i++)
+        for (int i = shouldBeUnregisteredList.Count - 1; i >= 0; i--)
         {
             if (shouldBeUnregisteredList[i].transform.position.x + (shouldBeUnregisteredList[i].GetComponent<Renderer>().bounds.size.x / 2) < myTransform.position.x - 1.725f
                 || shouldBeUnregisteredList[i].transform.position.x - (shouldBeUnregisteredList[i].GetComponent<Renderer>().bounds.size.x / 2) > myTransform.position.x + 1.725f)
@@ -302,10 +302,11 @@ public class BalancingScript : MonoBehaviour
             {
                 targetPosition = new Vector3(myTransform.position.x, base.gameObject.transform.position.y + blockingDistance);
                 moveTimer = 0f;
+                oldPosition = myTransform.position;
                 siblingPlatform.SetTargetPositionByDistance(-blockingDistance);
 
-                moveGrenze = myTransform.position.y - targetPosition.y;
-                siblingPlatform.moveGrenze = siblingPlatform.myTransform.position.y + siblingPlatform.GetTargetPosition().y;
+                moveGrenze = targetPosition.y - myTransform.position.y;
+                siblingPlatform.moveGrenze = siblingPlatform.GetTargetPosition().y - siblingPlatform.myTransform.position.y;
             }
         }
         //Abhoepfen
@@ -315,10 +316,11 @@ public class BalancingScript : MonoBehaviour
             {
                 targetPosition = new Vector3(myTransform.position.x, base.gameObject.transform.position.y - blockingDistance);
                 moveTimer = 0f;
+                oldPosition = myTransform.position;
                 siblingPlatform.SetTargetPositionByDistance(blockingDistance);
 
-                moveGrenze = myTransform.position.y + targetPosition.y;
-                siblingPlatform.moveGrenze = siblingPlatform.myTransform.position.y - siblingPlatform.GetTargetPosition().y;
+                moveGrenze = targetPosition.y - myTransform.position.y;
+                siblingPlatform.moveGrenze = siblingPlatform.GetTargetPosition().y - siblingPlatform.myTransform.position.y;
             }
 
         }
@@ -333,6 +335,7 @@ public class BalancingScript : MonoBehaviour
                                 base.gameObject.transform.position.y + _distance
                      );
         moveTimer = 0f;
+        oldPosition = myTransform.position;
     }
 
     public void SetTargetPositionToDesPos()
