@@ -41,18 +41,19 @@ public class PlatformTests
 	}
 
 	[Fact]
-	public void C9_SeesawBlockedAbove_StopsUnderItWithoutJumps()
+	public void C9_SeesawBlockedAbove_StopsUnderItWithoutJumps_FlapBlockedAbove()
 	{
 		Fresh.Run(typeof(PlatformTests), nameof(Blocked), Fresh.DataDir(), 1f);
 	}
 
 	[Fact]
-	public void C9_SeesawBlockedBelow_StopsOverItWithoutJumps()
+	public void C9_SeesawBlockedBelow_StopsOverItWithoutJumps_FlapBlockedBelow()
 	{
 		Fresh.Run(typeof(PlatformTests), nameof(Blocked), Fresh.DataDir(), -1f);
 	}
 
-	// side 1: an obstacle above the rising right platform of the seesaw; -1: an obstacle below the sinking left one.
+	// side 1: obstacles above the rising right platform of the seesaw and above the flap;
+	// -1: obstacles below the sinking left platform and below the flap.
 	static void Blocked(string dir, float side)
 	{
 		PlayExtrasTests.Start(dir, "platforms");
@@ -64,12 +65,19 @@ public class PlatformTests
 		SceneKit.Box(sensor, 2f, 2f, 0f, 0f, true);
 		sensor.AddComponent<BalancingCollider>();
 		Obstacle(SceneKit.Make("Block", null, blocked.position.x, blocked.position.y + side * 2.5f), 2f);
+		// a seesaw platform across the flap's middle: the flap turns neither way
+		GameObject part = SceneKit.Make("SeesawPart", null, 14f, 3f + side * 0.5f);
+		part.tag = "BalancePlatform";
+		SceneKit.Art("Left", 1f, 0.4f, part.transform, -1f);
+		SceneKit.Art("Right", 1f, 0.4f, part.transform, 1f);
+		Obstacle(SceneKit.Make("Edge", part.transform, 0f, -side * 0.2f), 3f);
 		LargestStep leftSteps = left.gameObject.AddComponent<LargestStep>(), rightSteps = right.gameObject.AddComponent<LargestStep>();
 		PlayExtrasTests.RunTo();
 		Assert.InRange(leftSteps.largest, 0.01f, 0.1f);
 		Assert.InRange(rightSteps.largest, 0.01f, 0.1f);
 		Assert.InRange(right.position.y, 4f, 5.8f);
 		Assert.Equal(7f, left.position.y + right.position.y, 2);
+		Assert.Equal(0f, GameObject.Find("InfluenceablePlatform").transform.eulerAngles.z);
 	}
 
 	// A trigger on a kinematic body, so that the platforms, moved by their transforms, run into it.

@@ -108,7 +108,7 @@ namespace TORDALOR
                 if (!isRotating)
                 {
                     blockBecauseOfStone(collider.transform.gameObject);
-                    oldRockposition = collider.transform.position.x;
+                    oldRockposition = collider.transform.position.y;
                     rockObject = collider.transform.gameObject;
                     rockOnPlatform = true;
                 }
@@ -242,7 +242,7 @@ namespace TORDALOR
                 {
                     topRightBlock = true;
                 }
-                else if (leftBound > _platformPosition.x && _platformPosition.x < rightBound)
+                else if (leftBound < _platformPosition.x && _platformPosition.x < rightBound)
                 {
                     topRightBlock = true;
                     topLeftBlock = true;
@@ -261,7 +261,7 @@ namespace TORDALOR
                     downRightBlock = true;
 
                 }
-                else if (leftBound > _platformPosition.x && _platformPosition.x < rightBound)
+                else if (leftBound < _platformPosition.x && _platformPosition.x < rightBound)
                 {
                     downRightBlock = true;
                     downLeftBlock = true;
