@@ -41,7 +41,7 @@ public class PlatformTests
 	}
 
 	[Fact]
-	public void C9_SeesawBlockedAbove_StopsUnderItWithoutJumps_FlapBlockedAbove()
+	public void C9_SeesawBlockedAbove_StopsUnderItWithoutJumps_FlapBlockedAbove_UpsideDownPlatformMoves()
 	{
 		Fresh.Run(typeof(PlatformTests), nameof(Blocked), Fresh.DataDir(), 1f);
 	}
@@ -52,12 +52,17 @@ public class PlatformTests
 		Fresh.Run(typeof(PlatformTests), nameof(Blocked), Fresh.DataDir(), -1f);
 	}
 
-	// side 1: obstacles above the rising right platform of the seesaw and above the flap;
-	// -1: obstacles below the sinking left platform and below the flap.
+	// side 1: obstacles above the rising right platform of the seesaw and above the flap, and the moving platform placed
+	// upside down; -1: obstacles below the sinking left platform and below the flap.
 	static void Blocked(string dir, float side)
 	{
+		if (side > 0) EngineLoop.SceneLoaded += (index, name) =>
+		{
+			if (name == "Chapter_1_Level_3") GameObject.Find("MovingPlatform").transform.rotation = Quaternion.Euler(0f, 0f, 180f);
+		};
 		PlayExtrasTests.Start(dir, "platforms");
 		PlayExtrasTests.RunTo("1:");
+		Transform moving = GameObject.Find("MovingPlatform").transform;
 		Transform left = GameObject.Find("LeftBalancePlatform").transform, right = GameObject.Find("RightBalancePlatform").transform;
 		// the seesaw platform's BalancingCollider meets the obstacle: the pair stops short of it
 		Transform blocked = side > 0 ? right : left;
@@ -78,6 +83,7 @@ public class PlatformTests
 		Assert.InRange(right.position.y, 4f, 5.8f);
 		Assert.Equal(7f, left.position.y + right.position.y, 2);
 		Assert.Equal(0f, GameObject.Find("InfluenceablePlatform").transform.eulerAngles.z);
+		Assert.InRange(moving.position.x, 15.9f, 19.1f);
 	}
 
 	// A trigger on a kinematic body, so that the platforms, moved by their transforms, run into it.

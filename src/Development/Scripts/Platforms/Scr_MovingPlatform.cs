@@ -150,7 +150,7 @@ public class MovingPlatform : MonoBehaviour
                             case 1:
                                 if (myTransform.position.x < targetPosition)
                                 {
-                                    myTransform.Translate(new Vector2 (moveSpeed * Time.deltaTime, 0.0f));
+                                    myTransform.Translate(new Vector2 (moveSpeed * Time.deltaTime, 0.0f), Space.World);
                                 }
                                 else
                                 {
@@ -164,7 +164,7 @@ public class MovingPlatform : MonoBehaviour
                             case 2:
                                 if (myTransform.position.x > targetPosition)
                                 {
-									myTransform.Translate(new Vector2 (-moveSpeed * Time.deltaTime, 0.0f));
+									myTransform.Translate(new Vector2 (-moveSpeed * Time.deltaTime, 0.0f), Space.World);
                                 }
                                 else
                                 {
@@ -338,7 +338,7 @@ public class MovingPlatform : MonoBehaviour
 
     void LateUpdate()
     {
-        for (int i = 0; i < shouldBeUnregisteredList.Count; i++)
+        for (int i = shouldBeUnregisteredList.Count - 1; i >= 0; i--)
         {
             if (shouldBeUnregisteredList[i].transform.position.x + shouldBeUnregisteredList[i].GetComponent<Renderer>().bounds.size.x / 2 < myTransform.position.x - GetComponent<Collider2D>().bounds.size.x / 2
                 || shouldBeUnregisteredList[i].transform.position.x - shouldBeUnregisteredList[i].GetComponent<Renderer>().bounds.size.x / 2 > myTransform.position.x + GetComponent<Collider2D>().bounds.size.x / 2)
