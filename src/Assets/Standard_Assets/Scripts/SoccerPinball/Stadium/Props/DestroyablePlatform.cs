@@ -113,7 +113,7 @@ public class DestroyablePlatform : MonoBehaviour {
                 return;
             }
         }
-        if (collider.transform.CompareTag("Ball")) {
+        if (collider.transform.CompareTag("Ball") && !isDestroyed) {
             if (collider.gameObject.GetComponent<Rigidbody2D>().velocity.magnitude > burstThreshold) {
                 int ballYDirection = collider.gameObject.GetComponent<BallBase>().yDirectionBallMeth();
                 Vector3 ballPosition = collider.transform.position;
