@@ -116,6 +116,18 @@ public class LevelTests
 		Assert.Equal(LevelState.IDLE, LevelController.CurrentState);
 		Assert.Equal(LevelScene.Player2X, LC.currentPlayer.transform.position.x, 0);
 		Assert.InRange(LI.GetCurrentGametimeAsFloat(), 58f, 59.5f);
+		// he starts falling as the pad is released: the shot is called off, he keeps the ball and shoots once landed
+		PlayerController player = LC.currentPlayer;
+		Transform holder = player.transform.parent;
+		Run("down 208 180", "move 88 180", "wait 0.2");
+		holder.position += Vector3.up;
+		holder.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, -3f);
+		Run("up 88 180", "wait 0.04");
+		Assert.Equal(LevelState.IDLE, LevelController.CurrentState);
+		GameHost.Wait(2f);
+		Assert.True(player.getKeepingBall());
+		Shoot(0.2f);
+		Assert.False(player.getKeepingBall());
 	}
 
 	[Fact]

@@ -827,6 +827,7 @@ public class LevelController : MonoBehaviour
                 if (currentPlayer.CheckFalling())
 				{
 					SetState( LevelState.IDLE );
+					return;
 				}
 
 				currentPlayer.GetAnimation().startShoot();
