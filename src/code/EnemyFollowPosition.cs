@@ -48,7 +48,7 @@ public class EnemyFollowPosition : MonoBehaviour {
 
     // adjuste position to ground
     private void MoveToGround() {
-        RaycastHit2D hit = Physics2D.Raycast(myTransform.position, -Vector2.up, 1f, myMovementScript.WallLayers);
+        RaycastHit2D hit = myMovementScript != null ? Physics2D.Raycast(myTransform.position, -Vector2.up, 1f, myMovementScript.WallLayers) : new RaycastHit2D();
         if(hit.collider != null) {
             myTransform.position = new Vector2(myTransform.position.x, hit.collider.bounds.center.y + hit.collider.bounds.extents.y + GetComponent<Collider2D>().bounds.extents.y -
                     (GetComponent<Collider2D>().bounds.center.y - myTransform.position.y)
@@ -64,7 +64,7 @@ public class EnemyFollowPosition : MonoBehaviour {
     }
 
     private void Update() {
-        if(myRigidbody.velocity.y < -0.5f && !myMovementScript.currentlyJumping && !currentlyFalling) {
+        if(myRigidbody.velocity.y < -0.5f && (myMovementScript == null || !myMovementScript.currentlyJumping) && !currentlyFalling) {
             InitFalling();
         } else if(currentlyFalling) {
             if(SoccerUtilities.IsApproximatelyEqual(myRigidbody.velocity.y, 0f, 0.01f)) {

@@ -140,6 +140,13 @@ public class LevelTests
 	{
 		StartLevel1(dir);
 		Assert.Equal(2, LC.GetRequiredKills());
+		// the normal enemy set up without a movement script (optional) falls and is knocked out without errors
+		List<string> log = Fresh.Log();
+		GameObject body = GameObject.Find("EnemyBody");
+		body.GetComponent<EnemyFollowPosition>().Set("myMovementScript", null);
+		body.transform.position += Vector3.up;
+		GameHost.Wait(1f);
+		Assert.True(body.GetComponent<EnemyFollowPosition>().currentlyFalling);
 		Shoot(1.5f);
 		// the normal enemy: one kill, +3 s the moment he falls
 		Run("down 208 180", "move 88 180", "wait 0.2", "up 88 180");
@@ -151,6 +158,7 @@ public class LevelTests
 		}
 		Assert.Equal(1, LC.GetKillCounter());
 		Assert.InRange(LI.GetCurrentGametimeAsFloat() - before, 2.8f, 4f);
+		Assert.DoesNotContain(log, line => line.StartsWith("Exception"));
 		Assert.False(LC.unlockedGoal);
 		GameHost.Wait(2.5f);
 		// the heavy enemy takes two hits; the last required kill unlocks the keeper's goal
