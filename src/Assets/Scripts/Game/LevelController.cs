@@ -700,9 +700,9 @@ public class LevelController : MonoBehaviour
 				
 				shootIndicator.IsVisible = false;
 				
-                if (_player[lastPlayerId] != null)
+                if (lastPlayer != null)
 				{
-                    _player[lastPlayerId].GetAnimation().AbortAnimation();
+                    lastPlayer.GetAnimation().AbortAnimation();
 				}
 
 				for (int i = 0; i < playersAlive.Count; i++)
