@@ -364,7 +364,7 @@ public class LevelController : MonoBehaviour
 
 		do 
 		{
-			if( LevelController.shuffleOpponentTeam )
+			if( LevelController.shuffleOpponentTeam || GameController.instance.EnemyTeamID == currentPlayerTeam )
 			{
 				currentEnemyTeam = UnityEngine.Random.Range( 1, 31 );
 				GameController.instance.EnemyTeamID = currentEnemyTeam;
