@@ -27,7 +27,7 @@ public class EnemyAttachment : MonoBehaviour {
 
     void Update () {
 	    if (this.triggered) {
-            this.timer += Time.deltaTime / Time.timeScale;
+            this.timer += Time.unscaledDeltaTime;
  
             if (this.timer > this.destroyTime - 0.1f) {
                 this.CreateParticleSystem();
