@@ -22,12 +22,13 @@ public class EnemyAnimation : Enemy
                 fallTimer -= Time.deltaTime;
             } else {
                 fallTimer = 0;
+                this.useTimer = false;
 
                 this.FallingAnimationFinished();
             }
         } else {
             if(this.animator.GetCurrentAnimatorStateInfo(0).nameHash == moveState) {
-                this.useTimer = false;
+                this.useTimer = true;
                 this.animator.SetBool("landing", false);
                 this.fallTimer = 1.0f;
             }
