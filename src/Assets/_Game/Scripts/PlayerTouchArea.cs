@@ -46,6 +46,7 @@ public class PlayerTouchArea : MonoBehaviour
         {
             if (LevelController.instance.GetCurrentPlayer() == PlayerId)
             {
+                dragging = true;
                 cameraScript.DisableScrolling();
             }
 
