@@ -108,6 +108,10 @@ public class PlayerController : MonoBehaviour
         {
             playerAnimation.PickupFoot();
             TakeBall(col.gameObject);
+            if (!keepingBall)
+            {
+                playerAnimation.ResetPickupFoot();
+            }
         }
     }
 
