@@ -27,7 +27,7 @@ public class ArrowIndicator : MonoBehaviour
             {
                 arrowAnimator.GetComponentInChildren<SpriteRenderer>().enabled = false;
             }
-            arrowAnimator.SetBool("Show", true);
+            arrowAnimator.SetBool("Show", value);
         } 
     }
 
