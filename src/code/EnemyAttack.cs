@@ -215,7 +215,7 @@ public class EnemyAttack : MonoBehaviour {
     public void AttackAnimationFinished() {
         if(currentAttackState == AttackState.ATTACK) {
             currentAttackState = AttackState.WALKBACK;
-            this.transform.localScale = new Vector3(this.transform.localScale.x * -1, 1, 1);
+            this.transform.localScale = new Vector3(this.transform.localScale.x * -1, this.transform.localScale.y, this.transform.localScale.z);
         }
     }
 
