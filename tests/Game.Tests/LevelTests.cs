@@ -116,6 +116,18 @@ public class LevelTests
 		Assert.Equal(LevelState.IDLE, LevelController.CurrentState);
 		Assert.Equal(LevelScene.Player2X, LC.currentPlayer.transform.position.x, 0);
 		Assert.InRange(LI.GetCurrentGametimeAsFloat(), 58f, 59.5f);
+		// he starts falling as the pad is released: the shot is called off, he keeps the ball and shoots once landed
+		PlayerController player = LC.currentPlayer;
+		Transform holder = player.transform.parent;
+		Run("down 208 180", "move 88 180", "wait 0.2");
+		holder.position += Vector3.up;
+		holder.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, -3f);
+		Run("up 88 180", "wait 0.04");
+		Assert.Equal(LevelState.IDLE, LevelController.CurrentState);
+		GameHost.Wait(2f);
+		Assert.True(player.getKeepingBall());
+		Shoot(0.2f);
+		Assert.False(player.getKeepingBall());
 	}
 
 	[Fact]
@@ -128,6 +140,13 @@ public class LevelTests
 	{
 		StartLevel1(dir);
 		Assert.Equal(2, LC.GetRequiredKills());
+		// the normal enemy set up without a movement script (optional) falls and is knocked out without errors
+		List<string> log = Fresh.Log();
+		GameObject body = GameObject.Find("EnemyBody");
+		body.GetComponent<EnemyFollowPosition>().Set("myMovementScript", null);
+		body.transform.position += Vector3.up;
+		GameHost.Wait(1f);
+		Assert.True(body.GetComponent<EnemyFollowPosition>().currentlyFalling);
 		Shoot(1.5f);
 		// the normal enemy: one kill, +3 s the moment he falls
 		Run("down 208 180", "move 88 180", "wait 0.2", "up 88 180");
@@ -139,6 +158,7 @@ public class LevelTests
 		}
 		Assert.Equal(1, LC.GetKillCounter());
 		Assert.InRange(LI.GetCurrentGametimeAsFloat() - before, 2.8f, 4f);
+		Assert.DoesNotContain(log, line => line.StartsWith("Exception"));
 		Assert.False(LC.unlockedGoal);
 		GameHost.Wait(2.5f);
 		// the heavy enemy takes two hits; the last required kill unlocks the keeper's goal

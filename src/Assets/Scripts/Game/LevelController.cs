@@ -364,7 +364,7 @@ public class LevelController : MonoBehaviour
 
 		do 
 		{
-			if( LevelController.shuffleOpponentTeam )
+			if( LevelController.shuffleOpponentTeam || GameController.instance.EnemyTeamID == currentPlayerTeam )
 			{
 				currentEnemyTeam = UnityEngine.Random.Range( 1, 31 );
 				GameController.instance.EnemyTeamID = currentEnemyTeam;
@@ -700,9 +700,9 @@ public class LevelController : MonoBehaviour
 				
 				shootIndicator.IsVisible = false;
 				
-                if (_player[lastPlayerId] != null)
+                if (lastPlayer != null)
 				{
-                    _player[lastPlayerId].GetAnimation().AbortAnimation();
+                    lastPlayer.GetAnimation().AbortAnimation();
 				}
 
 				for (int i = 0; i < playersAlive.Count; i++)
@@ -827,6 +827,7 @@ public class LevelController : MonoBehaviour
                 if (currentPlayer.CheckFalling())
 				{
 					SetState( LevelState.IDLE );
+					return;
 				}
 
 				currentPlayer.GetAnimation().startShoot();
