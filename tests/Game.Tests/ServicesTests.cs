@@ -53,6 +53,24 @@ public class ServicesTests
 		}
 	}
 
+	// an interstitial network: Admob has none to give, ChartBoost has one and shows it
+	class InterstitialWatch : InterstitialConnector
+	{
+		public static readonly List<string> Requests = new List<string>();
+		public InterstitialWatch(string id, string type) : base(id, type, string.Empty) { }
+		public override bool Create() { return true; }
+		public override void Init() { }
+		public override void Dispose() { }
+		public override bool IsInterstitialReady() { return ModuleType == "chartboost"; }
+		public override void ShowInterstitial() { Answer(CallbackMethods.CALLBACK_PRESENT_INTERSTITIAL); }
+		public override void RequestInterstitial()
+		{
+			Requests.Add(ModuleIdentifier);
+			Answer(ModuleType == "admob" ? CallbackMethods.CALLBACK_FAILED_INTERSTITIAL : CallbackMethods.CALLBACK_DEFAULT_INTERSTITIAL_RECEIVED);
+		}
+		public void Answer(CallbackMethods method) { NativeMessageHandler.CreateMessage(InterstitialManager.Instance, (int)method, ModuleIdentifier, "1"); }
+	}
+
 	// ---- A4 ----
 
 	const string Content = "<downloadable_content><interstitialInformation><show_after_level_value>3</show_after_level_value>"
@@ -188,6 +206,27 @@ public class ServicesTests
 		Assert.Equal("true", XElement.Load(Path.Combine(dir, "saveData.xml")).Element("settingsSaveData").Attribute("adsAway").Value);
 		Fresh.Run(typeof(ServicesTests), nameof(BannerStaysAway), dir);
 		Fresh.Run(typeof(ServicesTests), nameof(InterstitialTimeout), Fresh.DataDir());
+		Fresh.Run(typeof(ServicesTests), nameof(InterstitialFromTheNextNetwork), Fresh.DataDir());
+	}
+
+	// the metaconfig's shuffled list is ChartBoost, Admob, Admob: its first pick, Admob, has none, so it goes round to
+	// ChartBoost, whose interstitial is shown; once it is closed the level loads
+	public static void InterstitialFromTheNextNetwork(string dir)
+	{
+		GameHost.Boot(dir);
+		Watch(typeof(InterstitialManager), "admob", (id, type) => new InterstitialWatch(id, type));
+		Watch(typeof(InterstitialManager), "chartboost", (id, type) => new InterstitialWatch(id, type));
+		Run("wait 1", "click ButtonYes", "wait 1");
+		GameController.InitInterstitialController();
+		InterstitialManager.Instance.GetModule("DefaultInterstitial").Set("mBackendList", new List<string> { "ChartBoost", "Admob", "Admob" });
+		Run(ToLevel1);
+		Run("click VSPopup/StartButtonHolder/StartButton", "wait 0.5", "key Escape", "click PauseMenuPanel/ButtonRestart", "wait 4.5");
+		Assert.Equal(new[] { "Admob", "ChartBoost" }, InterstitialWatch.Requests);
+		Assert.Equal("LoadingScreen", Application.loadedLevelName);
+		Assert.True(InterstitialController.isInterstitialPresent);
+		((InterstitialWatch)InterstitialManager.Instance.GetModule("ChartBoost")).Answer(InterstitialConnector.CallbackMethods.CALLBACK_DISMISS_INTERSTITIAL);
+		Run("wait 0.5");
+		Assert.Equal("Chapter_1_Level_1", Application.loadedLevelName);
 	}
 
 	// after a level was started, the next LoadingScreen asks for an interstitial; none answers, its timeout loads the level

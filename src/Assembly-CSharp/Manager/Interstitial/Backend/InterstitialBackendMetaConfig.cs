@@ -207,14 +207,16 @@ namespace miberen
 				mBackendIndex = 0;
 			}
 
-			for( int i = mBackendIndex; i < count; i++ )
+			for( int n = 0; n < count; n++ )
 			{
+				int i = (mBackendIndex + n) % count;
 				mCurrentBackend = mBackendList[i];
 				
 				if( mFailedItems.Contains(mCurrentBackend) ) {
 					continue;
 				}
 				
+				mBackendIndex = i;
 				return true;
 			}
 			
