@@ -43,6 +43,26 @@ public class MenuTests
 		Assert.Equal("1", Setting(dir, "appStartCount"));
 		Fresh.Run(typeof(MenuTests), nameof(SecondStart), dir);
 		Assert.Equal("2", Setting(dir, "appStartCount"));
+		Fresh.Run(typeof(MenuTests), nameof(SaveFails), dir);
+		Assert.Equal("3", Setting(dir, "appStartCount"));
+	}
+
+	// a save that cannot be written (a character XML does not allow) keeps the save before it and reports the failure
+	public static void SaveFails(string dir)
+	{
+		GameHost.Boot(dir);
+		GameHost.Wait(1f);
+		int failed = 0, saved = 0;
+		SaveDataController.Instance.FailureEvent += () => failed++;
+		SaveDataController.Instance.SuccessEvent += () => saved++;
+		var tutorials = ((SaveDataContainer)GameController.instance.Get("currentSaveDataContainer")).tutorialData;
+		tutorials.Add(new TutorialSaveData { id = "\u0001" });
+		GameController.instance.WriteSaveGame();
+		Assert.Equal(1, failed);
+		Assert.Equal("3", Setting(dir, "appStartCount"));
+		tutorials.Clear();
+		GameController.instance.WriteSaveGame();
+		Assert.Equal(1, saved);
 	}
 
 	public static void FirstStart(string dir)

@@ -41,7 +41,9 @@ public abstract class SaveDataController {
 
 	public static SaveDataController Instance {
 		get {
-			instance = new SaveDataControllerDefault( );
+			if ( instance == null ) {
+				instance = new SaveDataControllerDefault( );
+			}
 			return instance;
 		}
 	}

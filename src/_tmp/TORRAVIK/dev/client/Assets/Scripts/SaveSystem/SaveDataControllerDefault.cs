@@ -24,17 +24,21 @@ public class SaveDataControllerDefault : SaveDataController {
 				settings.OmitXmlDeclaration = true;
 				settings.Indent = true;
 
-				if (File.Exists(path)){
-					File.Delete(path);
-				}
-				using ( FileStream fileStream = File.OpenWrite( path )) {
+				string tempPath = path + ".tmp";
+				using ( FileStream fileStream = File.Create( tempPath )) {
 					using ( XmlWriter xmlWriter = XmlWriter.Create( fileStream, settings )) {
 						xmlSerializer.Serialize( xmlWriter, saveDataContainer , namesp);
 					}
 				}
+				if (File.Exists(path)){
+					File.Delete(path);
+				}
+				File.Move( tempPath, path );
+				OnSuccess();
 			}
 			catch ( Exception e ) {
 				DebugTORDALOR.LogException( e );
+				OnFailure();
 			}
 		}
 	}
@@ -44,11 +48,14 @@ public class SaveDataControllerDefault : SaveDataController {
 			try {
 				XmlSerializer xmlSerializer = new XmlSerializer( typeof(SaveDataContainer) );
 				using ( FileStream fileStream = File.OpenRead( path )) {
-					return xmlSerializer.Deserialize( fileStream ) as SaveDataContainer;
+					SaveDataContainer saveDataContainer = xmlSerializer.Deserialize( fileStream ) as SaveDataContainer;
+					OnSuccess();
+					return saveDataContainer;
 				}
 			}
 			catch ( Exception e ) {
 				DebugTORDALOR.LogException(e);
+				OnFailure();
 				return null;
 			}
 		} else {
