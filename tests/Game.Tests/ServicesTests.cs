@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Xml.Linq;
 using galrerel;
 using miberen;
@@ -207,6 +208,20 @@ public class ServicesTests
 		Fresh.Run(typeof(ServicesTests), nameof(BannerStaysAway), dir);
 		Fresh.Run(typeof(ServicesTests), nameof(InterstitialTimeout), Fresh.DataDir());
 		Fresh.Run(typeof(ServicesTests), nameof(InterstitialFromTheNextNetwork), Fresh.DataDir());
+		Fresh.Run(typeof(ServicesTests), nameof(ResizeWhileFocused), Fresh.DataDir());
+	}
+
+	// the player tells the game it has focus; a new screen size then resizes the game (the banner comes anew, resizing again)
+	public static void ResizeWhileFocused(string dir)
+	{
+		GameHost.Boot(dir);
+		Run("wait 1");
+		typeof(GameController).GetMethod("OnApplicationFocus", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(GameController.instance, new object[] { true });
+		int resized = 0;
+		GameController.OnResize += () => resized++;
+		Screen.width = 1024;
+		Run("wait 0.2");
+		Assert.NotEqual(0, resized);
 	}
 
 	// the metaconfig's shuffled list is ChartBoost, Admob, Admob: its first pick, Admob, has none, so it goes round to

@@ -437,7 +437,7 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
 
     void OnApplicationFocus(bool focusStatus)
     {
-        isApplicationOutOfFocus = focusStatus;
+        isApplicationOutOfFocus = !focusStatus;
     }
 
     private void ResizeGame()
