@@ -46,5 +46,6 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
+		public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
 	}
 }

@@ -15,6 +15,11 @@ public class LoadingScreen : MonoBehaviour {
 	{
 		CleanupAllMeshs ();
 	}
+
+	void OnApplicationFocus(bool focusStatus)
+	{
+		applicationHasFocus = focusStatus;
+	}
 	
 	void Start () {
 
@@ -82,6 +87,7 @@ public class LoadingScreen : MonoBehaviour {
 	{
 		interstitialCallbackFired = true;
 		InterstitialController.OnInterstitialsOver -= LoadLevelAfterInterstitial;
+		CancelInvoke("InterstitialFailsafe");
 		if(!GameController.adsAway && !miberen.AbstractManager<galrerel.AdManager, miberen.AdConnector, galrerel.AdManager.Delegate>.Instance.GetAdVisibility(null))
 		{
 			miberen.AbstractManager<galrerel.AdManager, miberen.AdConnector, galrerel.AdManager.Delegate>.Instance.RequestAd(null);
