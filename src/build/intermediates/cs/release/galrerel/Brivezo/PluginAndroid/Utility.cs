@@ -42,7 +42,7 @@ namespace galrerel
 			
 			float returnValue = 0.0f;
 			try {
-				returnValue = System.Convert.ToSingle(value);
+				returnValue = System.Convert.ToSingle(value, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			catch(System.Exception) {
 				returnValue = defaultValue;
