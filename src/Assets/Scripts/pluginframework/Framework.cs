@@ -190,7 +190,7 @@ namespace galrerel
 			
 			System.IO.Directory.CreateDirectory(filePath);
 			filePath += outputFileName;
-			System.IO.File.Copy(inputFilePath, filePath);
+			System.IO.File.Copy(inputFilePath, filePath, true);
 			
 			UpdateDeviceGallery(filePath);
 			
