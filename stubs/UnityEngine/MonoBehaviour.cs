@@ -43,6 +43,7 @@ namespace UnityEngine
 		}
 
 		public void StopAllCoroutines() { EngineLoop.StopRoutines(this, false); }
+		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 
 		public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }

@@ -46,6 +46,7 @@ namespace miberen
 					{
 						AndroidJavaObject jObject = messageData.Call<AndroidJavaObject>("get", 0);
 						binaryArguments = AndroidJNIHelper.ConvertFromJNIArray<byte[]>(jObject.GetRawObject());
+						jObject.Dispose();
 					}
 				}
 				

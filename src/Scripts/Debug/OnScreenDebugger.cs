@@ -42,7 +42,7 @@ public class OnScreenDebugger : MonoBehaviour
 		int iTemp = 0;
 		foreach(MessageInfo mi in messages)
 		{
-			lines[iTemp].text = mi.stackTrace;
+			lines[iTemp].text = mi.logMessage;
 			switch (mi.type)
 			{
 				case LogType.Assert:

@@ -215,6 +215,7 @@ namespace galrerel
             mScheduledAdFix.TryGetValue(moduleIdentifier, out coroutine);
             if (coroutine != null)
             {
+                StopCoroutine(coroutine);
                 mScheduledAdFix.Remove(moduleIdentifier);
             }
         }

@@ -72,6 +72,7 @@ public class LoadFromWebController : MonoBehaviour
 			ContentXmlDocument.LoadXml (ContentXmlWWW.text);
 		} catch (System.Exception e) {
 			DebugTORDALOR.LogException(e);
+			return;
 		}
 
 		Dictionary<string, int> interstitialDictionary = new Dictionary<string, int>();
