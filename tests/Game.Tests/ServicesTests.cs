@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Xml.Linq;
 using galrerel;
 using miberen;
@@ -51,6 +52,24 @@ public class ServicesTests
 			Requests.Add(ModuleIdentifier + " " + requestType + " " + texts[prefix + ".title"]);
 			return base.RequestDialog(requestType);
 		}
+	}
+
+	// an interstitial network: Admob has none to give, ChartBoost has one and shows it
+	class InterstitialWatch : InterstitialConnector
+	{
+		public static readonly List<string> Requests = new List<string>();
+		public InterstitialWatch(string id, string type) : base(id, type, string.Empty) { }
+		public override bool Create() { return true; }
+		public override void Init() { }
+		public override void Dispose() { }
+		public override bool IsInterstitialReady() { return ModuleType == "chartboost"; }
+		public override void ShowInterstitial() { Answer(CallbackMethods.CALLBACK_PRESENT_INTERSTITIAL); }
+		public override void RequestInterstitial()
+		{
+			Requests.Add(ModuleIdentifier);
+			Answer(ModuleType == "admob" ? CallbackMethods.CALLBACK_FAILED_INTERSTITIAL : CallbackMethods.CALLBACK_DEFAULT_INTERSTITIAL_RECEIVED);
+		}
+		public void Answer(CallbackMethods method) { NativeMessageHandler.CreateMessage(InterstitialManager.Instance, (int)method, ModuleIdentifier, "1"); }
 	}
 
 	// ---- A4 ----
@@ -188,6 +207,41 @@ public class ServicesTests
 		Assert.Equal("true", XElement.Load(Path.Combine(dir, "saveData.xml")).Element("settingsSaveData").Attribute("adsAway").Value);
 		Fresh.Run(typeof(ServicesTests), nameof(BannerStaysAway), dir);
 		Fresh.Run(typeof(ServicesTests), nameof(InterstitialTimeout), Fresh.DataDir());
+		Fresh.Run(typeof(ServicesTests), nameof(InterstitialFromTheNextNetwork), Fresh.DataDir());
+		Fresh.Run(typeof(ServicesTests), nameof(ResizeWhileFocused), Fresh.DataDir());
+	}
+
+	// the player tells the game it has focus; a new screen size then resizes the game (the banner comes anew, resizing again)
+	public static void ResizeWhileFocused(string dir)
+	{
+		GameHost.Boot(dir);
+		Run("wait 1");
+		typeof(GameController).GetMethod("OnApplicationFocus", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(GameController.instance, new object[] { true });
+		int resized = 0;
+		GameController.OnResize += () => resized++;
+		Screen.width = 1024;
+		Run("wait 0.2");
+		Assert.NotEqual(0, resized);
+	}
+
+	// the metaconfig's shuffled list is ChartBoost, Admob, Admob: its first pick, Admob, has none, so it goes round to
+	// ChartBoost, whose interstitial is shown; once it is closed the level loads
+	public static void InterstitialFromTheNextNetwork(string dir)
+	{
+		GameHost.Boot(dir);
+		Watch(typeof(InterstitialManager), "admob", (id, type) => new InterstitialWatch(id, type));
+		Watch(typeof(InterstitialManager), "chartboost", (id, type) => new InterstitialWatch(id, type));
+		Run("wait 1", "click ButtonYes", "wait 1");
+		GameController.InitInterstitialController();
+		InterstitialManager.Instance.GetModule("DefaultInterstitial").Set("mBackendList", new List<string> { "ChartBoost", "Admob", "Admob" });
+		Run(ToLevel1);
+		Run("click VSPopup/StartButtonHolder/StartButton", "wait 0.5", "key Escape", "click PauseMenuPanel/ButtonRestart", "wait 4.5");
+		Assert.Equal(new[] { "Admob", "ChartBoost" }, InterstitialWatch.Requests);
+		Assert.Equal("LoadingScreen", Application.loadedLevelName);
+		Assert.True(InterstitialController.isInterstitialPresent);
+		((InterstitialWatch)InterstitialManager.Instance.GetModule("ChartBoost")).Answer(InterstitialConnector.CallbackMethods.CALLBACK_DISMISS_INTERSTITIAL);
+		Run("wait 0.5");
+		Assert.Equal("Chapter_1_Level_1", Application.loadedLevelName);
 	}
 
 	// after a level was started, the next LoadingScreen asks for an interstitial; none answers, its timeout loads the level
