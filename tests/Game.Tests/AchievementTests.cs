@@ -53,6 +53,13 @@ public class AchievementTests
 
 	static string Text(Transform parent, string path) { return parent.FindChild(path).GetComponent<CCText>().Text; }
 
+	// the backend's answer to a sign-in
+	static void SignIn()
+	{
+		SocialGamingManager.Instance.OnNativeMessageReceived((int)miberen.SocialGamingConnector.CallbackMethods.CALLBACK_ON_LOGIN, "GooglePlay", new[] { "me" }, null);
+		Assert.True(SocialGamingController.loggedIntoSocialGaming);
+	}
+
 	static float Progress(string id) { return AchievementsController.instance.GetAchievement(id).Progress; }
 
 	static readonly Dictionary<string, float> won = new Dictionary<string, float>
@@ -165,6 +172,13 @@ public class AchievementTests
 		Assert.Equal(Enumerable.Range(1, 10).Select(c => c.ToString()), answers.Named("OnFailedToReceiveScores").Select(c => c[2]));
 		Assert.Single(answers.Named("OnFailedToReceiveAchievements"));
 		Assert.Equal(28, answers.Named("OnFailedToSubmitAchievement").Count);
+		// signed in, an unlocked achievement is not shown on the HUD and leaves the power-up banner alone
+		SignIn();
+		GameController.UpdateLocalAchievementProgress("newcomer", 1f);
+		GameHost.Wait(0.2f);
+		HUDPowerUpDisplay.instance.Show(PowerUp.PowerUpType.T_POWERUP_INVINCIBILITY);
+		GameHost.Wait(0.1f);
+		Assert.True(HUDPowerUpDisplay.instance.isShowing);
 		Assert.Empty(errors);
 	}
 }

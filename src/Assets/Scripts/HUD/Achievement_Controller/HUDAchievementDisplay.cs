@@ -32,8 +32,10 @@ public class HUDAchievementDisplay : MonoBehaviour {
         }
     }
 
-    void Destroy() {
-        instance = null;
+    void OnDestroy() {
+        if(instance == this) {
+            instance = null;
+        }
     }
 
     void Start() {
@@ -52,6 +54,7 @@ public class HUDAchievementDisplay : MonoBehaviour {
                 Show(achievementsToShow[0]);
                 isShowing = true;
             } else {
+                currentShowingAchievement = achievementsToShow[0];
                 Reset();
             }
 
