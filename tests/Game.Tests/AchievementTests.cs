@@ -142,6 +142,12 @@ public class AchievementTests
 		Assert.True(GameHost.Click("ButtonAchievementHSPopup"));
 		GameHost.Wait(0.2f);
 		Assert.Equal(2, answers.Named("OnSocialGamingUIClosed").Count);
+		// signed in, chapter 10's leaderboard has a better score of the player, listed first: it is saved
+		SignIn();
+		SocialGamingController.instance.OnScoresReceived("GooglePlay", "10", new List<SocialGamingManager.ScoreEntry> {
+			new SocialGamingManager.ScoreEntry(new SocialGamingManager.PlayerProfile("me"), 5000),
+			new SocialGamingManager.ScoreEntry(new SocialGamingManager.PlayerProfile("other"), 3000) });
+		Assert.Contains("<score>5000</score>", System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "saveData.xml")));
 	}
 
 	[Fact]

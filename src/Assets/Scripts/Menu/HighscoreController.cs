@@ -52,7 +52,7 @@ public class HighscoreController : MonoBehaviour
         maxLevel = CupTimeScript.GetHighestLEVEL ();
     }
 
-    void Destroy ()
+    void OnDestroy ()
     {
         instance = null;
     }
@@ -113,7 +113,7 @@ public class HighscoreController : MonoBehaviour
                     SendScoreToGP (leaderboardIdentifier, _chapterScoreData.score);
 				}
 
-				if (i >= scoreList.Count - 1 && int.Parse (leaderboardIdentifier) == maxChapter) {
+				if (int.Parse (leaderboardIdentifier) == maxChapter) {
                     DebugTORDALOR.Log("Save Game !");
 					GameController.instance.WriteSaveGame ();
 				}
@@ -150,6 +150,8 @@ public class HighscoreController : MonoBehaviour
 
 	void SyncPlayerScores (LeaderBoardScoreData _ScoreData)
 	{
+		if (_ScoreData == null)
+			return;
 		string[] cutLbID = _ScoreData.leaderBoardId.Split ('_');
 		int level = int.Parse (cutLbID [cutLbID.Length - 1]); 	// get the Level 
 		int chapter = int.Parse (cutLbID [cutLbID.Length - 2]); // and Chapter
@@ -170,7 +172,7 @@ public class HighscoreController : MonoBehaviour
             else if (currentTime < int.Parse(_ScoreData.leaderBoardScore) && currentTime > 0)
             {
                 float _timeScore = float.Parse(_ScoreData.leaderBoardScore) / 100;
-                GameController.instance.SetScoreTime(GameController.instance.currentChapter, GameController.instance.currentLevel, _timeScore);
+                GameController.instance.SetScoreTime(chapter, level, _timeScore);
             }
         } else if(currentTime != 0)
         {
