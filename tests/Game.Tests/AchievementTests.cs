@@ -114,6 +114,11 @@ public class AchievementTests
 		// goal 1, not reached: neither progress nor tick
 		Assert.False(list.FindChild("mindthegap/AchievementProgressText").gameObject.activeSelf);
 		Assert.False(list.FindChild("mindthegap/AchievementTick").gameObject.activeSelf);
+		// a row whose achievement is not in the data starts without error
+		var log = Fresh.Log();
+		Object.Instantiate(list.FindChild("neat").GetComponent<AchievementScrollItem>()).Set("itemID", "nosuch").transform.parent = list;
+		GameHost.Wait(0.1f);
+		Assert.DoesNotContain(log, line => line.StartsWith("Exception"));
 		Assert.True(GameHost.Click("IngameHighscorePopup(Clone)/ButtonClose"));
 		GameHost.Wait(0.5f);
 		Assert.Equal(MenuControllerParent.MenuPopup.NONE, MenuControllerParent.currentPopupOpened);

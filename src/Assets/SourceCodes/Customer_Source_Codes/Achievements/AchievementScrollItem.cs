@@ -40,9 +40,12 @@ public class AchievementScrollItem : MonoBehaviour
 		{
 			LoadReferences();
 
-			UpdateItem();
-			UpdateIcon();
-			UpdateText();
+			if(achievement != null)
+			{
+				UpdateItem();
+				UpdateIcon();
+				UpdateText();
+			}
 		}
 		else
 		{
