@@ -51,6 +51,10 @@ public class MenuTests
 		GameHost.Wait(1f);
 		Assert.Equal(MenuController.MenuState.MAIN, State);
 		Assert.NotNull(GameObject.Find("MainMenuPanel/ButtonPlay"));
+		// the 16 x 9 background is scaled to the screen's width and height
+		Vector3 background = GameObject.Find("MainMenuBackground").transform.localScale;
+		Assert.Equal(ScreenInfo.GetScreenWidth() / 16f, background.x, 3);
+		Assert.Equal(ScreenInfo.GetScreenHeight() / 9f, background.y, 3);
 		var initialized = typeof(BillingManager).BaseType.GetProperty("IsInitialized", BindingFlags.Instance | BindingFlags.NonPublic);
 		Assert.True((bool)initialized.GetValue(BillingManager.Instance));
 		Assert.Contains(GameController.instance, BillingManager.Instance.GetDelegates(null));

@@ -26,9 +26,9 @@ public class MainMenuBackgroundScale : MonoBehaviour
 	private void ScaleToScreen ()
 	{
 		float w = ScreenInfo.GetScreenWidth ();
-		float h = ScreenInfo.GetScreenWidth ();
-		transform.localScale = new Vector3(h / GetComponent<Renderer>().bounds.size.x * transform.localScale.x * size,
-		                                   w / GetComponent<Renderer>().bounds.size.y * transform.localScale.y * size,
+		float h = ScreenInfo.GetScreenHeight ();
+		transform.localScale = new Vector3(w / GetComponent<Renderer>().bounds.size.x * transform.localScale.x * size,
+		                                   h / GetComponent<Renderer>().bounds.size.y * transform.localScale.y * size,
 		1);
 	}
 	
