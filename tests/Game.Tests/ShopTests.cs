@@ -83,6 +83,10 @@ public class ShopTests
 		Assert.Equal(Popup.COINSHOP, Opened);
 		ScrollSelectionCoinShop shop = ScrollSelectionCoinShop.instance;
 		Assert.Equal("2", shop.selectedItem.GetComponent<SwipeSelectionItem>().GetItemId());
+		// the page points: a row centred on their holder, at its depth
+		Transform points = GameObject.Find("CoinShop(Clone)/ItemPoints").transform;
+		Assert.Equal(points.position.x, points.Cast<Transform>().Average(p => p.position.x), 3);
+		Assert.All(points.Cast<Transform>(), p => Assert.Equal(points.position.z, p.position.z, 3));
 		// the 5000 pack: the Dummy answers failed, no coins, the spinner is off
 		Run("click CoinShop(Clone)/ScrollSelection", "wait 0.5");
 		Assert.Equal(1, failures);

@@ -118,7 +118,7 @@ public class ShopItemPoints : MonoBehaviour
 		for(int i=0; i < itemCount; i++)
 		{
 			itemPoints[i].transform.localScale = Vector3.one;
-			itemPoints[i].transform.localPosition = new Vector3(transform.position.x -((itemCount-1f) * anchorOffset)/2f + anchorOffset * i, -0f, transform.position.z);
+			itemPoints[i].transform.localPosition = new Vector3(-((itemCount-1f) * anchorOffset)/2f + anchorOffset * i, -0f, 0f);
 		} // END for
 		transform.localScale = curScale;
 	} // END OrderPoints
