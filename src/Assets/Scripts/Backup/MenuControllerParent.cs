@@ -122,6 +122,7 @@ public abstract class MenuControllerParent : MonoBehaviour
 
     private void PopupSetup()
     {
+        isVibrationSupportedOnThisDevice = GameController.canUseVibrationOnThisAndroidVersion;
         popupInstance = new GameObject[popupCount];
         popupScript = new PopupBase2[popupCount];
 
