@@ -428,6 +428,9 @@ public class SoccerUtilities
     public static void SetCoinDisplayVisiblity(bool visible)
     {
         foreach (HUDElement element in UnityEngine.Object.FindObjectOfType<CoinDisplay>().gameObject.GetComponentsInChildren<HUDElement>())
-            element.MoveIn();
+            if (visible)
+                element.MoveIn();
+            else
+                element.MoveOut();
     }
 }
