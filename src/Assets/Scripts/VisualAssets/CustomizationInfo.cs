@@ -22,6 +22,7 @@ public class CustomizationInfo{
 
 	public CustomizationInfo(Dictionary<Sprite, Sprite> sprites, bool isHD = false) {
 		this.sprites = sprites;
+		this.isHD = isHD;
 		spriteColor = Color.white;
 	}
 
