@@ -50,9 +50,12 @@ public class AchievementsController : MonoBehaviour
 	{
 	}
 
-	void Destroy()
+	void OnDestroy()
 	{
-		instance = null;
+		if(instance == this)
+		{
+			instance = null;
+		}
 	}
 
 	public static void ShowAchievements()

@@ -238,7 +238,7 @@ public abstract class MenuControllerParent : MonoBehaviour
         lastSelectedObject = new GameObject[4];
     }
 
-    private void Destroy()
+    private void OnDestroy()
     {
         currentMenuController = null;
     }

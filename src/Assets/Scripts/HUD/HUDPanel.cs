@@ -6,7 +6,7 @@ public class HUDPanel : MonoBehaviour {
     private HUDElement[] coinDisplayHudThings;
     public static HUDPanel Instance;
 
-    void Destroy() {
+    void OnDestroy() {
         Instance = null;
     }
 

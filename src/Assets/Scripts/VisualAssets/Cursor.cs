@@ -52,7 +52,7 @@ public class Cursor : MonoBehaviour
         return tmp;
     }
 
-    private void Destroy()
+    private void OnDestroy()
     {
         Instance = null;
     }
