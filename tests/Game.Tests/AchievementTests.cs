@@ -53,6 +53,13 @@ public class AchievementTests
 
 	static string Text(Transform parent, string path) { return parent.FindChild(path).GetComponent<CCText>().Text; }
 
+	// the backend's answer to a sign-in
+	static void SignIn()
+	{
+		SocialGamingManager.Instance.OnNativeMessageReceived((int)miberen.SocialGamingConnector.CallbackMethods.CALLBACK_ON_LOGIN, "GooglePlay", new[] { "me" }, null);
+		Assert.True(SocialGamingController.loggedIntoSocialGaming);
+	}
+
 	static float Progress(string id) { return AchievementsController.instance.GetAchievement(id).Progress; }
 
 	static readonly Dictionary<string, float> won = new Dictionary<string, float>
@@ -107,6 +114,11 @@ public class AchievementTests
 		// goal 1, not reached: neither progress nor tick
 		Assert.False(list.FindChild("mindthegap/AchievementProgressText").gameObject.activeSelf);
 		Assert.False(list.FindChild("mindthegap/AchievementTick").gameObject.activeSelf);
+		// a row whose achievement is not in the data starts without error
+		var log = Fresh.Log();
+		Object.Instantiate(list.FindChild("neat").GetComponent<AchievementScrollItem>()).Set("itemID", "nosuch").transform.parent = list;
+		GameHost.Wait(0.1f);
+		Assert.DoesNotContain(log, line => line.StartsWith("Exception"));
 		Assert.True(GameHost.Click("IngameHighscorePopup(Clone)/ButtonClose"));
 		GameHost.Wait(0.5f);
 		Assert.Equal(MenuControllerParent.MenuPopup.NONE, MenuControllerParent.currentPopupOpened);
@@ -135,6 +147,12 @@ public class AchievementTests
 		Assert.True(GameHost.Click("ButtonAchievementHSPopup"));
 		GameHost.Wait(0.2f);
 		Assert.Equal(2, answers.Named("OnSocialGamingUIClosed").Count);
+		// signed in, chapter 10's leaderboard has a better score of the player, listed first: it is saved
+		SignIn();
+		SocialGamingController.instance.OnScoresReceived("GooglePlay", "10", new List<SocialGamingManager.ScoreEntry> {
+			new SocialGamingManager.ScoreEntry(new SocialGamingManager.PlayerProfile("me"), 5000),
+			new SocialGamingManager.ScoreEntry(new SocialGamingManager.PlayerProfile("other"), 3000) });
+		Assert.Contains("<score>5000</score>", System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "saveData.xml")));
 	}
 
 	[Fact]
@@ -165,6 +183,13 @@ public class AchievementTests
 		Assert.Equal(Enumerable.Range(1, 10).Select(c => c.ToString()), answers.Named("OnFailedToReceiveScores").Select(c => c[2]));
 		Assert.Single(answers.Named("OnFailedToReceiveAchievements"));
 		Assert.Equal(28, answers.Named("OnFailedToSubmitAchievement").Count);
+		// signed in, an unlocked achievement is not shown on the HUD and leaves the power-up banner alone
+		SignIn();
+		GameController.UpdateLocalAchievementProgress("newcomer", 1f);
+		GameHost.Wait(0.2f);
+		HUDPowerUpDisplay.instance.Show(PowerUp.PowerUpType.T_POWERUP_INVINCIBILITY);
+		GameHost.Wait(0.1f);
+		Assert.True(HUDPowerUpDisplay.instance.isShowing);
 		Assert.Empty(errors);
 	}
 }
