@@ -27,7 +27,7 @@ public class EnemyAttachment : MonoBehaviour {
 
     void Update () {
 	    if (this.triggered) {
-            this.timer += Time.unscaledDeltaTime;
+            this.timer += SoccerUtilities.iDT;
  
             if (this.timer > this.destroyTime - 0.1f) {
                 this.CreateParticleSystem();
