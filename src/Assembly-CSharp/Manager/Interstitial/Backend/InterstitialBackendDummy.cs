@@ -24,7 +24,7 @@ namespace miberen
 
 	    public override void RequestInterstitial()
 	    {
-			int errorCode = 1;
+			int errorCode = (int)InterstitialManager.Error.ERROR_NO_FILL;
 			NativeMessageHandler.CreateMessage(InterstitialManager.Instance, (int)CallbackMethods.CALLBACK_FAILED_INTERSTITIAL, ModuleIdentifier, new string[] { errorCode.ToString() } );
 	    }
 

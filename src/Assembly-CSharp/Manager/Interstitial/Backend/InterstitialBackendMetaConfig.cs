@@ -129,7 +129,7 @@ namespace miberen
 				InterstitialManager.Instance.RequestInterstitial(mCurrentBackend);
 
 			} else {
-				int errorCode = 1;
+				int errorCode = (int)InterstitialManager.Error.ERROR_NO_FILL;
 				NativeMessageHandler.CreateMessage(InterstitialManager.Instance, (int)CallbackMethods.CALLBACK_FAILED_INTERSTITIAL, ModuleIdentifier, new string[] { errorCode.ToString() } );
 			}
 	    }
