@@ -56,8 +56,8 @@ namespace miberen
 					backendIdentifiers.Add(ident );
 					
 					key = ident + ".weight";
-		            long weight = Utility.GetIntegerProperty(key, configTable, 0);
-					backendWeights.Add((int)weight);
+		            int weight = Utility.GetIntegerProperty(key, configTable, 0);
+					backendWeights.Add(weight);
 				}
 				InterstitialManager.Instance.AddDelegate(this, ident);
 
