@@ -663,18 +663,15 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
 
     public ChapterScoreData GetChapterSet(int _chapter)
     {
-        var chap = currentSaveDataContainer.chapterScoreData.Find(chapter => chapter.chapter == _chapter);
-        return chap;
+        return currentSaveDataContainer.chapterScoreData.Find(chapter => chapter.chapter == _chapter);
     }
 
     public int ChapterAllScore(int _chapter)
     {
-        int level_score;
         var all_score = 0;
         for (var lvl = 1; lvl <= instance.maxLevels;  lvl++)
         {
-            level_score = Mathf.RoundToInt(instance.GetTime(_chapter, lvl) * 100.0f);
-            all_score += level_score;
+            all_score += Mathf.RoundToInt(instance.GetTime(_chapter, lvl) * 100.0f);
         }
         return all_score;
     }
