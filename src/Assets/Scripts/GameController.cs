@@ -362,9 +362,9 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
         if (reward != 0 && LevelController.instance != null)
         {
             var toAdd = 100 + reward;
-            var dv = (float) LevelController.instance.MaxPlayTime;
-            dv *= (toAdd/100.0f);
-            LevelController.instance.MaxPlayTime = Mathf.RoundToInt(dv);
+            var playTime = (float) LevelController.instance.MaxPlayTime;
+            playTime *= (toAdd/100.0f);
+            LevelController.instance.MaxPlayTime = Mathf.RoundToInt(playTime);
             LevelInformation.instance.SetGameTime(LevelController.instance.MaxPlayTime);
         }
     }
