@@ -20,7 +20,7 @@ public class CoinDisplay : MonoBehaviour
 
     private CCText coinDisplayNumber;
     private int lastPlayerCoins;
-    private int insgCoins;
+    private int totalCoins;
     private float faktor;
 
 
@@ -86,40 +86,40 @@ public class CoinDisplay : MonoBehaviour
         if (coinDisplayNumber.enabled)
         {
 
-            int tempNum;
+            int shownCoins;
             if (LevelController.instance != null)
             {
-                tempNum = GameController.instance.PlayerCoins + LevelController.instance.GetCoinsCurrentLevel();
+                shownCoins = GameController.instance.PlayerCoins + LevelController.instance.GetCoinsCurrentLevel();
             }
             else
             {
-                tempNum = GameController.instance.PlayerCoins;
+                shownCoins = GameController.instance.PlayerCoins;
             }
-            coinDisplayNumber.Text = (tempNum).ToString();
+            coinDisplayNumber.Text = shownCoins.ToString();
         }
 
 
 
         if (GameController.currentGameState == GameState.INGAME)
         {
-            insgCoins = GameController.instance.PlayerCoins + LevelController.instance.GetCoinsCurrentLevel();
+            totalCoins = GameController.instance.PlayerCoins + LevelController.instance.GetCoinsCurrentLevel();
         }
         else
         {
-            insgCoins = GameController.instance.PlayerCoins;
+            totalCoins = GameController.instance.PlayerCoins;
         }
         int strLenCoinDisplayNumber = lastPlayerCoins.ToString().Length;
-        int strLenInsgS = insgCoins.ToString().Length;
+        int strLenTotalCoins = totalCoins.ToString().Length;
 
-        if (strLenCoinDisplayNumber < strLenInsgS)
+        if (strLenCoinDisplayNumber < strLenTotalCoins)
         {
-            coinDisplayLeftPart.transform.Translate(new Vector3(-0.4f * (strLenInsgS - strLenCoinDisplayNumber), 0, 0));
-            coinDisplayRightPart.transform.Translate(new Vector3(-0.4f * (strLenInsgS - strLenCoinDisplayNumber), 0, 0));
+            coinDisplayLeftPart.transform.Translate(new Vector3(-0.4f * (strLenTotalCoins - strLenCoinDisplayNumber), 0, 0));
+            coinDisplayRightPart.transform.Translate(new Vector3(-0.4f * (strLenTotalCoins - strLenCoinDisplayNumber), 0, 0));
         }
-        else if (strLenCoinDisplayNumber > strLenInsgS)
+        else if (strLenCoinDisplayNumber > strLenTotalCoins)
         {
-            coinDisplayLeftPart.transform.Translate(new Vector3(0.4f * (strLenCoinDisplayNumber - strLenInsgS), 0, 0));
-            coinDisplayRightPart.transform.Translate(new Vector3(0.4f * (strLenCoinDisplayNumber - strLenInsgS), 0, 0));
+            coinDisplayLeftPart.transform.Translate(new Vector3(0.4f * (strLenCoinDisplayNumber - strLenTotalCoins), 0, 0));
+            coinDisplayRightPart.transform.Translate(new Vector3(0.4f * (strLenCoinDisplayNumber - strLenTotalCoins), 0, 0));
         }
 
 
