@@ -21,7 +21,7 @@ public class LoadFromWebController : MonoBehaviour
 	private bool connectionCheck_thereIsConnection;
 	private float connectionCheck_maxTime = 2f;
 	private float connectionCheck_timeTaken;
-	private float connectionCheck_resetTíme = 3f;
+	private float connectionCheck_resetTime = 3f;
 
 	private static List<CallType> queryCallUntilInternetAvailable;
 
@@ -133,10 +133,10 @@ public class LoadFromWebController : MonoBehaviour
 					}
 					queryCallUntilInternetAvailable.Clear ();
 				} else {
-					yield return new WaitForSeconds (connectionCheck_resetTíme);
+					yield return new WaitForSeconds (connectionCheck_resetTime);
 				}
 			} else {
-				yield return new WaitForSeconds (connectionCheck_resetTíme);
+				yield return new WaitForSeconds (connectionCheck_resetTime);
 			}
 		}
 	}
