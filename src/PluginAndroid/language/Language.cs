@@ -70,14 +70,14 @@ namespace galrerel
 			return key;
 		}
 		
-		public static string GetStringWithParams(params string[] ckey) 
+		public static string GetStringWithParams(params string[] keyAndParams) 
 		{
-			string result = Get(ckey[0]);
+			string result = Get(keyAndParams[0]);
 			
 			//loop over pairs of param name and value
-			for(int i = 1; i < ckey.Length-1; i+=2)
+			for(int i = 1; i < keyAndParams.Length-1; i+=2)
 			{
-				ReplaceParams(ckey[i], ckey[i+1], ref result);
+				ReplaceParams(keyAndParams[i], keyAndParams[i+1], ref result);
 			}
 			
 			return result;
