@@ -24,19 +24,19 @@ public class ShopItemPoints : MonoBehaviour
     Color white = new Color(1, 1, 1);
     Color grey = new Color(0.5f, 0.5f, 0.5f);
 
-    public void Init (ScrollSelection mScroll) 
+    public void Init (ScrollSelection scroll) 
 	{
         if (!inited)
         {
             inited = true;
             
-            scrollSelection = mScroll;
+            scrollSelection = scroll;
 		
 		    itemPoints = new List<SpriteRenderer>();
 		
-		    currentSelected = new bool[mScroll.countItems];
-            currentColor = new Color[mScroll.countItems];
-            SetNewItemCount(mScroll.countItems);
+		    currentSelected = new bool[scroll.countItems];
+            currentColor = new Color[scroll.countItems];
+            SetNewItemCount(scroll.countItems);
 		
 		    ReassignSprites();
 		    UpdatePointSprites();
