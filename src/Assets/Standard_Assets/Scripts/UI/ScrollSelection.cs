@@ -321,7 +321,7 @@ public abstract class ScrollSelection : MonoBehaviour
             CalculateStartPoints();
 
             scrollPercentMin = topAnchorPoint;
-            scollPercentMax = topAnchorPoint + (float)(selectionItems.Count - 1 - (topAnchorPoint - bottomAnchorPoint) / anchorOffset) * anchorOffset;
+            scollPercentMax = topAnchorPoint + (selectionItems.Count - 1 - (topAnchorPoint - bottomAnchorPoint) / anchorOffset) * anchorOffset;
 
             SetScrollDirection();
 
