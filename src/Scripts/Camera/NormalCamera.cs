@@ -116,15 +116,15 @@ public class NormalCamera : ICameraBehaviour
 		enemyOutIndicator = GameObject.Find("EnemyOutIndicator").GetComponent<EnemyOutIndicator>();
 		ball = GameObject.FindWithTag("Ball").transform;
 
-		GameObject obj1 = GameObject.Find("LeftLevelBorder");
-		GameObject obj2 = GameObject.Find("RightLevelBorder");
-		GameObject obj3 = GameObject.Find("BottomLevelBorder");
-		GameObject obj4 = GameObject.Find("TopLevelBorder");
+		GameObject leftLevelBorderObject = GameObject.Find("LeftLevelBorder");
+		GameObject rightLevelBorderObject = GameObject.Find("RightLevelBorder");
+		GameObject bottomLevelBorderObject = GameObject.Find("BottomLevelBorder");
+		GameObject topLevelBorderObject = GameObject.Find("TopLevelBorder");
 
-		levelBorderLeft = obj1.transform.position.x;
-		levelBorderRight = obj2.transform.position.x;
-		levelBorderTop = obj4.transform.position.y;
-		levelBorderBottom = obj3.transform.position.y - 1f;
+		levelBorderLeft = leftLevelBorderObject.transform.position.x;
+		levelBorderRight = rightLevelBorderObject.transform.position.x;
+		levelBorderTop = topLevelBorderObject.transform.position.y;
+		levelBorderBottom = bottomLevelBorderObject.transform.position.y - 1f;
 
 		levelWidth = levelBorderRight - levelBorderLeft;
 		
