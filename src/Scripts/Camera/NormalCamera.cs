@@ -512,7 +512,7 @@ public class NormalCamera : ICameraBehaviour
 			else
 			{
 				// interpolated 
-				ScrollCamera((Vector2)Vector2.Lerp(zoomStartCamPosition,zoomTargetPosition,zoomFactor)-(Vector2)myTransform.position,false);
+				ScrollCamera(Vector2.Lerp(zoomStartCamPosition,zoomTargetPosition,zoomFactor)-(Vector2)myTransform.position,false);
 			}
 			
 			ZoomAndReposition(zoom);
