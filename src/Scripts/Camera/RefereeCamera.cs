@@ -56,36 +56,36 @@ public class RefereeCamera : WaypointCamera {
 		
 		// --------------------
 		// zoom on referee
-		CameraInfo tempInfo1 = new CameraInfo();
+		CameraInfo zoomOnReferee = new CameraInfo();
 		
-		tempInfo1.targetPosition = _referee.transform.position;
-		tempInfo1.targetZoom = 50.0f;
-		tempInfo1.targetRotation = 0;
-		tempInfo1.stayTime = 2.0f;
-		tempInfo1.moveTime = 1.0f;
+		zoomOnReferee.targetPosition = _referee.transform.position;
+		zoomOnReferee.targetZoom = 50.0f;
+		zoomOnReferee.targetRotation = 0;
+		zoomOnReferee.stayTime = 2.0f;
+		zoomOnReferee.moveTime = 1.0f;
 		
-		tempInfo1.targetRotationAmplitude = 0;
-		tempInfo1.useSlowmotion = false;
+		zoomOnReferee.targetRotationAmplitude = 0;
+		zoomOnReferee.useSlowmotion = false;
 		
 		// add to queue
-		cameraQueue.Enqueue(tempInfo1);
+		cameraQueue.Enqueue(zoomOnReferee);
 		
 		
 		// --------------------
 		// zoom back
-		CameraInfo tempInfo2 = new CameraInfo();
+		CameraInfo zoomBack = new CameraInfo();
 		
-		tempInfo2.targetPosition = startPos;
-		tempInfo2.targetZoom = startFOV;
-		tempInfo2.targetRotation = 0;
-		tempInfo2.stayTime = 0.0f;
-		tempInfo2.moveTime = 0.8f;
+		zoomBack.targetPosition = startPos;
+		zoomBack.targetZoom = startFOV;
+		zoomBack.targetRotation = 0;
+		zoomBack.stayTime = 0.0f;
+		zoomBack.moveTime = 0.8f;
 		
-		tempInfo2.targetRotationAmplitude = 0;
-		tempInfo2.useSlowmotion = false;
+		zoomBack.targetRotationAmplitude = 0;
+		zoomBack.useSlowmotion = false;
 		
 		// add to queue
-		cameraQueue.Enqueue(tempInfo2);
+		cameraQueue.Enqueue(zoomBack);
 		
 		
 		
