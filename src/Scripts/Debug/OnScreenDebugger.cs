@@ -39,29 +39,29 @@ public class OnScreenDebugger : MonoBehaviour
 		if(messages.Count >= MAX_LINES) messages.Dequeue();
 		messages.Enqueue(new MessageInfo(logMessage, stackTrace, type));
 		
-		int iTemp = 0;
-		foreach(MessageInfo mi in messages)
+		int lineIndex = 0;
+		foreach(MessageInfo message in messages)
 		{
-			lines[iTemp].text = mi.logMessage;
-			switch (mi.type)
+			lines[lineIndex].text = message.logMessage;
+			switch (message.type)
 			{
 				case LogType.Assert:
-					lines[iTemp].color = Color.cyan;
+					lines[lineIndex].color = Color.cyan;
 					break;
 				case LogType.Error:
-					lines[iTemp].color = Color.red;
+					lines[lineIndex].color = Color.red;
 					break;
 				case LogType.Exception:
-					lines[iTemp].color = Color.red;
+					lines[lineIndex].color = Color.red;
 					break;
 				case LogType.Log:
-					lines[iTemp].color = Color.white;
+					lines[lineIndex].color = Color.white;
 					break;
 				case LogType.Warning:
-					lines[iTemp].color = Color.yellow;
+					lines[lineIndex].color = Color.yellow;
 					break;
 			}
-			iTemp++;
+			lineIndex++;
 		}
 	}
 	
