@@ -153,9 +153,9 @@ public class InterstitialController : MonoBehaviour, galrerel.InterstitialManage
 			>.Instance.Init();
 	}
 	
-	public static void SetDownloadedInterstitialValues (System.Collections.Generic.Dictionary<string, int> inf_obj)
+	public static void SetDownloadedInterstitialValues (System.Collections.Generic.Dictionary<string, int> backendWeights)
 	{
-		foreach(System.Collections.Generic.KeyValuePair<string, int> pair in inf_obj)
+		foreach(System.Collections.Generic.KeyValuePair<string, int> pair in backendWeights)
 		{
 			miberen.AbstractManager<
 				galrerel.InterstitialManager, 
