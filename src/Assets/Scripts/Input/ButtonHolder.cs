@@ -86,7 +86,7 @@ public class ButtonHolder : MonoBehaviour, ISelectableButton
 		}
 	}
 
-	private void ChangeSortingLayersRecursively(Transform trans, string sortingLayerName, int baseValueSortingLayer)
+	private void ChangeSortingLayersRecursively(Transform trans, string sortingLayerName, int baseValueSortingOrder)
 	{
 		if(trans.GetComponent<Renderer>() != null)
 		{
@@ -100,7 +100,7 @@ public class ButtonHolder : MonoBehaviour, ISelectableButton
 					   
 		foreach(Transform child in trans)
 		{
-			ChangeSortingLayersRecursively(child, sortingLayerName, baseValueSortingLayer);						   
+			ChangeSortingLayersRecursively(child, sortingLayerName, baseValueSortingOrder);						   
 		}
 	}
 
