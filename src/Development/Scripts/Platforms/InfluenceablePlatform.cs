@@ -11,7 +11,7 @@ namespace TORDALOR
         Vector3 startPosition = new Vector3(0, 0, 0);
         GameObject middlePart;
         float startRotationZ;
-        float tempVar;
+        float targetRotationZ;
         [SerializeField] float burstThreshold;
         [SerializeField]
         [Range(1, 20)]
@@ -28,7 +28,7 @@ namespace TORDALOR
         GameObject crightEnd;
         GameObject cmiddlePart;
         BallBase ball;
-        float positionAlphaZ;
+        float rotationBeforeTurnZ;
         public bool isRotating;
         bool rockOnPlatform;
         float oldRockposition;
@@ -39,7 +39,7 @@ namespace TORDALOR
         {
             moveTimerCancelFactor = 1;
             middlePart = transform.FindChild("Middle").gameObject;
-            tempVar = transform.rotation.eulerAngles.z;
+            targetRotationZ = transform.rotation.eulerAngles.z;
             oldRotation = transform.rotation;
         }
 
@@ -56,7 +56,7 @@ namespace TORDALOR
                 }
             }
 
-            Quaternion newRotation = Quaternion.Euler(new Vector3(0, 0, tempVar));
+            Quaternion newRotation = Quaternion.Euler(new Vector3(0, 0, targetRotationZ));
 
             if (moveTimer != MOVE_TIMER_RESET_VALUE)
             {
@@ -132,7 +132,7 @@ namespace TORDALOR
 
                 if (collider.transform.name != "Coin" && isRotating && !collider.transform.CompareTag("Player"))
                 {
-                    tempVar = positionAlphaZ;
+                    targetRotationZ = rotationBeforeTurnZ;
                     oldRotation = transform.rotation;
                     moveTimerCancelFactor = (2 / rotationSpeed) / moveTimer;
                     moveTimer = 0;
@@ -188,18 +188,18 @@ namespace TORDALOR
                 {
                     if (!topRightBlock && !downLeftBlock)
                     {
-                        tempVar = startRotationZ + 90;
+                        targetRotationZ = startRotationZ + 90;
                     }
                 }
                 else if ((_ballPos.x < _platformPos.x && _ballPos.y < _platformPos.y) || (_ballPos.x > _platformPos.x && _ballPos.y > _platformPos.y && ballDirection < 0))
                 {
                     if (!topLeftBlock && !downRightBlock)
                     {
-                        tempVar = startRotationZ - 90;
+                        targetRotationZ = startRotationZ - 90;
                     }
                 }
 
-                positionAlphaZ = startRotationZ;
+                rotationBeforeTurnZ = startRotationZ;
                 moveTimer = 0;
                 isRotating = true;
             }
@@ -208,14 +208,14 @@ namespace TORDALOR
             {
                 if ((_ballPos.x < _platformPos.x && _ballPos.y > _platformPos.y) || (_ballPos.x > _platformPos.x && _ballPos.y < _platformPos.y))
                 {
-                    tempVar = startRotationZ - 90;
+                    targetRotationZ = startRotationZ - 90;
                 }
                 else if ((_ballPos.x < _platformPos.x && _ballPos.y < _platformPos.y) || (_ballPos.x > _platformPos.x && _ballPos.y > _platformPos.y))
                 {
-                    tempVar = startRotationZ + 90;
+                    targetRotationZ = startRotationZ + 90;
                 }
 
-                positionAlphaZ = startRotationZ;
+                rotationBeforeTurnZ = startRotationZ;
                 moveTimer = 0;
                 isRotating = true;
             }
