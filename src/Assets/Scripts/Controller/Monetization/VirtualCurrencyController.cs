@@ -7,7 +7,7 @@ public class VirtualCurrencyController : MonoBehaviour,VirtualCurrencyManager.De
 
     #region Static Variables
 
-    private const string moduleIdDefaultInterstitials = "DefaultVirtualCurrency";
+    private const string moduleIdDefaultVirtualCurrency = "DefaultVirtualCurrency";
     public static VirtualCurrencyController instance;
     public static bool useVirtualCurrencyOnThisPlatform;
     public delegate void VirtualCurrencyEvent();
@@ -39,7 +39,7 @@ public class VirtualCurrencyController : MonoBehaviour,VirtualCurrencyManager.De
             return;
         }
         InitVirtualCurrencyManager();
-        AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.RequestCurrencyUpdate(moduleIdDefaultInterstitials);
+        AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.RequestCurrencyUpdate(moduleIdDefaultVirtualCurrency);
     }
 
 
@@ -61,7 +61,7 @@ public class VirtualCurrencyController : MonoBehaviour,VirtualCurrencyManager.De
         {
             GameController.InitVirtualCurrencyController();
         }
-        AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.RequestOffers(moduleIdDefaultInterstitials);
+        AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.RequestOffers(moduleIdDefaultVirtualCurrency);
     }
 
     #endregion
@@ -74,12 +74,12 @@ public class VirtualCurrencyController : MonoBehaviour,VirtualCurrencyManager.De
     public static int weightSupersonic = 1;
 
 
-    public static void SetDownloadedOfferwallValues(Dictionary<string, int> inf_obj)
+    public static void SetDownloadedOfferwallValues(Dictionary<string, int> offerwallWeights)
     {
 
-        foreach (KeyValuePair<string, int> setting in inf_obj)
+        foreach (KeyValuePair<string, int> setting in offerwallWeights)
         {
-            AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.SetBackendData(moduleIdDefaultInterstitials, setting.Key + ".weight", setting.Value.ToString());
+            AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.SetBackendData(moduleIdDefaultVirtualCurrency, setting.Key + ".weight", setting.Value.ToString());
             DebugTORDALOR.Log("Setting Offerwall Info: " + setting.Key + ", " + setting.Value);
         }
 
