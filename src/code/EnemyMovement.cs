@@ -202,7 +202,7 @@ public class EnemyMovement : MonoBehaviour {
             -0.1f), WallLayers);
     }
 
-    private bool CheckWall2() {
+    private bool CheckForUpperWall() {
         return Physics2D.OverlapPoint(((Vector2)myTransform.position) + new Vector2(attachedEnemy.lookDirection * (
             myColliderSize + castOffset + moveSpeed * Time.deltaTime),
             0.57f), WallLayers);
@@ -210,7 +210,7 @@ public class EnemyMovement : MonoBehaviour {
 
     private void PatrolMovement() {
 
-        if(!CheckForWall() && !CheckEndOfPlatform() && !CheckWall2() && moveDistanceSinceLastTargetPoint < movePatrolLength * 2f) {
+        if(!CheckForWall() && !CheckEndOfPlatform() && !CheckForUpperWall() && moveDistanceSinceLastTargetPoint < movePatrolLength * 2f) {
             if(currentDirection > 0 && attachedEnemy.lookDirection == -1 ||
                 currentDirection < 0 && attachedEnemy.lookDirection == 1) {
                 Turn();
