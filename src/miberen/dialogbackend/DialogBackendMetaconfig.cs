@@ -44,10 +44,10 @@ namespace miberen
 			List<int> weights = new List<int> ();
 
 			int dataIndex = 0;
-			string fallbackFull = null;
+			string defaultValue = null;
 			string key = "backend." + dataIndex;
 
-			string fallbackBackendIdentifier = galrerel.Utility.GetStringProperty(key, backendData, fallbackFull);
+			string fallbackBackendIdentifier = galrerel.Utility.GetStringProperty(key, backendData, defaultValue);
 
 			while(!String.IsNullOrEmpty(fallbackBackendIdentifier)) {
 				string fallbackBackendType = DialogManager.Instance.GetModuleType(fallbackBackendIdentifier);
@@ -61,7 +61,7 @@ namespace miberen
 
 				dataIndex++;
 				key = "backend." + dataIndex;
-				fallbackBackendIdentifier = galrerel.Utility.GetStringProperty(key, backendData, fallbackFull);
+				fallbackBackendIdentifier = galrerel.Utility.GetStringProperty(key, backendData, defaultValue);
 			}
 
 			int weightedBackendCount = 0;
