@@ -117,10 +117,10 @@ public class Keeper : Enemy {
 
     // Predicts the position of a RigidBody (2D!) 
     // will have in the next frame. Please note that collision and gravity are ignored
-    Vector3 PredictRigidbody2DPosition(Rigidbody2D ridBoy, int framesInAdvance = 1) {
-        Vector3 position = ridBoy.transform.position;
+    Vector3 PredictRigidbody2DPosition(Rigidbody2D body, int framesInAdvance = 1) {
+        Vector3 position = body.transform.position;
         // the distance is obtained by multiplying the velocity...
-        Vector3 distance = ridBoy.velocity;
+        Vector3 distance = body.velocity;
         distance *= Time.deltaTime;
         // ... by the number of frames in advance.
         distance *= framesInAdvance;
