@@ -25,8 +25,7 @@ namespace miberen
 			
 			if (sConnectorCount == 0)
 			{
-		        object[] parameters = { NativeProxy.Create(VirtualCurrencyManager.Instance) };
-		        sManagerClass.CallStatic("configure",  parameters);
+		        sManagerClass.CallStatic("configure", NativeProxy.Create(VirtualCurrencyManager.Instance));
 			}
 			sConnectorCount++;
 		}
@@ -38,33 +37,28 @@ namespace miberen
 		
 		public override bool Create()
 		{
-			object[] parameters = { ModuleIdentifier, ModuleClass, convertDictionary(VirtualCurrencyManager.Instance.GetBackendData(ModuleIdentifier)) };
-	    	return sManagerClass.CallStatic<bool>("create",  parameters);
+	    	return sManagerClass.CallStatic<bool>("create", ModuleIdentifier, ModuleClass, convertDictionary(VirtualCurrencyManager.Instance.GetBackendData(ModuleIdentifier)));
 		}
 		
 		public override void Init()
 		{
-			object[] parameters = { ModuleIdentifier };
-	        sManagerClass.CallStatic("init",  parameters);
+			sManagerClass.CallStatic("init", ModuleIdentifier);
 		}
 		
 		public override void Dispose()
 		{
-			object[] parameters = { ModuleIdentifier };
-	        sManagerClass.CallStatic("dispose",  parameters);
+			sManagerClass.CallStatic("dispose", ModuleIdentifier);
 			DisposeStaticData();
 		}
 		
 	    public override void RequestCurrencyUpdate()
 	    {
-			object[] parameters = { ModuleIdentifier };
-			sManagerClass.CallStatic("requestCurrencyUpdate",  parameters);
+			sManagerClass.CallStatic("requestCurrencyUpdate", ModuleIdentifier);
 	    }
 		
 	    public override void RequestOffers()
 	    {
-			object[] parameters = { ModuleIdentifier };
-			sManagerClass.CallStatic("requestOffers",  parameters);
+			sManagerClass.CallStatic("requestOffers", ModuleIdentifier);
 	    }
 	}
 }
