@@ -497,23 +497,23 @@ public class LevelController : MonoBehaviour
 		}
 	}
 
-	public void SetCurrentPlayer( int cP )
+	public void SetCurrentPlayer( int playerId )
 	{
-		if( cP != -1 && firstPlayer == -2 )
+		if( playerId != -1 && firstPlayer == -2 )
 		{
-			firstPlayer = cP;
+			firstPlayer = playerId;
 		}
 
-		if( cP != -1 )
+		if( playerId != -1 )
 		{
-			if( lastPlayerHierarchy.Contains( cP ) )
+			if( lastPlayerHierarchy.Contains( playerId ) )
 			{
-				lastPlayerHierarchy.Remove( cP );
+				lastPlayerHierarchy.Remove( playerId );
 			}
-			lastPlayerHierarchy.Add( cP );
+			lastPlayerHierarchy.Add( playerId );
 		}
 		
-		currentPlayerId = cP;
+		currentPlayerId = playerId;
 
 		UpdateReceivers();
 
@@ -676,10 +676,10 @@ public class LevelController : MonoBehaviour
 			instance.lastState = instance.currentState;
 		}
 		instance.currentState = state;
-		instance.eNABLE(state);
+		instance.EnterState(state);
 	}
 
-	void eNABLE(LevelState state)
+	void EnterState(LevelState state)
 	{
 		switch (state)
 		{
@@ -905,10 +905,10 @@ public class LevelController : MonoBehaviour
 				    if( LevelInformation.instance.GetCurrentGametimeAsFloat() > GameController.instance.GetTime( GameController.instance.currentChapter, GameController.instance.currentLevel ) )
 				    {
 					    GameController.instance.SaveLevel( GameController.instance.currentChapter, GameController.instance.currentLevel, LevelInformation.instance.GetCurrentCups(), LevelInformation.instance.GetCurrentGametimeAsFloat() );
-						int c = GameController.instance.allCups;
+						int allCups = GameController.instance.allCups;
 						for( int i = 0; i < unlockedChapter.Length; i++ )
 						{
-							if( unlockedChapter[i] == false && c >= unlockBarrier[i] && i < GameController.instance.maxChapters )
+							if( unlockedChapter[i] == false && allCups >= unlockBarrier[i] && i < GameController.instance.maxChapters )
 							{
 								unlockedChapter[i] = true;
 								newChapterUnlocked = true;
