@@ -408,15 +408,15 @@ public class BallBase : MonoBehaviour
 		return velocityMagnitude;
 	}
 
-	public void ChangePowerupType(PowerUp.PowerUpType newPoweupType)
+	public void ChangePowerupType(PowerUp.PowerUpType newPowerupType)
 	{
 		if (powerupType == PowerUp.PowerUpType.T_POWERUP_DESTRUCTION
-			&& newPoweupType != PowerUp.PowerUpType.T_POWERUP_DESTRUCTION)
+			&& newPowerupType != PowerUp.PowerUpType.T_POWERUP_DESTRUCTION)
 		{
 			OnEnemyCollidersOff(false);
 		}
 
-		powerupType = newPoweupType;
+		powerupType = newPowerupType;
 
 		Physics2D.IgnoreLayerCollision(8, 11, false);
 		Physics2D.IgnoreLayerCollision(8, 17, false);
