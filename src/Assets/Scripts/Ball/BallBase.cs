@@ -220,7 +220,7 @@ public class BallBase : MonoBehaviour
 		keepBallInPosition = activated;
 	}
 
-	public int yDirectionBallMeth()
+	public int GetYDirectionBall()
 	{
 		return yDirectionBall;
 	}

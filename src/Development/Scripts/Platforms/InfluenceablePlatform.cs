@@ -79,7 +79,7 @@ namespace TORDALOR
 
             if (ball != null)
             {
-                ballDirection = ball.yDirectionBallMeth();
+                ballDirection = ball.GetYDirectionBall();
             }
         }
 
@@ -90,7 +90,7 @@ namespace TORDALOR
                 if (collider.transform.CompareTag("Ball"))
                 {
                     ball = collider.gameObject.GetComponent<BallBase>();
-                    ballDirection = ball.yDirectionBallMeth();
+                    ballDirection = ball.GetYDirectionBall();
                 }
             }
 

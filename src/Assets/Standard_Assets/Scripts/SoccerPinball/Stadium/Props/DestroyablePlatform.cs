@@ -115,7 +115,7 @@ public class DestroyablePlatform : MonoBehaviour {
         }
         if (collider.transform.CompareTag("Ball") && !isDestroyed) {
             if (collider.gameObject.GetComponent<Rigidbody2D>().velocity.magnitude > burstThreshold) {
-                int ballYDirection = collider.gameObject.GetComponent<BallBase>().yDirectionBallMeth();
+                int ballYDirection = collider.gameObject.GetComponent<BallBase>().GetYDirectionBall();
                 Vector3 ballPosition = collider.transform.position;
                 float positionOfX = middlePart.transform.position.y;
                 float borderTop = positionOfX + middlePart.GetComponent<Renderer>().bounds.extents.y;
