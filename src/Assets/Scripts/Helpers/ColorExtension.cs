@@ -5,10 +5,10 @@ public static class ColorExtension
 	
 	public static void Fade(this ref Color fadeColor, float fadeSpeed, float targetAlpha)
 	{
-		float tDT = Time.deltaTime * SoccerUtilities.iDT * fadeSpeed * 10.0f;
+		float alphaStep = Time.deltaTime * SoccerUtilities.iDT * fadeSpeed * 10.0f;
 		if (fadeColor.a > targetAlpha)
 		{
-			fadeColor.a -= tDT;
+			fadeColor.a -= alphaStep;
 			if (fadeColor.a < targetAlpha)
 			{
 				fadeColor.a = targetAlpha;
@@ -16,7 +16,7 @@ public static class ColorExtension
 		}
 		else if (fadeColor.a < targetAlpha)
 		{
-			fadeColor.a += tDT;
+			fadeColor.a += alphaStep;
 			if (fadeColor.a > targetAlpha)
 			{
 				fadeColor.a = targetAlpha;
