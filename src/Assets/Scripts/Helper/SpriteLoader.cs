@@ -73,19 +73,19 @@ public class SpriteLoader
     
     private static void AddNewPage(string pageName)
     {
-        SpriteLoadInfo tmp = new SpriteLoadInfo();
+        SpriteLoadInfo pageInfo = new SpriteLoadInfo();
 
-        tmp.sprites = Resources.LoadAll<Sprite>("TexturePages/" + pageName);
+        pageInfo.sprites = Resources.LoadAll<Sprite>("TexturePages/" + pageName);
 
-        for (int j = 0; j < tmp.sprites.Length; j++)
+        for (int j = 0; j < pageInfo.sprites.Length; j++)
         {
             //prevent the SingleSprites from being added to the Dictionary
-            if (tmp.sprites[j].name == pageName)
+            if (pageInfo.sprites[j].name == pageName)
             {
                 continue;
             }
-            tmp.index.Add(tmp.sprites[j].name.Substring(0, tmp.sprites[j].name.IndexOf(".")), j);
+            pageInfo.index.Add(pageInfo.sprites[j].name.Substring(0, pageInfo.sprites[j].name.IndexOf(".")), j);
         }
-        spriteInfo.Add(pageName, tmp);
+        spriteInfo.Add(pageName, pageInfo);
     }
 }
