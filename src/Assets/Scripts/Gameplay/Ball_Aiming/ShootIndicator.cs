@@ -143,7 +143,7 @@ public class ShootIndicator : MonoBehaviour {
     }
 
     public float GetIndicatorStrength() {
-        return activeArrowCount / (float)10;
+        return activeArrowCount / 10f;
     }
 
 }
