@@ -402,8 +402,7 @@ public class SoccerUtilities
 	T CopyComponent<T>(T original, GameObject destination) where T : Component
 	{
 		System.Type type = original.GetType();
-		var dst = destination.AddComponent(type) as Component;
-		return dst as T;
+		return destination.AddComponent(type) as T;
 	}
     /// <summary>
     /// Enables or disables  Coin and HUD Panel
