@@ -54,16 +54,16 @@ public class HUDPanel : MonoBehaviour {
 
     private static bool plusButtonShouldBeShow {
         get{
-            bool a = false;
+            bool shouldShow = false;
             switch(MenuControllerParent.currentPopupOpened) {
                 case MenuControllerParent.MenuPopup.None:
-                    a = false;
+                    shouldShow = false;
                     break;
                 default:
-                    a = true;
+                    shouldShow = true;
                     break;
             }
-            return a;
+            return shouldShow;
         }
     }
 
