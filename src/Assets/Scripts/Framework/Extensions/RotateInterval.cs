@@ -11,14 +11,14 @@ public class RotateInterval : MonoBehaviour {
 	Quaternion oldRotation = Quaternion.identity;
 
 	int currentPartRotation = 0;
-	int timesOperator = 0;
+	int rotationPartCount = 0;
 
 	void Start(){
 		oldRotation = transform.rotation;
 		targetPlatformRotation = transform.rotation.eulerAngles.z;
 
 		currentPartRotation = 0;
-		timesOperator = Mathf.Abs (deltaRotation) / 180 + 1;
+		rotationPartCount = Mathf.Abs (deltaRotation) / 180 + 1;
 	}
 	
 	void Update () {
@@ -49,14 +49,14 @@ public class RotateInterval : MonoBehaviour {
 				                                      Quaternion.Euler(targetRotation), 
 				                                      (float)platformTimer / (1f / (float)rotationSpeed));
 			}else{
-				if(currentPartRotation <= timesOperator){
+				if(currentPartRotation <= rotationPartCount){
 
-						transform.rotation = Quaternion.Lerp (Quaternion.Euler(new Vector3(0 , 0 , oldRotation.eulerAngles.z + deltaRotation / timesOperator * (currentPartRotation ))), 
-					                                       Quaternion.Euler(new Vector3(0 , 0 , oldRotation.eulerAngles.z + deltaRotation / timesOperator * (currentPartRotation + 1))),
-					(float)platformTimer / (1f / (float)rotationSpeed) * timesOperator);
+						transform.rotation = Quaternion.Lerp (Quaternion.Euler(new Vector3(0 , 0 , oldRotation.eulerAngles.z + deltaRotation / rotationPartCount * (currentPartRotation ))), 
+					                                       Quaternion.Euler(new Vector3(0 , 0 , oldRotation.eulerAngles.z + deltaRotation / rotationPartCount * (currentPartRotation + 1))),
+					(float)platformTimer / (1f / (float)rotationSpeed) * rotationPartCount);
 	
 
-					if(platformTimer > ((1f / rotationSpeed) / timesOperator) * (currentPartRotation+1)){
+					if(platformTimer > ((1f / rotationSpeed) / rotationPartCount) * (currentPartRotation+1)){
 						currentPartRotation++;
 						platformTimer = 0;
 					}
