@@ -47,13 +47,13 @@ public class RotateInterval : MonoBehaviour {
 			if(deltaRotation < 180 && deltaRotation > -180){
 				transform.rotation = Quaternion.Lerp (oldRotation, 
 				                                      Quaternion.Euler(targetRotation), 
-				                                      (float)platformTimer / (1f / (float)rotationSpeed));
+				                                      platformTimer / (1f / rotationSpeed));
 			}else{
 				if(currentPartRotation <= rotationPartCount){
 
 						transform.rotation = Quaternion.Lerp (Quaternion.Euler(new Vector3(0 , 0 , oldRotation.eulerAngles.z + deltaRotation / rotationPartCount * (currentPartRotation ))), 
 					                                       Quaternion.Euler(new Vector3(0 , 0 , oldRotation.eulerAngles.z + deltaRotation / rotationPartCount * (currentPartRotation + 1))),
-					(float)platformTimer / (1f / (float)rotationSpeed) * rotationPartCount);
+					platformTimer / (1f / rotationSpeed) * rotationPartCount);
 	
 
 					if(platformTimer > ((1f / rotationSpeed) / rotationPartCount) * (currentPartRotation+1)){
