@@ -138,7 +138,7 @@ namespace galrerel
 		
 		// Vibrates for the given number of seconds.
 		public static void Vibrate(float timeInSeconds) {
-			sFrameworkClass.CallStatic("vibrate", new object[] { (float)timeInSeconds });
+			sFrameworkClass.CallStatic("vibrate", new object[] { timeInSeconds });
 		}
 		
 		// Save the texture as an image in the Android gallery, inside a given directory.
@@ -201,22 +201,22 @@ namespace galrerel
 		
 		// Updates the gallery of the device, when a new file was saved.
 		public static void UpdateDeviceGallery(string path) {
-			sFrameworkClass.CallStatic("updateDeviceGallery", new object[] { (string)path });
+			sFrameworkClass.CallStatic("updateDeviceGallery", new object[] { path });
 		}
 		
 		// If set to true, this setting will prevent the Android device from going into sleep mode.
 		public static void SetKeepScreenOn(bool enable) {
-			sFrameworkClass.CallStatic("setKeepScreenOn", new object[] { (bool)enable });
+			sFrameworkClass.CallStatic("setKeepScreenOn", new object[] { enable });
 		}
 		
 		// Opens the given URL in the default browser on the device.
 		public static void openURL(string url) {
-			sFrameworkClass.CallStatic("openURL", new object[] { (string)url });
+			sFrameworkClass.CallStatic("openURL", new object[] { url });
 		}
 		
 		// Opens the rate me dialog.
 		public static void openRateMe(string param) {
-			sFrameworkClass.CallStatic("openRateMe", new object[] { (string)param });
+			sFrameworkClass.CallStatic("openRateMe", new object[] { param });
 		}
 		
 		// Share some text - with an existing image file
