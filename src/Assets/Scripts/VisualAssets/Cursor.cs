@@ -35,7 +35,7 @@ public class Cursor : MonoBehaviour
     }
     Camera FindTopCamera()
     {
-        Camera tmp = null;
+        Camera topCamera = null;
         GameObject camMenu = GameObject.Find("CameraMenu");
         if (camMenu == null)
         {
@@ -47,9 +47,9 @@ public class Cursor : MonoBehaviour
         }
         if (camMenu != null)
         {
-            tmp = camMenu.GetComponent<Camera>();
+            topCamera = camMenu.GetComponent<Camera>();
         }
-        return tmp;
+        return topCamera;
     }
 
     private void OnDestroy()
