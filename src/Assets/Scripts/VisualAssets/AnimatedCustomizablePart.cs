@@ -21,15 +21,15 @@ public class AnimatedCustomizablePart : CustomizablePart
         {
             return;
         }
-        Sprite s = null;
+        Sprite replacementSprite = null;
         if (spriteRenderer.sprite != null)
         {
-            customizationInfo.sprites.TryGetValue(spriteRenderer.sprite, out s);
+            customizationInfo.sprites.TryGetValue(spriteRenderer.sprite, out replacementSprite);
         }
 
-        if (s != null)
+        if (replacementSprite != null)
         {
-            spriteRenderer.sprite = s;
+            spriteRenderer.sprite = replacementSprite;
         }
     }
 
