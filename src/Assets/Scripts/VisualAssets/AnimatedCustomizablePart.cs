@@ -8,7 +8,7 @@ public class AnimatedCustomizablePart : CustomizablePart
 {
     bool IsValidSetup()
     {
-        return !(customizationInfo == null);
+        return customizationInfo != null;
     }
 
     protected override void UpdateData()
