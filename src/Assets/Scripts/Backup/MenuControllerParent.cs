@@ -574,11 +574,9 @@ public abstract class MenuControllerParent : MonoBehaviour
         foreach (MonoBehaviour script in foundScripts)
         {
 
-            ISelectableButton selectableButtonScript;
             if (script is ISelectableButton)
             {
-                selectableButtonScript = (ISelectableButton)script;
-                return selectableButtonScript;
+                return (ISelectableButton)script;
             }
         }
 
