@@ -101,7 +101,7 @@ public class HighscoreController : MonoBehaviour
 		for (int i = 0; i < scoreList.Count; i++)
 		{
 
-            if (scoreList [i].Player.PlayerIdentifier == miberen.AbstractManager<SocialGamingManager, miberen.SocialGamingConnector, SocialGamingManager.Delegate>.Instance.GetActivePlayer().PlayerIdentifier)
+            if (scoreList [i].Player.PlayerIdentifier == SocialGamingManager.Instance.GetActivePlayer().PlayerIdentifier)
             {
                 ChapterScoreData _chapterScoreData = GameController.instance.GetChapterSet (int.Parse(leaderboardIdentifier));
 
