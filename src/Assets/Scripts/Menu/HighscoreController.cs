@@ -200,7 +200,6 @@ public class HighscoreController : MonoBehaviour
 
 	string getLbID (int _chapter, int _level)
 	{
-		string leaderboardID = "tordalor_lvl_" + _chapter + "_" + _level;
-		return leaderboardID;
+		return "tordalor_lvl_" + _chapter + "_" + _level;
 	}
 }

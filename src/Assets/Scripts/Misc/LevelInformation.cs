@@ -164,8 +164,7 @@ public class LevelInformation : MonoBehaviour {
 		string level = GameController.instance.currentLevel.ToString();
 		string chapter = GameController.instance.currentChapter.ToString();
 		
-        string lb = "tordalor_lvl_" + chapter + "_" + level;
-		return lb;
+        return "tordalor_lvl_" + chapter + "_" + level;
 	}
 	
 	public int GetPastGameTimeMilliseconds(){
