@@ -54,7 +54,7 @@ public class DebugLanguageSelection : MonoBehaviour
 		Destroy(TBLocalization.Instance);
 		Application.LoadLevel(Application.loadedLevel);
 		
-		DebugTORDALOR.Log("// Language "+TBLocalization.currentLocale.LanguageCode+" //");
+		Debug.Log("// Language "+TBLocalization.currentLocale.LanguageCode+" //");
 	}
 	
 	public static Locale currentLanguage{

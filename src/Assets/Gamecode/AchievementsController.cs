@@ -111,8 +111,8 @@ public class AchievementsController : MonoBehaviour
 		}
 		catch(NullReferenceException error)
 		{
-			DebugTORDALOR.LogError("NullReference in Achievmentscontroller");
-			DebugTORDALOR.LogException(error);
+			Debug.LogError("NullReference in Achievmentscontroller");
+			Debug.LogException(error);
 		}
 	}
 
@@ -158,8 +158,8 @@ public class AchievementsController : MonoBehaviour
 		}
 		catch(NullReferenceException error)
 		{
-			DebugTORDALOR.LogError("NullReference in Achievmentscontroller");
-			DebugTORDALOR.LogException(error);
+			Debug.LogError("NullReference in Achievmentscontroller");
+			Debug.LogException(error);
 		}
 	}
 

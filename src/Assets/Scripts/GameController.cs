@@ -219,7 +219,7 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
 
         if (returnValue == -1)
         {
-            DebugTORDALOR.LogError("No price for '" + outfit + "' found.");
+            Debug.LogError("No price for '" + outfit + "' found.");
         }
 
         return returnValue;
@@ -273,7 +273,7 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
 
         DelegateNullRegistering();
 
-        DebugTORDALOR.Log("GAMECONTROLLER");
+        Debug.Log("GAMECONTROLLER");
 
         oldWidthInPix = Screen.width;
         oldHeightInPix = Screen.height;
@@ -467,7 +467,7 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
 
     public static void CallResizePlayersInMenu()
     {
-        DebugTORDALOR.Log("Resize Players in Menu");
+        Debug.Log("Resize Players in Menu");
         OnResizePlayersInMenu();
     }
 
@@ -734,13 +734,13 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
 
             if (!instance.IsOutfitUnlocked(outfitToCheck, outfit))
             {
-                DebugTORDALOR.Log("Loading shop screen");
+                Debug.Log("Loading shop screen");
                 SoccerUtilities.LoadLevel("ShopPopupScreen");
                 return;
             }
         }
 
-        DebugTORDALOR.Log("Loading level after lock screen directly");
+        Debug.Log("Loading level after lock screen directly");
         SoccerUtilities.LoadLevel(levelAfterShopScreen);
     }
 
@@ -1319,7 +1319,7 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
 
     public void OnPurchaseFailure(string moduleIdentifier, string itemId, BillingManager.Error error)
     {
-        DebugTORDALOR.Log("PurchaseFailure");
+        Debug.Log("PurchaseFailure");
         BillingOnPurchaseFailure();
 
         if (!adsAway)
@@ -1338,10 +1338,10 @@ public class GameController : MonoBehaviour, AdManager.Delegate, BillingManager.
 
         foreach (var item in items.Values)
         {
-            DebugTORDALOR.Log("Item: " + item.getItemIdentifier());
-            DebugTORDALOR.Log("    Name: " + item.getItemName());
-            DebugTORDALOR.Log("    Price: " + item.getItemPrice());
-            DebugTORDALOR.Log("    Consumable: " + item.getIsConsumeable());
+            Debug.Log("Item: " + item.getItemIdentifier());
+            Debug.Log("    Name: " + item.getItemName());
+            Debug.Log("    Price: " + item.getItemPrice());
+            Debug.Log("    Consumable: " + item.getIsConsumeable());
         }
     }
 

@@ -59,7 +59,7 @@ public class LoadFromWebController : MonoBehaviour
 			ContentWWWObject = ContentXmlWWW;
 			GetContentFromContentXml (ContentWWWObject);
 		} else {
-			DebugTORDALOR.LogError("There was an error downloading the contentXml. Error is: " + ContentXmlWWW.error);
+			Debug.LogError("There was an error downloading the contentXml. Error is: " + ContentXmlWWW.error);
 		}
 	}
 
@@ -71,7 +71,7 @@ public class LoadFromWebController : MonoBehaviour
 		try {
 			ContentXmlDocument.LoadXml (ContentXmlWWW.text);
 		} catch (System.Exception e) {
-			DebugTORDALOR.LogException(e);
+			Debug.LogException(e);
 			return;
 		}
 
@@ -102,7 +102,7 @@ public class LoadFromWebController : MonoBehaviour
 		
 		VirtualCurrencyController.SetDownloadedOfferwallValues(OfferwallDictionary);
 		
-		DebugTORDALOR.Log ("DownloadableAppInfo: Finished Getting Info");
+		Debug.Log ("DownloadableAppInfo: Finished Getting Info");
 
 	}
 

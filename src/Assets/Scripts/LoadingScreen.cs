@@ -34,7 +34,7 @@ public class LoadingScreen : MonoBehaviour {
 		}
 		else
 		{
-			DebugTORDALOR.Log("DEBUG_INTER: RequestInterstitial for Loading Screen");
+			Debug.Log("DEBUG_INTER: RequestInterstitial for Loading Screen");
 			InterstitialController.OnInterstitialArrived += OnInterstitialArrived;
 			InterstitialController.OnInterstitialFailedToLoad += OnInterstitialFailedToLoad;
 			InterstitialController.RequestInterstitial();
@@ -53,7 +53,7 @@ public class LoadingScreen : MonoBehaviour {
 			}
 		}
 		catch {
-			DebugTORDALOR.LogError("[LS] Cleaning meshs failed.");
+			Debug.LogError("[LS] Cleaning meshs failed.");
 		}
 	}
 	

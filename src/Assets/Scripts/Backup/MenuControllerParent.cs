@@ -165,7 +165,7 @@ public abstract class MenuControllerParent : MonoBehaviour
             popupInstance[(int)MenuPopup.GamepadSensitivity] = (GameObject)Instantiate(popupGamepadSensitivityPrefab);
             popupInstance[(int)MenuPopup.GamepadSensitivity].transform.parent = transform;
 
-            DebugTORDALOR.Log("Created Gamepad sensitivity, instance is: " + popupInstance[(int)MenuPopup.GamepadSensitivity]);
+            Debug.Log("Created Gamepad sensitivity, instance is: " + popupInstance[(int)MenuPopup.GamepadSensitivity]);
         }
         if (popupKeyboardInfoPrefab != null)
         {
@@ -427,7 +427,7 @@ public abstract class MenuControllerParent : MonoBehaviour
                 callbackMethod = DisableGamepadSensitivityPopup;
                 break;
             default:
-                DebugTORDALOR.LogError("Error");
+                Debug.LogError("Error");
                 break;
         }
 
@@ -580,7 +580,7 @@ public abstract class MenuControllerParent : MonoBehaviour
             }
         }
 
-        DebugTORDALOR.LogError("The gameobject that is choosen by gamepad/keyboard doesn't implement ISelectableButtonInterface.");
+        Debug.LogError("The gameobject that is choosen by gamepad/keyboard doesn't implement ISelectableButtonInterface.");
         return null;
     }
 

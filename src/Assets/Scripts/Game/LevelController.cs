@@ -579,7 +579,7 @@ public class LevelController : MonoBehaviour
 		}
 		else if (!(enemy is Keeper) && !(enemy is Referee))
 		{
-			DebugTORDALOR.LogError("An enemy was destroyed, which was not referenced in the enemy List.");
+			Debug.LogError("An enemy was destroyed, which was not referenced in the enemy List.");
 		}
 
 		if( !( enemy is Keeper ) )
@@ -848,7 +848,7 @@ public class LevelController : MonoBehaviour
 				if (currentPlayerId == -1)
 				{
 					currentPlayerId = instance.lastPlayerId;
-					DebugTORDALOR.LogError("There was an issue with detecting the current player. New current player: " + currentPlayerId);
+					Debug.LogError("There was an issue with detecting the current player. New current player: " + currentPlayerId);
 				}
 				
                 currentPlayer.GetAnimation().ResetAnimationDone();
@@ -995,7 +995,7 @@ public class LevelController : MonoBehaviour
 	public void ResetBall()
 	{
 
-		DebugTORDALOR.Log("BallReset");
+		Debug.Log("BallReset");
         ball.wasSpiked = false;
 		ball.SetParticleSystems(false);
 		

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public class Table<T>
 {
     private T[,] table;
@@ -11,7 +13,7 @@ public class Table<T>
     {
         if (table == null || row < 0 || row >= table.GetLength(0) || column < 0 || column >= table.GetLength(1))
         {
-            DebugTORDALOR.LogWarning("Table Check failed (Either the request was Out Of Bounds or the map wasn't initialized yet.)");
+            Debug.LogWarning("Table Check failed (Either the request was Out Of Bounds or the map wasn't initialized yet.)");
         }
         return table[row, column];
     }

@@ -196,11 +196,11 @@ public class ButtonBase : MonoBehaviour, ISelectableButton
 	{
 		if (myRenderer == null)
 		{
-			DebugTORDALOR.LogWarning(name + ": no SpriteRenderer on the button.");
+			Debug.LogWarning(name + ": no SpriteRenderer on the button.");
 		}
 		if (clickSound == null)
 		{
-			DebugTORDALOR.LogWarning(name + ": no click sound set.");
+			Debug.LogWarning(name + ": no click sound set.");
 		}
 	}
 

@@ -72,7 +72,7 @@ public class ButtonHolder : MonoBehaviour, ISelectableButton
 		}
 		else
 		{
-			DebugTORDALOR.LogError("There is no Button Attached to this gameobject, but we need it. Please serialize the prefab.");
+			Debug.LogError("There is no Button Attached to this gameobject, but we need it. Please serialize the prefab.");
 		}
 	}
 

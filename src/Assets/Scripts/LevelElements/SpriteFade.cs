@@ -15,7 +15,7 @@ public class SpriteFade : MonoBehaviour
         spriteRenderer = GetComponent<SpriteRenderer>();
         if (spriteRenderer == null)
         {
-            DebugTORDALOR.LogError(gameObject.name + " needs an SpriteRenderer attached. Please add one.");
+            Debug.LogError(gameObject.name + " needs an SpriteRenderer attached. Please add one.");
         }
 
         fadeColor = spriteRenderer.color;

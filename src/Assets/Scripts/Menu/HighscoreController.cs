@@ -114,7 +114,7 @@ public class HighscoreController : MonoBehaviour
 				}
 
 				if (int.Parse (leaderboardIdentifier) == maxChapter) {
-                    DebugTORDALOR.Log("Save Game !");
+                    Debug.Log("Save Game !");
 					GameController.instance.WriteSaveGame ();
 				}
 
@@ -122,7 +122,7 @@ public class HighscoreController : MonoBehaviour
 			}
 		}
 		if (dataWasLost)
-			DebugTORDALOR.Log ("You don't have a score in Leaderboard: " + leaderboardIdentifier);
+			Debug.Log ("You don't have a score in Leaderboard: " + leaderboardIdentifier);
 		#endif
     }
 

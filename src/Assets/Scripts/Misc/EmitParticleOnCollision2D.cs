@@ -11,7 +11,7 @@ public class EmitParticleOnCollision2D : MonoBehaviour {
 		}
 
 		if(col.relativeVelocity.magnitude > 1.0f){
-			DebugTORDALOR.Log("COLLISION");
+			Debug.Log("COLLISION");
 			GetComponent<ParticleSystem>().Emit(20);
 		}
 	}

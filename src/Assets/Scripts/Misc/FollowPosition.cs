@@ -32,7 +32,7 @@ public class FollowPosition : MonoBehaviour {
 			transform.position = new Vector3(transform.position.x, targetGameObject.transform.position.y + offsetY, transform.position.z);
 		}
 		else{
-			DebugTORDALOR.Log("You are not Transforming anything and this is wasting Memory! Please Fix");
+			Debug.Log("You are not Transforming anything and this is wasting Memory! Please Fix");
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using UnityEngine;
 using System.Xml.Serialization;
 
 public abstract class SaveDataController {
@@ -27,12 +28,12 @@ public abstract class SaveDataController {
 
 	protected void OnSuccess () {
 		SuccessEvent();
-		DebugTORDALOR.Log("OnSuccess");
+		Debug.Log("OnSuccess");
 	}
 
 	protected void OnFailure () {
 		FailureEvent();
-		DebugTORDALOR.Log("OnFailure");
+		Debug.Log("OnFailure");
 	}
 
 	#endregion

@@ -1,3 +1,4 @@
+using UnityEngine;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
@@ -37,7 +38,7 @@ public class SaveDataControllerDefault : SaveDataController {
 				OnSuccess();
 			}
 			catch ( Exception e ) {
-				DebugTORDALOR.LogException( e );
+				Debug.LogException( e );
 				OnFailure();
 			}
 		}
@@ -54,7 +55,7 @@ public class SaveDataControllerDefault : SaveDataController {
 				}
 			}
 			catch ( Exception e ) {
-				DebugTORDALOR.LogException(e);
+				Debug.LogException(e);
 				OnFailure();
 				return null;
 			}

@@ -48,7 +48,7 @@ public class NEM_package : ButtonBase
             packageId = "com.hg.spsfootball." + packageId;
         }
 
-        DebugTORDALOR.Log("currentLocale: " + TBLocalization.currentLocale);
+        Debug.Log("currentLocale: " + TBLocalization.currentLocale);
         if (textPreis != null)
         {
             if (TBLocalization.currentLocale.LanguageCode == "th" ||
@@ -103,7 +103,7 @@ public class NEM_package : ButtonBase
         if (transform.name == "ButtonRight")
         {
             SpinnerDisplayLoading.SetSpinnerEnabled(true);
-            DebugTORDALOR.Log("Paket: " + packageId);
+            Debug.Log("Paket: " + packageId);
             galrerel.BillingManager.Instance.RequestPurchase(packageId, "MyBillingModule");
         }
         else if (transform.name == "ButtonLeft")
@@ -111,7 +111,7 @@ public class NEM_package : ButtonBase
             if (facebookUsed)
             {
                 SpinnerDisplayLoading.SetSpinnerEnabled(true);
-                DebugTORDALOR.Log("Paket: " + packageLeft);
+                Debug.Log("Paket: " + packageLeft);
 
                 galrerel.BillingManager.Instance.RequestPurchase(packageLeft, "MyBillingModule");
             }

@@ -124,7 +124,7 @@ public class ScrollSelectionCoinShop : ScrollSelectionHorizontal
 
         if ( ! this.awakeFirst)
         {
-            DebugTORDALOR.Log("Scroll to Item on Awake");
+            Debug.Log("Scroll to Item on Awake");
             if (GameController.GetScrollToItemCoinShop() >= 0)
             {
                 this.ScrollToItem(GameController.GetScrollToItemCoinShop(), true);
@@ -159,7 +159,7 @@ public class ScrollSelectionCoinShop : ScrollSelectionHorizontal
         }
         if ( ! this.awakeFirst)
         {
-            DebugTORDALOR.Log("Scroll to Item on Enable");
+            Debug.Log("Scroll to Item on Enable");
             if (GameController.GetScrollToItemCoinShop() >= 0)
             {
                 this.ScrollToItem(GameController.GetScrollToItemCoinShop(), true);
@@ -230,7 +230,7 @@ public class ScrollSelectionCoinShop : ScrollSelectionHorizontal
     {
         itemScript = selectedItem.GetComponent<SwipeSelectionItem>();
         var currentItemID = itemScript.GetItemId();
-        DebugTORDALOR.Log(coinShop.GetShopItemID(int.Parse(currentItemID)));
+        Debug.Log(coinShop.GetShopItemID(int.Parse(currentItemID)));
 
         //Check if it's the free item
         if (coinShop.GetShopItemID(int.Parse(currentItemID)) == "free")

@@ -28,7 +28,7 @@ public class PlayerAppearance : MonoBehaviour {
             if(customizationData.content.TryGetValue(part.type, out info)) {
                 part.CustomizationInfo = info;
             } else {
-                DebugTORDALOR.LogWarning("[Player Appeareance] No Data found for part " + part.type + ".");
+                Debug.LogWarning("[Player Appeareance] No Data found for part " + part.type + ".");
             }
         }
         

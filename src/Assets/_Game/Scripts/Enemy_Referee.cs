@@ -28,7 +28,7 @@ public class Referee : Enemy
             }
             else if (myMovement.moveState != EnemyMovement.MoveState.MOVING)
             {
-                DebugTORDALOR.LogError("Enemy Ref returning default value");
+                Debug.LogError("Enemy Ref returning default value");
             }
             return base.hitAnimationDuration;
         }
@@ -123,7 +123,7 @@ public class Referee : Enemy
                 }
                 else
                 {
-                    DebugTORDALOR.Log("Spiked Ball!");
+                    Debug.Log("Spiked Ball!");
                     SetHitAnimationRunning();
                     ball.SpikedBall();
                 }

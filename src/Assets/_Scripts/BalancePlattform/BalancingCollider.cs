@@ -34,8 +34,8 @@ public class BalancingCollider : MonoBehaviour
             && colliderTransform.parent.GetComponent<TORDALOR.InfluenceablePlatform>().isRotating == false
             || col.gameObject.name != "inflPlatformCollider")
         {
-            DebugTORDALOR.Log("Collision with GameO.Name: " + col.gameObject.name);
-            DebugTORDALOR.Log("Collision with GameO.Tag: " + col.gameObject.tag);
+            Debug.Log("Collision with GameO.Name: " + col.gameObject.name);
+            Debug.Log("Collision with GameO.Tag: " + col.gameObject.tag);
 
             if (myParentTransform.position.y < colliderTransform.position.y && !col.gameObject.CompareTag("Stone"))
             {
@@ -86,7 +86,7 @@ public class BalancingCollider : MonoBehaviour
                 if (myParentsParent.GetCountOfBlockingObjects() <= 0
                     && myParent.destinatingPosition != myParentTransform.position)
                 {
-                    DebugTORDALOR.Log("Collider Released this: " + col.name);
+                    Debug.Log("Collider Released this: " + col.name);
                     myParent.SetTargetPositionToDesPos();
                 }
             }
@@ -95,7 +95,7 @@ public class BalancingCollider : MonoBehaviour
         }
         else if (col.gameObject.CompareTag("Stone"))
         {
-            DebugTORDALOR.Log("Unregistering");
+            Debug.Log("Unregistering");
             myParent.UnregisterGameObjectOnBalancePlatform(col.gameObject);
         }
     }

@@ -50,7 +50,7 @@ namespace TORDALOR
             {
                 if (oldRockposition != rockObject.transform.position.y)
                 {
-                    DebugTORDALOR.Log("Updating Rock position " + oldRockposition + " " + rockObject.transform.position.y);
+                    Debug.Log("Updating Rock position " + oldRockposition + " " + rockObject.transform.position.y);
                     blockBecauseOfStone(rockObject);
                     oldRockposition = rockObject.transform.position.y;
                 }

@@ -80,7 +80,7 @@ public class VirtualCurrencyController : MonoBehaviour,VirtualCurrencyManager.De
         foreach (KeyValuePair<string, int> setting in offerwallWeights)
         {
             AbstractManager<VirtualCurrencyManager, VirtualCurrencyConnector, VirtualCurrencyManager.Delegate>.Instance.SetBackendData(moduleIdDefaultVirtualCurrency, setting.Key + ".weight", setting.Value.ToString());
-            DebugTORDALOR.Log("Setting Offerwall Info: " + setting.Key + ", " + setting.Value);
+            Debug.Log("Setting Offerwall Info: " + setting.Key + ", " + setting.Value);
         }
 
         GameController.InitVirtualCurrencyController();
@@ -94,7 +94,7 @@ public class VirtualCurrencyController : MonoBehaviour,VirtualCurrencyManager.De
     public void OnCurrencyUpdate(string moduleIdentifier, int deltaCoins)
     {
 
-        DebugTORDALOR.Log("Currency Update: Gained " + deltaCoins + " Coins");
+        Debug.Log("Currency Update: Gained " + deltaCoins + " Coins");
 		GameController.AddCoinReward(deltaCoins);
     }
 
@@ -102,7 +102,7 @@ public class VirtualCurrencyController : MonoBehaviour,VirtualCurrencyManager.De
     {
 		SpinnerDisplayLoading.SetSpinnerEnabled(false);
 
-        DebugTORDALOR.Log("Offerwall Closed");
+        Debug.Log("Offerwall Closed");
 
         Audio.CheckAndUnmuteAudio();
 

@@ -43,7 +43,7 @@ public class SocialGamingController : MonoBehaviour, SocialGamingManager.Delegat
 
     void InitSocialGaming()
     {
-        DebugTORDALOR.Log("INIT GAMING");
+        Debug.Log("INIT GAMING");
         AbstractManager<SocialGamingManager, SocialGamingConnector, SocialGamingManager.Delegate>.Instance.AddDelegate(this, null);
         AbstractManager<SocialGamingManager, SocialGamingConnector, SocialGamingManager.Delegate>.Instance.Init();
     }
@@ -57,7 +57,7 @@ public class SocialGamingController : MonoBehaviour, SocialGamingManager.Delegat
 
     public static void LogIntoSocialGaming()
     {
-        DebugTORDALOR.Log("Requested SocialGaming login");
+        Debug.Log("Requested SocialGaming login");
         AbstractManager<SocialGamingManager, SocialGamingConnector, SocialGamingManager.Delegate>.Instance.Login(null);
     }
     #endregion
@@ -71,7 +71,7 @@ public class SocialGamingController : MonoBehaviour, SocialGamingManager.Delegat
         {
             OnLoggedIntoSocialGaming();
         }
-        DebugTORDALOR.Log("Login in and syncronisation start.");
+        Debug.Log("Login in and syncronisation start.");
         HighscoreController.SyncAllLeaderboards();
         AchievementsController.SyncOnlineAchievementsWithLocal();
 
@@ -98,18 +98,18 @@ public class SocialGamingController : MonoBehaviour, SocialGamingManager.Delegat
     }
     public void OnScoreSubmitted(string moduleIdentifier, string leaderboardIdentifier, long score)
     {
-        DebugTORDALOR.Log("SocialGaming: OnScoreSubmitted");
+        Debug.Log("SocialGaming: OnScoreSubmitted");
     }
 
     public void OnFailedToSubmitScore(string moduleIdentifier, string leaderboardIdentifier, long score)
     {
-        DebugTORDALOR.Log("SocialGaming: OnFailedToSubmitScore");
+        Debug.Log("SocialGaming: OnFailedToSubmitScore");
     }
 
     public void OnScoresReceived(string moduleIdentifier, string leaderboardIdentifier, List<SocialGamingManager.ScoreEntry> scoreList)
     {
 
-        DebugTORDALOR.Log("SocialGaming: OnScoresReceived, leaderboard ID: " + leaderboardIdentifier);
+        Debug.Log("SocialGaming: OnScoresReceived, leaderboard ID: " + leaderboardIdentifier);
         
         if (scoreList != null) {
             HighscoreController.instance.SearchInLeaderboadAndSnyc(scoreList, leaderboardIdentifier);
@@ -118,7 +118,7 @@ public class SocialGamingController : MonoBehaviour, SocialGamingManager.Delegat
 
     public void OnFailedToReceiveScores(string moduleIdentifier, string leaderboardIdentifier)
     {
-        DebugTORDALOR.Log("SocialGaming: OnFailedToReceiveScores, leaderboard ID: " + leaderboardIdentifier);
+        Debug.Log("SocialGaming: OnFailedToReceiveScores, leaderboard ID: " + leaderboardIdentifier);
     }
 
     public void OnAchievementsReceived(string moduleIdentifier, List<SocialGamingManager.Achievement> achievementList)
@@ -129,68 +129,68 @@ public class SocialGamingController : MonoBehaviour, SocialGamingManager.Delegat
         }
         else
         {
-            DebugTORDALOR.Log("SocialGaming: OnAchievementsReceived");
+            Debug.Log("SocialGaming: OnAchievementsReceived");
         }
     }
 
     public void OnFailedToReceiveAchievements(string moduleIdentifier)
     {
-        DebugTORDALOR.Log("SocialGaming: OnFailedToReceiveAchievements");
+        Debug.Log("SocialGaming: OnFailedToReceiveAchievements");
     }
 
     public void OnAchievementUnlocked(string moduleIdentifier, string achievementIdentifier)
     {
-        DebugTORDALOR.Log("SocialGaming: OnAchievementUnlocked");
+        Debug.Log("SocialGaming: OnAchievementUnlocked");
     }
 
     public void OnAchievementSubmitted(string moduleIdentifier, string achievementIdentifier)
     {
-        DebugTORDALOR.Log("SocialGaming: OnAchievementSubmitted");
+        Debug.Log("SocialGaming: OnAchievementSubmitted");
     }
 
     public void OnFailedToSubmitAchievement(string moduleIdentifier, string achievementIdentifier)
     {
-        DebugTORDALOR.Log("SocialGaming: OnFailedToSubmitAchievement");
+        Debug.Log("SocialGaming: OnFailedToSubmitAchievement");
     }
 
     public void OnQuestsLoaded(string moduleIdentifier, List<SocialGamingManager.Quest> questList)
     {
-        DebugTORDALOR.Log("SocialGaming: OnQuestsLoaded");
+        Debug.Log("SocialGaming: OnQuestsLoaded");
     }
 
     public void OnFailedToLoadQuests(string moduleIdentifier)
     {
-        DebugTORDALOR.Log("SocialGaming: OnFailedToLoadQuests");
+        Debug.Log("SocialGaming: OnFailedToLoadQuests");
     }
 
     public void OnQuestAccepted(string moduleIdentifier, SocialGamingManager.Quest quest)
     {
-        DebugTORDALOR.Log("SocialGaming: OnQuestAccepted");
+        Debug.Log("SocialGaming: OnQuestAccepted");
     }
 
     public void OnFailedToAcceptQuest(string moduleIdentifier, string questIdentifier)
     {
-        DebugTORDALOR.Log("SocialGaming: OnFailedToAcceptQuest");
+        Debug.Log("SocialGaming: OnFailedToAcceptQuest");
     }
 
     public void OnQuestCompleted(string moduleIdentifier, SocialGamingManager.Quest quest)
     {
-        DebugTORDALOR.Log("SocialGaming: OnQuestCompleted");
+        Debug.Log("SocialGaming: OnQuestCompleted");
     }
 
     public void OnQuestClaimed(string moduleIdentifier, SocialGamingManager.Quest quest)
     {
-        DebugTORDALOR.Log("SocialGaming: OnQuestClaimed");
+        Debug.Log("SocialGaming: OnQuestClaimed");
     }
 
     public void OnFailedToClaimQuest(string moduleIdentifier, string questIdentifier)
     {
-        DebugTORDALOR.Log("SocialGaming: OnFailedToClaimQuest");
+        Debug.Log("SocialGaming: OnFailedToClaimQuest");
     }
 
     public void OnSocialGamingUIClosed(string moduleIdentifier)
     {
-        DebugTORDALOR.Log("SocialGaming: OnSocialGamingUIClosed");
+        Debug.Log("SocialGaming: OnSocialGamingUIClosed");
     }
     #endregion
 

@@ -30,7 +30,7 @@ public class Scrollbar : MonoBehaviour
 		}
 		else
 		{                               
-            DebugTORDALOR.LogError("scrollSelection is null (Scrollbar.cs , Line: 16)");
+            Debug.LogError("scrollSelection is null (Scrollbar.cs , Line: 16)");
         }
 	}
 	

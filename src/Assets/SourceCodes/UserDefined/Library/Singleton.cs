@@ -14,7 +14,7 @@ public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
 			if (instance == null)
 			{
-				DebugTORDALOR.LogError("There is no instance of " + typeof(T) + " in scene.");
+				Debug.LogError("There is no instance of " + typeof(T) + " in scene.");
 			}
 
 			return instance;

@@ -964,8 +964,8 @@ public abstract class ScrollSelection : MonoBehaviour
         }
         catch (ArgumentOutOfRangeException e)
         {
-            DebugTORDALOR.LogError("You tried to remove an item from the scroll selection that doesn't exist. Please fix that call. Here is your exception:");
-            DebugTORDALOR.LogError(e.StackTrace);
+            Debug.LogError("You tried to remove an item from the scroll selection that doesn't exist. Please fix that call. Here is your exception:");
+            Debug.LogError(e.StackTrace);
         }
     }
     

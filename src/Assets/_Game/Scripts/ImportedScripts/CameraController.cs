@@ -36,7 +36,7 @@ public class CameraController : MonoBehaviour
             }
         }
 
-        DebugTORDALOR.LogWarning("CameraBehaviour '" + typeof(T) + "' was not found. Please check if the desired behaviour is attached to the camera.");
+        Debug.LogWarning("CameraBehaviour '" + typeof(T) + "' was not found. Please check if the desired behaviour is attached to the camera.");
         return default(T);
     }
 
@@ -72,7 +72,7 @@ public class CameraController : MonoBehaviour
         }
         else
         {
-            DebugTORDALOR.Log("Normal cam is not enabled, no controller zoming allowed");
+            Debug.Log("Normal cam is not enabled, no controller zoming allowed");
         }
     }
 

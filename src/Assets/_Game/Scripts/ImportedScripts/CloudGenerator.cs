@@ -41,7 +41,7 @@ public class CloudGenerator : MonoBehaviour
 	        }
 	        catch (System.Exception)
 	        {
-		        DebugTORDALOR.LogWarning("No cloud prefabs assigned to the cloud generator. Please ensure that there is at least one prefab assigned.");
+		        Debug.LogWarning("No cloud prefabs assigned to the cloud generator. Please ensure that there is at least one prefab assigned.");
 		        break;
 	        }
 		}

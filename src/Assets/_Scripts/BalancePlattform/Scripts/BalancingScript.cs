@@ -112,7 +112,7 @@ public class BalancingScript : MonoBehaviour
         }
         else
         {
-            DebugTORDALOR.Log("null");
+            Debug.Log("null");
         }
 
         SetSiblingPlatform();
@@ -253,7 +253,7 @@ public class BalancingScript : MonoBehaviour
             isMoving = true;
             if (debugLogs)
             {
-                DebugTORDALOR.Log("Set " + myTransform.name + " Position " + _highLevel);
+                Debug.Log("Set " + myTransform.name + " Position " + _highLevel);
 
             }
 
@@ -269,7 +269,7 @@ public class BalancingScript : MonoBehaviour
     {
         if (debugLogs)
         {
-            DebugTORDALOR.Log("SetBlockingPosition");
+            Debug.Log("SetBlockingPosition");
 
         }
         destinatingPosition = targetPosition;
@@ -292,7 +292,7 @@ public class BalancingScript : MonoBehaviour
             blockingDistance -= (_blockingGameObject.GetComponent<Collider2D>().bounds.size.y * 0.5f)
                  + (myTransform.GetComponent<Collider2D>().bounds.size.y * 0.3f);
 
-            DebugTORDALOR.Log("Distance: " + blockingDistance);
+            Debug.Log("Distance: " + blockingDistance);
         }
 
         //Anhoepfen
@@ -340,16 +340,16 @@ public class BalancingScript : MonoBehaviour
 
     public void SetTargetPositionToDesPos()
     {
-        DebugTORDALOR.Log("Platform: " + myTransform.name + " destinatingPosition " + destinatingPosition);
-        DebugTORDALOR.Log("Platform: " + siblingPlatform.name + " destinatingPosition " + siblingPlatform.destinatingPosition);
+        Debug.Log("Platform: " + myTransform.name + " destinatingPosition " + destinatingPosition);
+        Debug.Log("Platform: " + siblingPlatform.name + " destinatingPosition " + siblingPlatform.destinatingPosition);
 
-        DebugTORDALOR.Log("Top: " + positions[2] + " Middle " + positions[1] + " Bottom " + positions[0] + " isMoving " + isMoving);
+        Debug.Log("Top: " + positions[2] + " Middle " + positions[1] + " Bottom " + positions[0] + " isMoving " + isMoving);
 
 
         if (isMoving) return;
         if (debugLogs)
         {
-            DebugTORDALOR.Log("SetTargetPositionToDesPos");
+            Debug.Log("SetTargetPositionToDesPos");
         }
         isMoving = true;
 

@@ -2,6 +2,7 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using Debug = UnityEngine.Debug;
 using System.Xml.Serialization;
 using Object = UnityEngine.Object;
 
@@ -66,7 +67,7 @@ public class InputController : MonoBehaviour
 	{
 		get
 		{
-		    DebugTORDALOR.Log("MouseOverlap");
+		    Debug.Log("MouseOverlap");
 
 		    if (instance.guiCamera == null)
 		        instance.guiCamera = GameObject.Find("GUI Camera").GetComponent<Camera>();
@@ -243,14 +244,14 @@ public class InputController : MonoBehaviour
 		{
 			if( currentControlState != ControlState.PAD_ONSCREEN)
 			{
-				DebugTORDALOR.Log( "Setting Control State to Pad" );
+				Debug.Log( "Setting Control State to Pad" );
 				currentControlState = ControlState.PAD_ONSCREEN;
 				SetUseAnalogPad(true);
 			}
 		}
 		else if( Input.GetMouseButtonDown(0) && currentControlState != ControlState.MOUSE_RELATIVE)
 		{
-			DebugTORDALOR.Log( "Setting Control State to Mouse" );
+			Debug.Log( "Setting Control State to Mouse" );
 			currentControlState = ControlState.MOUSE_RELATIVE;
 			SetUseAnalogPad(false);
 		}
@@ -298,8 +299,8 @@ public class InputController : MonoBehaviour
 		}
 		catch (IndexOutOfRangeException e)
 		{
-			DebugTORDALOR.Log("OutOfRangeExceptionOccured");
-			DebugTORDALOR.Log(e.StackTrace);
+			Debug.Log("OutOfRangeExceptionOccured");
+			Debug.Log(e.StackTrace);
 		}
 
 		if (touchId == 0 && Input.GetMouseButtonDown(0))
@@ -335,8 +336,8 @@ public class InputController : MonoBehaviour
 		}
 		catch (IndexOutOfRangeException e)
 		{
-			DebugTORDALOR.Log("OutOfRangeExceptionOccured0");
-			DebugTORDALOR.Log(e.StackTrace);
+			Debug.Log("OutOfRangeExceptionOccured0");
+			Debug.Log(e.StackTrace);
 		}
 
 		if (touchId == 0 && Input.GetMouseButton(0))
@@ -366,8 +367,8 @@ public class InputController : MonoBehaviour
 		}
 		catch (IndexOutOfRangeException e)
 		{
-			DebugTORDALOR.Log("OutOfRangeExceptionOccured1");
-			DebugTORDALOR.Log(e.StackTrace);
+			Debug.Log("OutOfRangeExceptionOccured1");
+			Debug.Log(e.StackTrace);
 		}
 
 		if (touchId == 0 && Input.GetMouseButtonUp(0))
@@ -410,8 +411,8 @@ public class InputController : MonoBehaviour
 		}
 		catch (IndexOutOfRangeException e)
 		{
-			DebugTORDALOR.Log("OutOfRangeExceptionOccured2");
-			DebugTORDALOR.Log(e.StackTrace);
+			Debug.Log("OutOfRangeExceptionOccured2");
+			Debug.Log(e.StackTrace);
 		}
 
 		return Input.mousePosition;
@@ -454,7 +455,7 @@ public class InputController : MonoBehaviour
 				return prevTouchPosition1;
 			}
 		}
-		DebugTORDALOR.LogError("You are trying to access the previous position of a non saved touch state. This is not possible. Returning Vector3.zero now");
+		Debug.LogError("You are trying to access the previous position of a non saved touch state. This is not possible. Returning Vector3.zero now");
 		return Vector3.zero;
 	}
 

@@ -16,7 +16,7 @@ public class ButtonHolderReferences : MonoBehaviour
 		}
 		else
 		{
-			DebugTORDALOR.LogError("There are more than one ButtonHolderReference Scripts in Scene. Please fix.");
+			Debug.LogError("There are more than one ButtonHolderReference Scripts in Scene. Please fix.");
 		}
 	}
 

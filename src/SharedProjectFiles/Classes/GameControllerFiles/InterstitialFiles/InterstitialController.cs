@@ -125,13 +125,13 @@ public class InterstitialController : MonoBehaviour, galrerel.InterstitialManage
 			galrerel.InterstitialManager, 
 			miberen.InterstitialConnector, 
 			galrerel.InterstitialManager.Delegate
-			>.Instance.SetBackendData("Admob", "admob.DebugTORDALOR.logs", "false");
+			>.Instance.SetBackendData("Admob", "admob.debug.logs", "false");
 		
 		miberen.AbstractManager<
 			galrerel.InterstitialManager, 
 			miberen.InterstitialConnector, 
 			galrerel.InterstitialManager.Delegate
-			>.Instance.SetBackendData("ChartBoost", "chartboost.DebugTORDALOR.logs", "false");
+			>.Instance.SetBackendData("ChartBoost", "chartboost.debug.logs", "false");
 	}
 	
 	public static void SetBackendDataInterstitialRewarded ()
@@ -162,7 +162,7 @@ public class InterstitialController : MonoBehaviour, galrerel.InterstitialManage
 				miberen.InterstitialConnector, 
 				galrerel.InterstitialManager.Delegate
 				>.Instance.SetBackendData(MODULEID_DEFAULT_INTERSTITIAL, pair.Key + ".weight", pair.Value.ToString());
-			DebugTORDALOR.Log("Setting Offerwall Info: " + pair.Key + ", " + pair.Value);
+			Debug.Log("Setting Offerwall Info: " + pair.Key + ", " + pair.Value);
 		}
 		
 		GameController.InitInterstitialController();
@@ -196,11 +196,11 @@ public class InterstitialController : MonoBehaviour, galrerel.InterstitialManage
 	{
 		if (!InterstitialController.isInited.normalInterstitials)
 		{
-			DebugTORDALOR.Log("DEBUG_INTER: Not initialised on Request, Normal Interstitial");
+			Debug.Log("DEBUG_INTER: Not initialised on Request, Normal Interstitial");
 			GameController.InitInterstitialController();
 		}
 		
-		DebugTORDALOR.Log("DEBUG_INTER: RequestInterstitial for Loading Screen");
+		Debug.Log("DEBUG_INTER: RequestInterstitial for Loading Screen");
 		miberen.AbstractManager<
 			galrerel.InterstitialManager, 
 			miberen.InterstitialConnector, 
@@ -226,11 +226,11 @@ public class InterstitialController : MonoBehaviour, galrerel.InterstitialManage
 	{
 		if (!InterstitialController.isInited.normalInterstitials)
 		{
-			DebugTORDALOR.Log("DEBUG_INTER: Not initialised on Request, Rewarded Interstitial");
+			Debug.Log("DEBUG_INTER: Not initialised on Request, Rewarded Interstitial");
 			GameController.InitInterstitialController();
 		}
 		
-		DebugTORDALOR.Log("DEBUG_INTER Requesting Rewarded Interstitial");
+		Debug.Log("DEBUG_INTER Requesting Rewarded Interstitial");
 		miberen.AbstractManager<
 			galrerel.InterstitialManager, 
 			miberen.InterstitialConnector, 
@@ -243,7 +243,7 @@ public class InterstitialController : MonoBehaviour, galrerel.InterstitialManage
 		{
 			Audio.MuteAll(true);
 		
-			DebugTORDALOR.Log("DEBUG_INTER Show Rewarded Interstitial");
+			Debug.Log("DEBUG_INTER Show Rewarded Interstitial");
 			miberen.AbstractManager<
 				galrerel.InterstitialManager, 
 				miberen.InterstitialConnector, 
@@ -271,7 +271,7 @@ public class InterstitialController : MonoBehaviour, galrerel.InterstitialManage
 	#region galrerel.InterstitialManager.Delegate
 	public void OnInterstitialReceived (string moduleIdentifier)
 	{
-		DebugTORDALOR.Log("DEBUG_INTER OnInterstitialReceived, ModuleID: " + moduleIdentifier);
+		Debug.Log("DEBUG_INTER OnInterstitialReceived, ModuleID: " + moduleIdentifier);
 		if (moduleIdentifier == MODULEID_DEFAULT_INTERSTITIAL)
 		{
 			OnInterstitialArrived();
@@ -284,8 +284,8 @@ public class InterstitialController : MonoBehaviour, galrerel.InterstitialManage
 	
 	public void OnRewardedInterstitialReceived (string moduleIdentifier, int reward)
 	{
-		DebugTORDALOR.Log("DEBUG_INTER OnRewardedInterstitialReceived, ModuleID: " + moduleIdentifier);
-		DebugTORDALOR.Log("Reward: " + reward);
+		Debug.Log("DEBUG_INTER OnRewardedInterstitialReceived, ModuleID: " + moduleIdentifier);
+		Debug.Log("Reward: " + reward);
 		if (moduleIdentifier == MODULEID_REWARDED_VIDEO_INTERSTITIAL)
 		{
 			OnVideoInterstitialReady(reward);
@@ -294,8 +294,8 @@ public class InterstitialController : MonoBehaviour, galrerel.InterstitialManage
 	
 	public void OnRewardedInterstitialFinished (string moduleIdentifier, int reward)
 	{
-		DebugTORDALOR.Log("DEBUG_INTER OnRewardedInterstitialFinished, ModuleID: " + moduleIdentifier);
-		DebugTORDALOR.Log("Reward: " + reward);
+		Debug.Log("DEBUG_INTER OnRewardedInterstitialFinished, ModuleID: " + moduleIdentifier);
+		Debug.Log("Reward: " + reward);
 		
 		GameController.AddTimeReward( reward );
 	}
@@ -303,8 +303,8 @@ public class InterstitialController : MonoBehaviour, galrerel.InterstitialManage
 	public void OnFailedToReceiveInterstitial (string            moduleIdentifier,
 	                                           galrerel.InterstitialManager.Error errorCode)
 	{
-		DebugTORDALOR.Log("DEBUG_INTER Failed to recieve Interstitial, ModuleID: " + moduleIdentifier);
-		DebugTORDALOR.Log("Interstitial Error code: " + errorCode);
+		Debug.Log("DEBUG_INTER Failed to recieve Interstitial, ModuleID: " + moduleIdentifier);
+		Debug.Log("Interstitial Error code: " + errorCode);
 		if (moduleIdentifier == MODULEID_DEFAULT_INTERSTITIAL)
 		{
 			OnInterstitialFailedToLoad();
@@ -313,14 +313,14 @@ public class InterstitialController : MonoBehaviour, galrerel.InterstitialManage
 	
 	public void OnPresentInterstitial (string moduleIdentifier)
 	{
-		DebugTORDALOR.Log("DEBUG_INTER Interstitial Present, ModuleID: " + moduleIdentifier);
+		Debug.Log("DEBUG_INTER Interstitial Present, ModuleID: " + moduleIdentifier);
 		mIsInterstitialPresent = true;
 	}
 	
 	public void OnInterstitialDismissed (string moduleIdentifier)
 	{
 		mIsInterstitialPresent = false;
-		DebugTORDALOR.Log("DEBUG_INTER Interstitial Dismissed, ModuleID: " + moduleIdentifier);
+		Debug.Log("DEBUG_INTER Interstitial Dismissed, ModuleID: " + moduleIdentifier);
 		if (moduleIdentifier == MODULEID_DEFAULT_INTERSTITIAL)
 		{
 			OnInterstitialsOver();
@@ -331,7 +331,7 @@ public class InterstitialController : MonoBehaviour, galrerel.InterstitialManage
 	
 	public void OnLeaveApplication (string moduleIdentifier)
 	{
-		DebugTORDALOR.Log("DEBUG_INTER Interstitial Leave Application, ModuleID: " + moduleIdentifier);
+		Debug.Log("DEBUG_INTER Interstitial Leave Application, ModuleID: " + moduleIdentifier);
 	}
 	#endregion
 }

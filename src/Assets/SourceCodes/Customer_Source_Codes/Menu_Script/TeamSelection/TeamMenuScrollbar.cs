@@ -32,7 +32,7 @@ public class TeamMenuScrollbar : MonoBehaviour
 			flagsOnScreen--;
 		}
 
-		DebugTORDALOR.Log(flagsOnScreen);
+		Debug.Log(flagsOnScreen);
 		anchorPoints = new float[flagsOnScreen];
 
 
@@ -42,21 +42,21 @@ public class TeamMenuScrollbar : MonoBehaviour
 			//those ones on the left side (before middle)
 			if(i < flagsOnScreen/2)
 			{
-				DebugTORDALOR.Log("Jap");
+				Debug.Log("Jap");
 				anchorPoints[i] = ScreenInfo.GetScreenWidth()/(flagsOnScreen+1) * i + (flags[0].GetComponent<Renderer>().bounds.size.x*0.525f + flagOffset*0.5F);
 			
 			}
 			//those ones on the right side (afte middle)
 			else if(i > flagsOnScreen/2)
 			{
-				DebugTORDALOR.Log("Jop");
+				Debug.Log("Jop");
 				anchorPoints[i] = ScreenInfo.GetScreenWidth()/(flagsOnScreen+1) * (i+1) + (flags[0].GetComponent<Renderer>().bounds.size.x*0.525f + flagOffset*0.5F);
 			
 			}
 			//middle flag
 			else
 			{
-				DebugTORDALOR.Log("Jau");
+				Debug.Log("Jau");
 				middleAnchor = i;
 				anchorPoints[i] = ScreenInfo.GetScreenWidth()/2f;
 				flags[i].transform.localScale = new Vector3(2, 2, 1);
@@ -75,13 +75,13 @@ public class TeamMenuScrollbar : MonoBehaviour
 		{
 			if((flags[i].transform.localPosition.x > anchorPoints[middleAnchor-1] && flags[i].transform.localPosition.x < anchorPoints[middleAnchor+1]))
 			{
-				DebugTORDALOR.Log("Ja2");
-				DebugTORDALOR.Log("MovingFast: " + flags[i].name);
+				Debug.Log("Ja2");
+				Debug.Log("MovingFast: " + flags[i].name);
 				flags[i].transform.Translate(new Vector2(deltaX*middleDeltaFactor*0.94f, 0));
 			}
 			else
 			{
-				DebugTORDALOR.Log("Ja");
+				Debug.Log("Ja");
 				flags[i].transform.Translate(new Vector2(deltaX, 0));
 			}
 			

@@ -196,7 +196,7 @@ public class Enemy : MonoBehaviour {
             }
             else
             {
-                DebugTORDALOR.LogError("The Enemy: " + gameObject.name + " has not followPosition GameObject attached. Please fix.");
+                Debug.LogError("The Enemy: " + gameObject.name + " has not followPosition GameObject attached. Please fix.");
             }
         }
     }
@@ -348,7 +348,7 @@ public class Enemy : MonoBehaviour {
                 } else if (col.gameObject.CompareTag("Stone")) {
                     this.myHitType = HitType.STONE;
                 } else {
-                    DebugTORDALOR.LogError("Something hit an enemy that is neither a ball nor a stone");
+                    Debug.LogError("Something hit an enemy that is neither a ball nor a stone");
                 }
                 if (this.myHitType == HitType.STONE && this.enemyType != EnemyType.KEEPER) {
                     col.GetComponent<Stone>().SetValuesForCol();

@@ -134,9 +134,9 @@ public class DestroyablePlatform : MonoBehaviour {
                     Audio.PlaySound(SoccerUtilities.GetRandomClipFromArray(crumble), 1f, false, 0, false);
                     isDestroyed = true;
                     if (collider.transform.position.x <= leftEnd.transform.position.x - leftEnd.GetComponent<Renderer>().bounds.extents.x) {
-                        DebugTORDALOR.Log("BallPosition: " + collider.transform.position.x);
-                        DebugTORDALOR.Log("Mittelpunkt Linker Part: " + leftEnd.transform.position.x);
-                        DebugTORDALOR.Log("Linke Border " + (leftEnd.transform.position.x - leftEnd.GetComponent<Renderer>().bounds.extents.x));
+                        Debug.Log("BallPosition: " + collider.transform.position.x);
+                        Debug.Log("Mittelpunkt Linker Part: " + leftEnd.transform.position.x);
+                        Debug.Log("Linke Border " + (leftEnd.transform.position.x - leftEnd.GetComponent<Renderer>().bounds.extents.x));
                     }
                 }
             }
