@@ -216,8 +216,8 @@ public class PlayerAnimation : MonoBehaviour
             }
             else if (jumpTeleportTimer == -1)
             {
-                float direction = animator.GetInteger("shootDirection") == -1 ? 1 : 0;
-                parentTransform.position += Vector3.up * (yDistanceToBall - direction);
+                float yOffset = animator.GetInteger("shootDirection") == -1 ? 1 : 0;
+                parentTransform.position += Vector3.up * (yDistanceToBall - yOffset);
             }
         }
 
@@ -238,9 +238,9 @@ public class PlayerAnimation : MonoBehaviour
         }
 
         bool ballIsInFront = ball.position.x < touchPosition.x;
-        bool ballIsFacingRight = parentTransform.localScale.x == startXScale;
+        bool playerIsFacingRight = parentTransform.localScale.x == startXScale;
 
-        animator.SetInteger("shootDirection", ballIsInFront == ballIsFacingRight ? 1 : -1);
+        animator.SetInteger("shootDirection", ballIsInFront == playerIsFacingRight ? 1 : -1);
     }
 
     private void KickGroundState()
