@@ -348,7 +348,7 @@ public class PlayerAnimation : MonoBehaviour
     {
         if (!celebrate)
         {
-            rnd = Random.Range(0f, (float)(5.99));
+            rnd = Random.Range(0f, 5.99f);
             if (transform.position.y > 0.5f)
             {
                 rnd = Random.value < 0.5f ? 0.5f : 3.5f;
