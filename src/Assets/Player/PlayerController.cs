@@ -363,9 +363,9 @@ public class PlayerController : MonoBehaviour
     {
         playerAnimation.CancelBan();
 
-        RefereeCamera rf = cameraSelector.GetCameraBehaviour<RefereeCamera>();
+        RefereeCamera refereeCamera = cameraSelector.GetCameraBehaviour<RefereeCamera>();
 
-        rf.CancelCameraMovement();
+        refereeCamera.CancelCameraMovement();
     }
 
     public bool CheckFalling()
