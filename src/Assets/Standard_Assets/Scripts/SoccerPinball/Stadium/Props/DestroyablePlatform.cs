@@ -117,13 +117,13 @@ public class DestroyablePlatform : MonoBehaviour {
             if (collider.gameObject.GetComponent<Rigidbody2D>().velocity.magnitude > burstThreshold) {
                 int ballYDirection = collider.gameObject.GetComponent<BallBase>().yDirectionBallMeth();
                 Vector3 ballPosition = collider.transform.position;
-                float positionOfX = middlePart.transform.position.y;
-                float borderTop = positionOfX + middlePart.GetComponent<Renderer>().bounds.extents.y;
-                float borderDown = positionOfX - middlePart.GetComponent<Renderer>().bounds.extents.y;
+                float platformY = middlePart.transform.position.y;
+                float borderTop = platformY + middlePart.GetComponent<Renderer>().bounds.extents.y;
+                float borderDown = platformY - middlePart.GetComponent<Renderer>().bounds.extents.y;
                 float leftBorder = leftEnd.transform.position.x - leftEnd.GetComponent<Renderer>().bounds.extents.x;
                 float rightBorder = rightEnd.transform.position.x + rightEnd.GetComponent<Renderer>().bounds.extents.x;
 
-                if ((ballYDirection < 0 && ballPosition.y > positionOfX) || (ballYDirection > 0 && ballPosition.y < positionOfX) || (ballPosition.x <= leftBorder && ballPosition.y >= borderDown && ballPosition.y <= borderTop) || (ballPosition.x >= rightBorder && ballPosition.y >= borderDown && ballPosition.y <= borderTop)) {
+                if ((ballYDirection < 0 && ballPosition.y > platformY) || (ballYDirection > 0 && ballPosition.y < platformY) || (ballPosition.x <= leftBorder && ballPosition.y >= borderDown && ballPosition.y <= borderTop) || (ballPosition.x >= rightBorder && ballPosition.y >= borderDown && ballPosition.y <= borderTop)) {
                     leftEnd.GetComponent<SpriteRenderer>().sprite = replacementSprites[0];
                     middlePart.GetComponent<SpriteRenderer>().sprite = replacementSprites[1];
                     rightEnd.GetComponent<SpriteRenderer>().sprite = replacementSprites[2];
