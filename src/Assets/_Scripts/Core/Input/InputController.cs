@@ -73,12 +73,12 @@ public class InputController : MonoBehaviour
 
              
 			Vector3 mousePosition = Camera.main.WorldToViewportPoint(SoccerUtilities.ScreenToWorldPoint2D(Input.mousePosition));
-			Vector3 x = instance.guiCamera.ViewportToWorldPoint(new Vector3(mousePosition.x, mousePosition.y, (-instance.guiCamera.transform.position.z)));
+			Vector3 guiWorldPosition = instance.guiCamera.ViewportToWorldPoint(new Vector3(mousePosition.x, mousePosition.y, (-instance.guiCamera.transform.position.z)));
 
 			if (mousePosition.y > 1)
 				return true;
 
-			return Physics2D.Raycast(x, Vector3.forward, 1, instance.guiButtonsLayerMasks) != default(RaycastHit2D);
+			return Physics2D.Raycast(guiWorldPosition, Vector3.forward, 1, instance.guiButtonsLayerMasks) != default(RaycastHit2D);
 		}
 	}
 
@@ -88,12 +88,12 @@ public class InputController : MonoBehaviour
 			instance.guiCamera = GameObject.Find("GUI Camera").GetComponent<Camera>();
 
 		Vector3 mousePosition = Camera.main.WorldToViewportPoint(SoccerUtilities.ScreenToWorldPoint2D(TouchPosition( touchId )));
-		Vector3 x = instance.guiCamera.ViewportToWorldPoint(new Vector3(mousePosition.x, mousePosition.y, (-instance.guiCamera.transform.position.z)));
+		Vector3 guiWorldPosition = instance.guiCamera.ViewportToWorldPoint(new Vector3(mousePosition.x, mousePosition.y, (-instance.guiCamera.transform.position.z)));
 
 		if (mousePosition.y > 1)
 			return true;
 
-		return Physics2D.Raycast(x, Vector3.forward, 1, instance.guiButtonsLayerMasks) != default(RaycastHit2D);
+		return Physics2D.Raycast(guiWorldPosition, Vector3.forward, 1, instance.guiButtonsLayerMasks) != default(RaycastHit2D);
 	}
 
 	public static bool useAnalogPad { get; private set; }
@@ -576,9 +576,9 @@ public class InputController : MonoBehaviour
 			{
 				Vector2 leftStick = InControl.InputManager.ActiveDevice.LeftStick.Vector;
 
-				float joystickAngle = Mathf.Sqrt( (leftStick.x * leftStick.x) + (leftStick.y * leftStick.y) );
+				float joystickMagnitude = Mathf.Sqrt( (leftStick.x * leftStick.x) + (leftStick.y * leftStick.y) );
 
-				Vector2 gamepadNormalVector = new Vector2(1.2f * leftStick.x * instance.gamepadSmoothCurve.Evaluate(joystickAngle), 1.2f * leftStick.y * instance.gamepadSmoothCurve.Evaluate(joystickAngle));
+				Vector2 gamepadNormalVector = new Vector2(1.2f * leftStick.x * instance.gamepadSmoothCurve.Evaluate(joystickMagnitude), 1.2f * leftStick.y * instance.gamepadSmoothCurve.Evaluate(joystickMagnitude));
 
 				joystickSensitivity = 1f;
 
