@@ -58,7 +58,7 @@ public class InputController : MonoBehaviour
 	{
 		get
 		{
-			return (bool)Physics2D.Raycast(SoccerUtilities.ScreenToWorldPoint2D(Input.mousePosition), Vector3.forward);
+			return Physics2D.Raycast(SoccerUtilities.ScreenToWorldPoint2D(Input.mousePosition), Vector3.forward);
 		}
 	}
 
