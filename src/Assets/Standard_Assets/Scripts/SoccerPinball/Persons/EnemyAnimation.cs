@@ -6,7 +6,7 @@ public class EnemyAnimation : Enemy
     public bool animationDone = false;
     private Animator animator;
     private float fallTimer = 0;
-    static readonly int moveState = Animator.StringToHash("Base Layer.Heavy@FallingLanding");
+    static readonly int fallingLandingState = Animator.StringToHash("Base Layer.Heavy@FallingLanding");
 
     private bool useTimer = false;
 
@@ -27,7 +27,7 @@ public class EnemyAnimation : Enemy
                 this.FallingAnimationFinished();
             }
         } else {
-            if(this.animator.GetCurrentAnimatorStateInfo(0).nameHash == moveState) {
+            if(this.animator.GetCurrentAnimatorStateInfo(0).nameHash == fallingLandingState) {
                 this.useTimer = true;
                 this.animator.SetBool("landing", false);
                 this.fallTimer = 1.0f;
